@@ -29,7 +29,7 @@ public static class EloClientAvailability {
       var path = Environment.GetEnvironmentVariable("PATH") ?? string.Empty;
       // Entries are trimmed of spaces and quotes because PATH entries may be quoted; empty entries
       // are skipped by FindInDirectory.
-      foreach (var entry in path.Split(Path.PathSeparator, StringSplitOptions.None).Select(item => item.Trim().Trim('"'))) {
+      foreach (var entry in path.Split(new[] { Path.PathSeparator }, StringSplitOptions.None).Select(item => item.Trim().Trim('"'))) {
         var candidate = FindInDirectory(entry);
         if (candidate != null)
           return candidate;
