@@ -14,7 +14,6 @@ using DevExpress.XtraWizard;
 using Belveza.Forms;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
-using DevExpress.Data.Helpers;
 using System.Linq;
 using System.Net.Sockets;
 using DevExpress.XtraLayout;

@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
@@ -26,10 +27,15 @@ namespace DevExpress.XtraEditors
         private object m_editValue;
         private readonly RepositoryItem m_properties;
         private Control m_innerControl;
+        private string m_toolTip;
 
+        /// <summary>
+        /// Without properties (null), the editor takes those that CreateRepositoryItem makes.
+        /// </summary>
         protected BaseEdit(RepositoryItem properties)
         {
-            m_properties = properties;
+            m_properties = properties ?? CreateRepositoryItem()
+                ?? throw new InvalidOperationException("No repository item is registered for " + EditorTypeName + ".");
             m_properties.OwnerEdit = this;
             Size = new System.Drawing.Size(100, 20);
         }
@@ -56,6 +62,23 @@ namespace DevExpress.XtraEditors
 
         public bool IsModified { get; set; }
 
+        public string ToolTip
+        {
+            get => m_toolTip;
+            set
+            {
+                m_toolTip = value;
+                ControlToolTips.Set(this, value);
+                if (m_innerControl != null)
+                    ControlToolTips.Set(m_innerControl, value);
+            }
+        }
+
+        /// <summary>
+        /// The name under which the editor's kind is registered (see EditorRegistrationInfo).
+        /// </summary>
+        public virtual string EditorTypeName => GetType().Name;
+
         /// <summary>
         /// True while the editor writes its value into the hosted control, so the hosted control's
         /// change events are not taken for a user's edit.
@@ -74,6 +97,15 @@ namespace DevExpress.XtraEditors
         {
             add => m_properties.EditValueChanging += value;
             remove => m_properties.EditValueChanging -= value;
+        }
+
+        /// <summary>
+        /// Makes the Properties of an editor built without them: a new repository item of the kind
+        /// registered under EditorTypeName.
+        /// </summary>
+        protected virtual RepositoryItem CreateRepositoryItem()
+        {
+            return EditorRegistrationInfo.Default.CreateRepositoryItem(EditorTypeName);
         }
 
         /// <summary>
@@ -106,9 +138,12 @@ namespace DevExpress.XtraEditors
         {
         }
 
+        /// <summary>
+        /// The text the editor shows for its value; empty for no value (see NullText).
+        /// </summary>
         protected virtual string GetDisplayText()
         {
-            return m_editValue == null || m_editValue is DBNull ? string.Empty : Convert.ToString(m_editValue);
+            return m_editValue == null || m_editValue is DBNull ? string.Empty : m_properties.GetDisplayText(m_editValue);
         }
 
         /// <summary>
@@ -144,6 +179,8 @@ namespace DevExpress.XtraEditors
             m_innerControl = control;
             control.Dock = DockStyle.Fill;
             Controls.Add(control);
+            if (m_toolTip != null)
+                ControlToolTips.Set(control, m_toolTip);
             RefreshDisplay();
         }
 

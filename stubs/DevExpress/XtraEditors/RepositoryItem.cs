@@ -11,6 +11,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         private bool m_readOnly;
         private string m_nullText;
+        private int m_initCount;
+        private int m_updateCount;
 
         /// <summary>
         /// The editor these settings belong to; for an in-place editor, the last one created.
@@ -18,6 +20,8 @@ namespace DevExpress.XtraEditors.Repository
         public BaseEdit OwnerEdit { get; internal set; }
 
         public string Name { get; set; }
+
+        public object Tag { get; set; }
 
         public bool AutoHeight { get; set; } = true;
 
@@ -44,18 +48,51 @@ namespace DevExpress.XtraEditors.Repository
         /// </summary>
         public abstract BaseEdit CreateEditor();
 
+        /// <summary>
+        /// True between BeginInit and EndInit, while a designer file sets the properties.
+        /// </summary>
+        protected internal bool IsLoading => m_initCount > 0;
+
+        /// <summary>
+        /// The text an editor with these settings shows for the value (NullText for no value);
+        /// grids show it in cells.
+        /// </summary>
+        public virtual string GetDisplayText(object editValue)
+        {
+            return editValue == null || editValue is DBNull ? m_nullText ?? string.Empty : Convert.ToString(editValue);
+        }
+
         public void BeginInit()
         {
+            m_initCount++;
         }
 
         public void EndInit()
         {
+            if (m_initCount > 0)
+                m_initCount--;
             OnPropertiesChanged();
         }
 
-        protected void OnPropertiesChanged()
+        /// <summary>
+        /// Holds back the editor's refresh until EndUpdate.
+        /// </summary>
+        public void BeginUpdate()
         {
-            OwnerEdit?.OnPropertiesChanged();
+            m_updateCount++;
+        }
+
+        public void EndUpdate()
+        {
+            if (m_updateCount > 0)
+                m_updateCount--;
+            OnPropertiesChanged();
+        }
+
+        protected internal void OnPropertiesChanged()
+        {
+            if (m_updateCount == 0)
+                OwnerEdit?.OnPropertiesChanged();
         }
 
         internal void RaiseEditValueChanged(BaseEdit sender, EventArgs e)
