@@ -1,8 +1,6 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
 using DevExpress.XtraEditors;
-using DevExpress.XtraGrid.Views.Layout.Drawing;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Belveza.Diagnostics.Loggers.Log4j;

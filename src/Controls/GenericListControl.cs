@@ -7,7 +7,6 @@ using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 using Belveza.Forms;
 using Belveza.Forms.ControlBuilder;
 using Belveza.Forms.Attributes;

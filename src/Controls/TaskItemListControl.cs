@@ -8,7 +8,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     using System.Drawing;
     using System.Windows.Forms;
     using DevExpress.XtraGrid.Columns;
-    using DevExpress.XtraGrid.Views.Layout;
     using DevExpress.XtraBars.Docking;
     using DevExpress.XtraTreeList;
     using DevExpress.XtraGrid;

@@ -14,8 +14,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     using Belveza.Forms.Wpf.IDE;
     using System.Windows.Forms.Integration;
     using Belveza.Forms;
-    using DevExpress.XtraGrid.Views.Layout;
-    using DevExpress.XtraGrid.Views.Layout.ViewInfo;
     using Belveza.Parsers.Expressions;
     using DevExpress.XtraWizard;
     using DevExpress.XtraGrid.Views.Grid.ViewInfo;

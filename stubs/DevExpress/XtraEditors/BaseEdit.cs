@@ -132,6 +132,16 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
+        /// Sets the value a grid's in-place editor starts with, without the change events.
+        /// </summary>
+        internal void InitEditValue(object value)
+        {
+            m_editValue = value;
+            IsModified = false;
+            RefreshDisplay();
+        }
+
+        /// <summary>
         /// Called after EditValue changed, for an editor's own change events.
         /// </summary>
         protected virtual void OnEditValueChanged()

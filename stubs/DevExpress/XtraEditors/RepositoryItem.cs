@@ -49,6 +49,17 @@ namespace DevExpress.XtraEditors.Repository
         public abstract BaseEdit CreateEditor();
 
         /// <summary>
+        /// A copy for one in-place editor of a grid: it keeps the event handlers attached so far,
+        /// and a change of its settings (a narrowed DataSource, say) touches only that editor.
+        /// </summary>
+        internal RepositoryItem CloneForEditor()
+        {
+            var copy = (RepositoryItem)MemberwiseClone();
+            copy.OwnerEdit = null;
+            return copy;
+        }
+
+        /// <summary>
         /// True between BeginInit and EndInit, while a designer file sets the properties.
         /// </summary>
         protected internal bool IsLoading => m_initCount > 0;
