@@ -43,11 +43,14 @@ namespace DevExpress.XtraEditors
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItem Properties => m_properties;
 
+        /// <summary>
+        /// DBNull, which data binding hands in for a null source value, is kept as null.
+        /// </summary>
         [Bindable(true)]
         public virtual object EditValue
         {
             get => m_editValue;
-            set => ChangeEditValue(value);
+            set => ChangeEditValue(value is DBNull ? null : value);
         }
 
         public override string Text
