@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Belveza.Diagnostics.Loggers.Log4j;
-using Belveza.Ftp4Elo.Configuration.DataSource;
 using Belveza.Ftp4Elo.Configuration.HttpRemoteControl;
 using Belveza.Ftp4Elo.Configuration.Printer;
 using Belveza.Ftp4Elo.Configuration.RestApi;
