@@ -22,17 +22,12 @@ using Belveza.DebugBuddy.Loggers.UI;
 using Belveza.ECM.CMIS;
 using Belveza.ECM.PaperlessNGX;
 using Belveza.ECM.Security;
-using Belveza.Forms.UI;
 using Belveza.Parsers.Expressions.UI;
 using Belveza.Parsers;
 using Belveza.Parsers.Expressions;
 using Belveza.Diagnostics;
 using Belveza.Forms;
-using Belveza.Forms.Utils;
-using Belveza.Forms.Base;
-using Belveza.Forms.UI;
 using Belveza.Forms.Wpf.IDE;
-using Belveza.Forms.UI.IDE;
 using Belveza.Runtime.Wrappers.ExchangeWS;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls

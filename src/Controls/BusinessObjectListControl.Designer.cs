@@ -205,7 +205,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             // 
             // bindingSource1
             // 
-            this.bindingSource1.DataSource = typeof(Belveza.Ftp4Elo.Configuration.METADATA.BusinessObject);
+            this.bindingSource1.DataSource = typeof(Belveza.Ftp4Elo.Configuration.BusinessObject);
             // 
             // gvBusinessObjects
             // 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Belveza.Ftp4Elo.Configuration.METADATA;
 using DevExpress.XtraEditors.Repository;
 using System.Data;
 

@@ -1,6 +1,6 @@
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 {
-    public interface IDataSourceControl
+    public interface IDataSourceControl : Belveza.Forms.Attributes.IDataSourceControl
     {
         /// <summary>
         /// Typed as object, so each panel decides what source types it accepts.

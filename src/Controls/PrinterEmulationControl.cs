@@ -10,7 +10,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using Belveza.Forms.Controls;
 using Belveza.Forms;
 using Belveza.Diagnostics;
 using Belveza.Security;
@@ -21,7 +20,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// <summary>
     /// Grid over the LPR port list of the ServerConfig given as DataSource.
     /// </summary>
-    public class PrinterEmulationControl : Belveza.Forms.Controls.ListControl
+    public class PrinterEmulationControl : ListControl
     {
         private BindingSource lPRPortSettingsBindingSource;
         private GridControl gridControl1;

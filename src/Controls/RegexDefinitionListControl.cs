@@ -13,7 +13,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using Belveza.Forms.Controls;
 using Belveza.Forms;
 using Belveza.Diagnostics;
 using System.Text.RegularExpressions;
@@ -24,7 +23,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// Grid of regex definitions, sorted by Rank ascending. The glyph button on the test-samples
     /// cell tests the focused row.
     /// </summary>
-    public class RegexDefinitionListControl : Belveza.Forms.Controls.ListControl,IDataSourceControl
+    public class RegexDefinitionListControl : ListControl,IDataSourceControl
     {
         private BindingSource bsRegeExDefinitions;
         private GridControl gcRegexDefinitions;

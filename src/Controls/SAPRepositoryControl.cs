@@ -11,7 +11,6 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using Belveza.Forms;
-using Belveza.Forms.Activation;
 
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls

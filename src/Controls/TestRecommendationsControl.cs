@@ -8,7 +8,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     using Belveza.Ftp4Elo.Configuration;
     using Belveza.Forms.Wpf.IDE;
     using Belveza.Forms;
-    using System.Windows.Forms.Integration;
 
     /// <summary>
     /// Stores the HTML notes in ImportRule.TestRecommendations; any other data source falls through

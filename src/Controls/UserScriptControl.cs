@@ -12,7 +12,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     using DevExpress.XtraGrid.Columns;
     using Belveza.Ftp4Elo.Configuration;
     using Belveza.Forms.Wpf.IDE;
-    using System.Windows.Forms.Integration;
     using Belveza.Forms;
     using Belveza.Parsers.Expressions;
     using DevExpress.XtraWizard;

@@ -9,14 +9,13 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraEditors;
 using DevExpress.XtraNavBar;
 using Belveza.Forms.ControlBuilder;
-using Belveza.Forms.ObjectSource;
 using Belveza.Forms.Attributes;
 using Belveza.Security;
-using Belveza.Forms.Resources;
 using DevExpress.XtraBars;
 using Belveza.Runtime.Builder;
 using Belveza.Forms;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using IDataSourceControl = Belveza.Forms.Attributes.IDataSourceControl;
 using System.Drawing;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Forms

@@ -11,16 +11,13 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 using System.ComponentModel.Design;
 using Belveza.Middleware.SAP.Structures;
-using Belveza.Forms.Controls;
 using Belveza.Sharepoint;
 using Microsoft.SharePoint.Client;
 using Field = Microsoft.SharePoint.Client.Field;
 using DevExpress.XtraTreeList;
-using Belveza.Forms.InputFilter;
 using DevExpress.XtraEditors.Repository;
 using Belveza.Ftp4Elo.Configuration.ListWebServiceAccessorAPI.Base;
 using Belveza.Ftp4Elo.Configuration.SAPDMS_API;
-using Belveza.Forms.ProxyWrappers;
 using Belveza.ECM.PaperlessNGX;
 using Belveza.ECM.PaperlessNGX.API.Model;
 

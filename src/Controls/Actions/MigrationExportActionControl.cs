@@ -220,7 +220,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls.Actions
             editor.DataBindings.Add("EditValue", m_profileSource, propertyName, true, DataSourceUpdateMode.OnPropertyChanged);
             // Deferred with BeginInvoke because the binding writes EditValue into the profile only
             // after this event. Refreshing immediately would serialize the old value.
-            editor.EditValueChanged += delegate { if (!m_loading) BeginInvoke(new Action(RefreshJson)); };
+            editor.EditValueChanged += delegate { if (!m_loading) BeginInvoke(new System.Action(RefreshJson)); };
             LayoutControlItem item = group.AddItem(caption, editor);
             SetHeight(item, height);
         }

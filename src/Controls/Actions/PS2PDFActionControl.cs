@@ -5,7 +5,7 @@ using DevExpress.XtraEditors;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls.Actions
 {
-    public partial class PS2PDFActionControl : XtraUserControl, Belveza.Ftp4Elo.Configuration.UI.IDataSourceControl
+    public partial class PS2PDFActionControl : XtraUserControl, IDataSourceControl
     {
         public PS2PDFActionControl()
         {

@@ -32,6 +32,7 @@ namespace Belveza.Ftp4Elo.Configuration
 
         private RepositoryCollection m_repositories = new RepositoryCollection();
         private DataSourceCollection m_dataSources = new DataSourceCollection();
+        private ImportDirCollection m_importDirs = new ImportDirCollection();
         private XMLMetaDocumentFormatRegistry m_formatRegistry = new XMLMetaDocumentFormatRegistry();
         private HttpServerSettings m_httpServer = new HttpServerSettings();
         private SyslogSettings m_syslog = new SyslogSettings();
@@ -168,6 +169,37 @@ namespace Belveza.Ftp4Elo.Configuration
 
         #endregion
 
+        #region Import jobs
+
+        /// <summary>
+        /// Adds a deep copy of the job with alias <paramref name="sourceAlias"/> under the alias
+        /// <paramref name="targetAlias"/>, right after the source, and marks the configuration
+        /// dirty. With <paramref name="disableCopy"/> the copy starts disabled, so the service
+        /// does not run two jobs on one folder before the copy is changed. Aliases are compared
+        /// case-insensitively; an unknown source or a target alias already in use is refused.
+        /// </summary>
+        public ImportDir CopyImportDir(string sourceAlias, string targetAlias, bool disableCopy)
+        {
+            if (string.IsNullOrWhiteSpace(targetAlias))
+                throw new ArgumentException("The new alias of the import job is empty.", nameof(targetAlias));
+
+            ImportDir source = m_importDirs.GetByAlias(sourceAlias);
+            if (source == null)
+                throw new ArgumentException(string.Format("There is no import job with the alias \"{0}\".", sourceAlias), nameof(sourceAlias));
+            if (m_importDirs.GetByAlias(targetAlias) != null)
+                throw new ArgumentException(string.Format("An import job with the alias \"{0}\" exists already.", targetAlias), nameof(targetAlias));
+
+            ImportDir copy = source.Clone();
+            copy.Alias = targetAlias;
+            if (disableCopy)
+                copy.Enabled = false;
+            m_importDirs.Insert(m_importDirs.IndexOf(source) + 1, copy);
+            SetDirty();
+            return copy;
+        }
+
+        #endregion
+
         #region Ownership of the sections
 
         /// <summary>
@@ -179,6 +211,7 @@ namespace Belveza.Ftp4Elo.Configuration
         {
             Adopt(m_repositories);
             Adopt(m_dataSources);
+            Adopt(m_importDirs);
             Adopt(m_formatRegistry.Formats);
             Adopt(m_lprPorts);
             Adopt(m_servicePools);
@@ -190,6 +223,7 @@ namespace Belveza.Ftp4Elo.Configuration
 
             foreach (LPRPortSettings port in m_lprPorts)
                 port.ParentConfig = this;
+            m_importDirs.RestoreParents();
 
             m_httpServer.PropertyChanged -= Section_PropertyChanged;
             m_httpServer.PropertyChanged += Section_PropertyChanged;
@@ -302,6 +336,29 @@ namespace Belveza.Ftp4Elo.Configuration
                 m_dataSources = value ?? new DataSourceCollection();
                 AttachSections();
             }
+        }
+
+        /// <summary>
+        /// The import jobs, in the order the service numbers them.
+        /// </summary>
+        public ImportDirCollection ImportDirs
+        {
+            get { return m_importDirs; }
+            set
+            {
+                m_importDirs = value ?? new ImportDirCollection();
+                AttachSections();
+            }
+        }
+
+        /// <summary>
+        /// The same list as ImportDirs (the name some screens use); not written to server.xml.
+        /// </summary>
+        [XmlIgnore]
+        public ImportDirCollection ImportDirectories
+        {
+            get { return ImportDirs; }
+            set { ImportDirs = value; }
         }
 
         public XMLMetaDocumentFormatRegistry FormatRegistry
