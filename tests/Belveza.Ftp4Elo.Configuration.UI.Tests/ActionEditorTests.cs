@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Belveza.Ftp4Elo.Configuration;
+using Belveza.Ftp4Elo.Configuration.Security;
+using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
+using DevExpress.XtraEditors;
+using Xunit;
+
+namespace Belveza.Ftp4Elo.Configuration.UI.Tests
+{
+    /// <summary>
+    /// Each editor gets its record as the data dialog hands it over (IDataSourceControl), the user
+    /// changes one field, and the change must reach the record.
+    /// </summary>
+    public class ActionEditorTests
+    {
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static void Edit(Control page, object record, string property, object value)
+        {
+            ((IDataSourceControl)page).DataSource = record;
+            var form = new Form();
+            form.Controls.Add(page);
+            form.Show();
+            var editor = AllControls(page).OfType<BaseEdit>().Single(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingField == property));
+            editor.EditValue = value;
+            editor.DataBindings[0].WriteValue();
+            form.Close();
+        }
+
+        [Fact]
+        public void SleepEditorWritesTheTimeout()
+        {
+            var action = new SleepAction();
+            Edit(new SleepActionControl(), action, "Timeout", 2500);
+            Assert.Equal(2500, action.Timeout);
+        }
+
+        [Fact]
+        public void UnzipEditorWritesTheOutputFolder()
+        {
+            var action = new UnzipAction();
+            Edit(new UnzipActionControl(), action, "OutputDir", "/data/out");
+            Assert.Equal("/data/out", action.OutputDir);
+        }
+
+        [Fact]
+        public void XmlExportEditorWritesTheMetadataFlag()
+        {
+            var action = new XMLExportAction();
+            Edit(new XMLExportActionControl(), action, "ExportMetadata", false);
+            Assert.False(action.ExportMetadata);
+        }
+
+        [Fact]
+        public void MigrationImportEditorWritesWhatHappensToExistingObjects()
+        {
+            var action = new MigrationImportAction();
+            Edit(new MigrationImportActionControl(), action, "ExistingObjectsMethod", MigrationExistingObjectsMethod.Overwrite);
+            Assert.Equal(MigrationExistingObjectsMethod.Overwrite, action.ExistingObjectsMethod);
+        }
+
+        [Fact]
+        public void LdapServerEditorOffersTheStoredCredentialsAndWritesTheServer()
+        {
+            using (var folder = new TestFolder())
+            {
+                var store = new JsonConfigStore(folder.Path);
+                store.Query<CredentialStoreFile>().UserCredentials.Add(new UserCredential { UserName = "ldapreader" });
+                var page = new LdapServerProfileControl();
+                var credentials = AllControls(page).OfType<LookUpEdit>().Single();
+                Assert.Same(store.Query<CredentialStoreFile>().UserCredentials, credentials.Properties.DataSource);
+
+                var profile = new LdapServerProfile();
+                Edit(page, profile, "Server", "ldap://localhost:389");
+                Assert.Equal("ldap://localhost:389", profile.Server);
+            }
+        }
+    }
+}
