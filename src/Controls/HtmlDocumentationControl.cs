@@ -6,7 +6,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraRichEdit;
 using Belveza.Ftp4Elo.ClientAPI;
 using Belveza.Ftp4Elo.ClientAPI.ECM;
-using Belveza.Runtime.Wrappers.ELOIndexServer;
 using Belveza.Ftp4Elo.Configuration.Sharepoint;
 using Belveza.Ftp4Elo.Configuration.SpreadSheet;
 using Belveza.Forms.Attributes;

@@ -22,6 +22,6 @@ namespace Belveza.Ftp4Elo.Configuration
         /// <summary>
         /// The logged-in ELOIXWrapper (Belveza.Runtime.Wrappers.ELOIndexServerBS).
         /// </summary>
-        public object IXWrapper { get; set; }
+        public Belveza.Runtime.Wrappers.ELOIndexServerBS.ELOIXWrapper IXWrapper { get; set; }
     }
 }
