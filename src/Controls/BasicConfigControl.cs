@@ -17,8 +17,6 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Net.Sockets;
 using DevExpress.XtraLayout;
-using CymevelTools;
-using Belveza.DebugBuddy.Loggers.UI;
 using Belveza.ECM.CMIS;
 using Belveza.ECM.PaperlessNGX;
 using Belveza.ECM.Security;

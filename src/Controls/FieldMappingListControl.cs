@@ -10,7 +10,6 @@ using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList;
 using Belveza.Ftp4Elo.Configuration.Client;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Memo;
 using Belveza.Parsers.Expressions;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls

@@ -13,7 +13,6 @@ using Belveza.Forms;
 using Belveza.Forms.Attributes;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
 using Belveza.Ftp4Elo.Configuration.UI.Forms.Msg;
-using Belveza.Net.Sftp;
 using Belveza.Parsers.Expressions;
 using Belveza.Parsers.Expressions.UI;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS;

@@ -12,7 +12,6 @@ using Belveza.Forms.ControlBuilder;
 using Belveza.Forms.Attributes;
 using Belveza.Security;
 using DevExpress.XtraBars;
-using Belveza.Runtime.Builder;
 using Belveza.Forms;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using IDataSourceControl = Belveza.Forms.Attributes.IDataSourceControl;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Belveza.Diagnostics;
 
 namespace Belveza.Ftp4Elo.Configuration
 {
@@ -20,7 +21,7 @@ namespace Belveza.Ftp4Elo.Configuration
         private static string m_powerShellModulePath = null;
         private static string m_hostName = null;
         private static string m_serviceName = null;
-        private static object m_statusMonitor = null;
+        private static ServiceStatusMonitor m_statusMonitor = null;
 
         /// <summary>
         /// The installation folder of the import service; by default the folder of the program.
@@ -135,16 +136,16 @@ namespace Belveza.Ftp4Elo.Configuration
 
         /// <summary>
         /// The monitor that polls the state of the shown services (set by the basic configuration
-        /// screen; a previous monitor that can be disposed is disposed when replaced).
+        /// screen; a previous monitor is disposed when replaced).
         /// </summary>
-        public static object StatusMonitor
+        public static ServiceStatusMonitor StatusMonitor
         {
             get { return m_statusMonitor; }
             set
             {
-                if (m_statusMonitor != null && !ReferenceEquals(m_statusMonitor, value) && m_statusMonitor is IDisposable disposable)
+                if (m_statusMonitor != null && !ReferenceEquals(m_statusMonitor, value))
                 {
-                    disposable.Dispose();
+                    m_statusMonitor.Dispose();
                 }
                 m_statusMonitor = value;
             }
