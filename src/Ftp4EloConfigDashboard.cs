@@ -12,7 +12,6 @@ using Belveza.Ftp4Elo.Configuration.SideBar;
 using Belveza.Ftp4Elo.Configuration.SideBar.UI;
 using Belveza.Ftp4Elo.Configuration.SideBar.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
-using Belveza.Middleware.SAP.Structures;
 using Belveza.Security.LicenseManagement;
 using System;
 using System.Collections;

@@ -19,14 +19,12 @@ using System.Net.Sockets;
 using DevExpress.XtraLayout;
 using Belveza.ECM.CMIS;
 using Belveza.ECM.PaperlessNGX;
-using Belveza.ECM.Security;
 using Belveza.Parsers.Expressions.UI;
 using Belveza.Parsers;
 using Belveza.Parsers.Expressions;
 using Belveza.Diagnostics;
 using Belveza.Forms;
 using Belveza.Forms.Wpf.IDE;
-using Belveza.Runtime.Wrappers.ExchangeWS;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 {

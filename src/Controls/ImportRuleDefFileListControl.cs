@@ -1,6 +1,5 @@
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Ftp4Elo.Configuration.UI.SearchActionHelpers;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS.Configuration;
 using System;

@@ -7,7 +7,6 @@ using Belveza.Ftp4Elo.Configuration.UI.Forms;
 using Belveza.ECM.PaperlessNGX;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS.Configuration;
-using Belveza.Ftp4Elo.Configuration.UI.Forms.FormListDesigners;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 {

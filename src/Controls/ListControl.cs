@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
 using Belveza.Forms;
-using Belveza.Ftp4Elo.Configuration.UI.Helpers;
 using System.Collections.Generic;
 using System;
 using System.Collections;

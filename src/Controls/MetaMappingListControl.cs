@@ -18,7 +18,6 @@ using Belveza.Parsers.Expressions.UI;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS.Configuration;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS.Objects;
-using Belveza.Runtime.Wrappers.ExchangeWS;
 using System;
 using System.Collections;
 using System.Collections.Generic;

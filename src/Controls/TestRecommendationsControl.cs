@@ -4,7 +4,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     using DevExpress.XtraEditors;
     using DevExpress.XtraGrid.Columns;
     using System.ComponentModel;
-    using Belveza.Ftp4Elo.ClientAPI.Core;
     using Belveza.Ftp4Elo.Configuration;
     using Belveza.Forms.Wpf.IDE;
     using Belveza.Forms;

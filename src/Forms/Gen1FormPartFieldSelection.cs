@@ -10,7 +10,6 @@ using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 using System.ComponentModel.Design;
-using Belveza.Middleware.SAP.Structures;
 using Belveza.Sharepoint;
 using Microsoft.SharePoint.Client;
 using Field = Microsoft.SharePoint.Client.Field;

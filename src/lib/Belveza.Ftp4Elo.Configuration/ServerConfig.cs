@@ -35,6 +35,8 @@ namespace Belveza.Ftp4Elo.Configuration
         private ImportDirCollection m_importDirs = new ImportDirCollection();
         private XMLMetaDocumentFormatRegistry m_formatRegistry = new XMLMetaDocumentFormatRegistry();
         private HttpServerSettings m_httpServer = new HttpServerSettings();
+        private FtpServerSettings m_ftpServer = new FtpServerSettings();
+        private SftpServerSettings m_sftpServer = new SftpServerSettings();
         private SyslogSettings m_syslog = new SyslogSettings();
         private ServerConfigCollection<LPRPortSettings> m_lprPorts = new ServerConfigCollection<LPRPortSettings>();
         private ServerConfigCollection<ServicePool> m_servicePools = new ServerConfigCollection<ServicePool>();
@@ -216,6 +218,7 @@ namespace Belveza.Ftp4Elo.Configuration
             Adopt(m_lprPorts);
             Adopt(m_servicePools);
             Adopt(m_monitoringConfig.Alerts);
+            Adopt(m_monitoringConfig.Sources);
             Adopt(m_backupTargets);
             Adopt(m_scheduledTasks);
             Adopt(m_syslog.Bindings);
@@ -227,6 +230,10 @@ namespace Belveza.Ftp4Elo.Configuration
 
             m_httpServer.PropertyChanged -= Section_PropertyChanged;
             m_httpServer.PropertyChanged += Section_PropertyChanged;
+            m_ftpServer.PropertyChanged -= Section_PropertyChanged;
+            m_ftpServer.PropertyChanged += Section_PropertyChanged;
+            m_sftpServer.PropertyChanged -= Section_PropertyChanged;
+            m_sftpServer.PropertyChanged += Section_PropertyChanged;
             m_syslog.PropertyChanged -= Section_PropertyChanged;
             m_syslog.PropertyChanged += Section_PropertyChanged;
             m_globalSettings.PropertyChanged -= Section_PropertyChanged;
@@ -377,6 +384,26 @@ namespace Belveza.Ftp4Elo.Configuration
             set
             {
                 m_httpServer = value ?? new HttpServerSettings();
+                AttachSections();
+            }
+        }
+
+        public FtpServerSettings FtpServer
+        {
+            get { return m_ftpServer; }
+            set
+            {
+                m_ftpServer = value ?? new FtpServerSettings();
+                AttachSections();
+            }
+        }
+
+        public SftpServerSettings SftpServer
+        {
+            get { return m_sftpServer; }
+            set
+            {
+                m_sftpServer = value ?? new SftpServerSettings();
                 AttachSections();
             }
         }
