@@ -5,12 +5,8 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Belveza.Diagnostics.Loggers.Log4j;
 using Belveza.Ftp4Elo.Configuration.HttpRemoteControl;
-using Belveza.Ftp4Elo.Configuration.Printer;
-using Belveza.Ftp4Elo.Configuration.RestApi;
 using Belveza.Ftp4Elo.Configuration.Security;
 using Belveza.Ftp4Elo.Configuration.SideBar;
-using Belveza.Ftp4Elo.Configuration.SideBar.UI;
-using Belveza.Ftp4Elo.Configuration.SideBar.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Security.LicenseManagement;
 using System;
@@ -598,12 +594,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
             try
             {
-                HttpWebResponse response = (HttpWebResponse)wr.GetResponse();
+                using (HttpWebResponse response = (HttpWebResponse)wr.GetResponse())
                 res = response.StatusCode;
             }
             catch (WebException ex)
             {
-                HttpWebResponse response = (HttpWebResponse)ex.Response;
+                using (HttpWebResponse response = (HttpWebResponse)ex.Response)
                 if (response != null) res = response.StatusCode;
             }
 
@@ -620,12 +616,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
             try
             {
-                HttpWebResponse response = (HttpWebResponse)wr.GetResponse();
+                using (HttpWebResponse response = (HttpWebResponse)wr.GetResponse())
                 res = response.StatusCode;
             }
             catch (WebException ex)
             {
-                HttpWebResponse response = (HttpWebResponse)ex.Response;
+                using (HttpWebResponse response = (HttpWebResponse)ex.Response)
                 if (response != null) res = response.StatusCode;
             }
 

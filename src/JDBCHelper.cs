@@ -165,21 +165,23 @@ namespace Belveza.Ftp4Elo.Configuration.UI
                         proc.StartInfo.RedirectStandardError = true;
                         proc.StartInfo.FileName = javaPath;
                         proc.StartInfo.WorkingDirectory = Path.GetDirectoryName(jdbcTestFile);
-                        proc.StartInfo.ArgumentList.Add("-cp");
-                        proc.StartInfo.ArgumentList.Add(string.Join(";", jarModules));
-                        proc.StartInfo.ArgumentList.Add("belvezajdbctester.Main");
-                        proc.StartInfo.ArgumentList.Add("--jdbcurl");
-                        proc.StartInfo.ArgumentList.Add(ds.JdbcUrl ?? string.Empty);
-                        proc.StartInfo.ArgumentList.Add("--jdbcuser");
-                        proc.StartInfo.ArgumentList.Add(ds.UserName ?? string.Empty);
-                        proc.StartInfo.ArgumentList.Add("--jdbcpass");
-                        proc.StartInfo.ArgumentList.Add(ds.Password ?? string.Empty);
-                        proc.StartInfo.ArgumentList.Add("--drivername");
-                        proc.StartInfo.ArgumentList.Add(ds.DriverName ?? string.Empty);
+                        // .NET Framework has no ArgumentList: the arguments are collected and quoted.
+                        var argumentList = new List<string>();
+                        argumentList.Add("-cp");
+                        argumentList.Add(string.Join(";", jarModules));
+                        argumentList.Add("belvezajdbctester.Main");
+                        argumentList.Add("--jdbcurl");
+                        argumentList.Add(ds.JdbcUrl ?? string.Empty);
+                        argumentList.Add("--jdbcuser");
+                        argumentList.Add(ds.UserName ?? string.Empty);
+                        argumentList.Add("--jdbcpass");
+                        argumentList.Add(ds.Password ?? string.Empty);
+                        argumentList.Add("--drivername");
+                        argumentList.Add(ds.DriverName ?? string.Empty);
                         if (!string.IsNullOrEmpty(ds.Database))
                         {
-                            proc.StartInfo.ArgumentList.Add("--database");
-                            proc.StartInfo.ArgumentList.Add(ds.Database);
+                            argumentList.Add("--database");
+                            argumentList.Add(ds.Database);
                         }
 
                         // Stdout is read only when a schema is wanted; a plain connection test
@@ -187,6 +189,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI
                         bool enableOutputRedirect = (tableNames != null && tableNames.Length > 0) | includeSqlTypes;
 
                         proc.StartInfo.RedirectStandardOutput = enableOutputRedirect;
+                        proc.StartInfo.Arguments = string.Join(" ", argumentList.Select(a => "\"" + a.Replace("\"", "\\\"") + "\""));
 
                         if (proc.Start())
                         {

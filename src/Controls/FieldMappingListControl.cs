@@ -8,7 +8,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraLayout;
 using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList;
-using Belveza.Ftp4Elo.Configuration.Client;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
 using Belveza.Parsers.Expressions;
 

@@ -4,7 +4,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraRichEdit;
-using Belveza.Ftp4Elo.Configuration.SpreadSheet;
 using Belveza.Forms.Attributes;
 using Belveza.Forms;
 

@@ -42,6 +42,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         protected string m_description = string.Empty;
 
         protected System.Type m_dataType = null;
+
+        /// <summary>
+        /// The type of the records the list creates and edits; the same as the data type given to
+        /// HookGridControl, for pages that set it on its own.
+        /// </summary>
+        protected System.Type _EditObjectType { get => m_dataType; set => m_dataType = value; }
         protected List<EditControlDescriptor> m_editControls = new List<EditControlDescriptor>();
         protected GridControl m_gridControl = null;
         protected Forms.FormRibbon.RibbonFormElements m_ribbonFormElements = Forms.FormRibbon.RibbonFormElements.None;
@@ -361,6 +367,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             return result;
         }
 
+        /// <summary>
+        /// The skin a list page hands to ConfigUI.ApplyTheme; none keeps the current one.
+        /// </summary>
+        public string ThemeName { get; set; }
+
         protected void HookGridControl(GridControl gc)
         {
             HookGridControl(gc, null, null);
@@ -370,7 +381,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         /// The dataType and its descriptor are recorded only when dataType is given. The
         /// parameterless overload just wires up events.
         /// </summary>
-        protected void HookGridControl(GridControl gc, System.Type dataType, System.Type editControlType)
+        protected void HookGridControl(GridControl gc, System.Type dataType, System.Type editControlType = null)
         {
             if(dataType != null)
             {

@@ -3,13 +3,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Columns;
-using Belveza.Ftp4Elo.Configuration.Batch;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Ftp4Elo.Configuration.Attributes;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 {
-    public class MapDataListControl : ListControl, IDataSourceControl
+    public partial class MapDataListControl : ListControl, IDataSourceControl
     {
         private DevExpress.XtraGrid.GridControl gcMetaMappings;
         private DevExpress.XtraGrid.Views.Grid.GridView gvMetaMappings;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Belveza.Ftp4Elo.Configuration.UI.Resource;
 using Belveza.Runtime;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls

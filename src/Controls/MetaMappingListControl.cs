@@ -12,7 +12,6 @@ using Belveza.ECM.PaperlessNGX;
 using Belveza.Forms;
 using Belveza.Forms.Attributes;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Ftp4Elo.Configuration.UI.Forms.Msg;
 using Belveza.Parsers.Expressions;
 using Belveza.Parsers.Expressions.UI;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS;

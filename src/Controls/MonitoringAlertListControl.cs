@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Ftp4Elo.Configuration.UI.Forms.Msg;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 {

@@ -298,9 +298,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         {
             // Each button is enabled only when a context control is set and reports support for
             // that action.
-            btnNew.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(Controls.ContextAction.New));
-            btnDelete.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(Controls.ContextAction.Delete));
-            btnEdit.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(Controls.ContextAction.Edit));
+            btnNew.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(UI.Controls.ContextAction.New));
+            btnDelete.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(UI.Controls.ContextAction.Delete));
+            btnEdit.Enabled = (ctxCtl != null && ctxCtl.SupportsAction(UI.Controls.ContextAction.Edit));
         }
 
         #region OnSave()
@@ -398,7 +398,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         private void btnEdit_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             if (m_activeContextControl != null)
-                m_activeContextControl.Execute(Controls.ContextAction.New);
+                m_activeContextControl.Execute(UI.Controls.ContextAction.Edit);
         }
         #endregion
 
@@ -411,7 +411,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         private void btnDelete_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             if (m_activeContextControl != null)
-                m_activeContextControl.Execute(Controls.ContextAction.Delete);
+                m_activeContextControl.Execute(UI.Controls.ContextAction.Delete);
         }
         #endregion
 

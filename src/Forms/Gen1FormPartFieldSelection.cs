@@ -5,7 +5,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using Belveza.Forms.Attributes;
 using DevExpress.XtraLayout;
-using Belveza.Ftp4Elo.Configuration.ListWebServiceAccessorAPI;
 using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
@@ -15,8 +14,6 @@ using Microsoft.SharePoint.Client;
 using Field = Microsoft.SharePoint.Client.Field;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraEditors.Repository;
-using Belveza.Ftp4Elo.Configuration.ListWebServiceAccessorAPI.Base;
-using Belveza.Ftp4Elo.Configuration.SAPDMS_API;
 using Belveza.ECM.PaperlessNGX;
 using Belveza.ECM.PaperlessNGX.API.Model;
 

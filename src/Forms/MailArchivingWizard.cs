@@ -16,8 +16,6 @@ using Belveza.Ftp4Elo.Configuration.Security;
 using Belveza.Ftp4Elo.Configuration.Serialization.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
-using Belveza.Ftp4Elo.Configuration.UI.Controls.DataBinding;
-using Belveza.Ftp4Elo.Configuration.UI.Controls.ImportRuleListControl;
 using ELO=Belveza.Ftp4Elo.Configuration;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Forms

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
-using Belveza.Ftp4Elo.Configuration.UI.Utils;
 using Belveza.Parsers.Expressions;
 using Belveza.Parsers.Expressions.UI;
 
