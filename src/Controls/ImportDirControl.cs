@@ -29,6 +29,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         private static readonly Dictionary<Type, Type> m_actionEditors = new Dictionary<Type, Type>()
         {
             { typeof(DataPollerAction),       typeof(DataPollerActionControl) },
+            { typeof(ExchangeDownloadAction), typeof(ExchangeDownloadActionControl) },
             { typeof(GenericAction),          typeof(GenericActionControl) },
             { typeof(LdapImportAction),       typeof(LdapImportActionControl) },
             { typeof(MigrationExportAction),  typeof(MigrationExportActionControl) },
@@ -39,6 +40,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             { typeof(SleepAction),            typeof(SleepActionControl) },
             { typeof(UnzipAction),            typeof(UnzipActionControl) },
             { typeof(XMLExportAction),        typeof(XMLExportActionControl) },
+            { typeof(XMLImportAction),        typeof(XMLImportActionControl) },
         };
 
         private ImportDir m_importDir = null;

@@ -13,7 +13,6 @@ using Belveza.Runtime.Wrappers.ELOIndexServerBS;
 using Belveza.Runtime.Wrappers.ELOIndexServerBS.Configuration;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.Security;
-using Belveza.Ftp4Elo.Configuration.Serialization.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
 using ELO=Belveza.Ftp4Elo.Configuration;

@@ -56,6 +56,7 @@ namespace Belveza.Ftp4Elo.Configuration
         private SimulationPropertyBagCollection m_simulationPropertyBags = new SimulationPropertyBagCollection();
         private ActionDefinitionButtonCollection m_actionDefinitionButtons = new ActionDefinitionButtonCollection();
         private DataServiceSettings m_dataServiceSettings = new DataServiceSettings();
+        private CSVDataImportSettings m_csvDataImportSettings = new CSVDataImportSettings();
 
         #endregion
 
@@ -343,6 +344,12 @@ namespace Belveza.Ftp4Elo.Configuration
         {
             get { return m_dataServiceSettings; }
             set { m_dataServiceSettings = value ?? new DataServiceSettings(); }
+        }
+
+        public CSVDataImportSettings CSVDataImportSettings
+        {
+            get { return m_csvDataImportSettings; }
+            set { m_csvDataImportSettings = value ?? new CSVDataImportSettings(); }
         }
 
         #endregion
