@@ -1,7 +1,10 @@
+using Belveza.Ftp4Elo.Configuration.UI.Forms;
+
 namespace Belveza.Ftp4Elo.Configuration.UI
 {
     /// <summary>
-    /// The start. The main window joins it when it comes into the build.
+    /// The start: [configuration folder] [/noelo]. Without a folder the program's own config
+    /// folder is used; a folder without server.xml starts an empty configuration.
     /// </summary>
     internal static class Program
     {
@@ -9,6 +12,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI
         private static void Main(string[] args)
         {
             EloClientAvailability.DisabledByCommandLine = Array.Exists(args, arg => string.Equals(arg, "/noelo", StringComparison.OrdinalIgnoreCase));
+            string configPath = Array.Find(args, arg => !string.Equals(arg, "/noelo", StringComparison.OrdinalIgnoreCase));
+            if (configPath != null)
+                Ftp4EloConfigDashboard.ConfigPath = System.IO.Path.GetFullPath(configPath);
+
+            Application.EnableVisualStyles();
+            Ftp4EloConfigDashboard.Init();
+            Application.Run(new FormMain(ServerConfig.GetInstance()));
         }
     }
 }
