@@ -71,6 +71,23 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         [Fact]
+        public void EloRepositoryEditorWritesTheIndexServerUrl()
+        {
+            var repository = new Repository();
+            Edit(new RepositoryControl(), repository, "Url", "http://localhost:9090/ix-main/ix");
+            Assert.Equal("http://localhost:9090/ix-main/ix", repository.EndPointURL);
+        }
+
+        [Fact]
+        public void SimulationTabAddsAPropertyBagToTheRule()
+        {
+            var rule = new ImportRule();
+            var page = new SimulationPropertyBagListControl { DataSource = rule };
+            AllControls(page).OfType<SimpleButton>().Single(b => b.Text == "Add property bag").PerformClick();
+            Assert.Single(rule.SimulationPropertyBags);
+        }
+
+        [Fact]
         public void LdapServerEditorOffersTheStoredCredentialsAndWritesTheServer()
         {
             using (var folder = new TestFolder())
