@@ -17,12 +17,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ImportJobsPageTests
     {
-        private static void WhileModal(Form owner, System.Action<Form> user, System.Action run)
+        private static void WhileModal(System.Action<Form> user, System.Action run)
         {
+            var before = Application.OpenForms.Cast<Form>().ToList();
             var timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != owner && f.Visible).ToList())
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f.Visible).ToList())
                 {
                     timer.Stop();
                     user(open);
@@ -58,7 +59,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             form.Show();
             page.DataSource = config;
 
-            WhileModal(form, dialog =>
+            WhileModal(dialog =>
             {
                 ((ImportDir)((FormDataDialog)dialog).DataSource).Alias = "inbox";
                 Click(dialog, "Save & Close");
@@ -67,14 +68,14 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
             var view = (ColumnView)page.Controls.OfType<GridControl>().Single().MainView;
             view.FocusedRowHandle = 0;
-            WhileModal(form, dialog =>
+            WhileModal(dialog =>
             {
                 ((ImportDir)((FormDataDialog)dialog).DataSource).Path = "/data/inbox";
                 Click(dialog, "Save & Close");
             }, () => page.Execute(ContextAction.Edit));
             Assert.Equal("/data/inbox", Assert.Single(config.ImportDirs).Path);
 
-            WhileModal(form, question => Click(question, "Yes"), () => page.Execute(ContextAction.Delete));
+            WhileModal(question => Click(question, "Yes"), () => page.Execute(ContextAction.Delete));
             Assert.Empty(config.ImportDirs);
             form.Close();
         }
