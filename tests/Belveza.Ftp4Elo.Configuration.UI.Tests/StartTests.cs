@@ -60,6 +60,51 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             }
         }
 
+        private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes)
+        {
+            foreach (var node in nodes)
+            {
+                yield return node;
+                foreach (var child in AllNodes(node.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()))
+                    yield return child;
+            }
+        }
+
+        [Fact]
+        public void EveryTreeNodeShowsItsPage()
+        {
+            string oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
+            using (var folder = new TestFolder())
+            {
+                try
+                {
+                    Ftp4EloConfigDashboard.ConfigPath = folder.Path;
+                    Ftp4EloConfigDashboard.Init();
+                    using (var main = new FormMain(ServerConfig.GetInstance()))
+                    {
+                        main.Show();
+                        var tree = AllControls(main).OfType<TreeList>().Single();
+                        var container = (Panel)AllControls(main).Single(c => c is Panel && c.Dock == DockStyle.Fill && c.Parent == main);
+                        var shown = new List<string>();
+                        var pages = new HashSet<Control>();
+                        foreach (var node in AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()).ToList())
+                        {
+                            tree.FocusedNode = node;
+                            Application.DoEvents();
+                            if (container.Controls.Count == 1 && pages.Add(container.Controls[0]))
+                                shown.Add(node.GetDisplayText(0));
+                        }
+                        // "Security" only groups its lists.
+                        Assert.Equal(AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()).Select(n => n.GetDisplayText(0)).Where(n => n != "Security"), shown.Where(n => n != "Security"));
+                    }
+                }
+                finally
+                {
+                    Ftp4EloConfigDashboard.ConfigPath = oldConfigPath;
+                }
+            }
+        }
+
         [Fact]
         public void RunJobAnswersTheServicesStatusForAKnownAndAnUnknownJob()
         {
