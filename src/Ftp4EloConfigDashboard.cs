@@ -410,7 +410,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
         public Control GetJsonControl(JsonConfigReference configReference, string txt = null)
         {
-            var className = configReference.PropertyName;
+            // Two files may hold lists of the same name (Profiles), so the file's type is part of the key.
+            var className = configReference.ConfigFileTypeName + "." + configReference.PropertyName;
             Control res = null;
 
 

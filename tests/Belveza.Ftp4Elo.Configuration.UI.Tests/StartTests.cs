@@ -2,12 +2,16 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using Ftp4EloHttpService;
 using Xunit;
 
@@ -28,30 +32,53 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private static IEnumerable<ToolStripItem> Items(Control parent) =>
             AllControls(parent).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>());
 
+        /// <summary>
+        /// What the start does, in a fresh process: the folder's server.xml and JSON store are read
+        /// anew (the statics of an earlier start in this test process are dropped).
+        /// </summary>
+        private static FormMain Start(string folder)
+        {
+            Ftp4EloConfigDashboard.ConfigPath = folder;
+            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ((System.Collections.IDictionary)typeof(Ftp4EloConfigDashboard).GetField("m_jsonListControls", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Ftp4EloConfigDashboard.Init();
+            var main = new FormMain(ServerConfig.GetInstance());
+            main.Show();
+            return main;
+        }
+
+        private static TreeListNode Node(FormMain main, string caption) =>
+            AllNodes(AllControls(main).OfType<TreeList>().Single().Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == caption);
+
         [Fact]
-        public void MainWindowShowsTheTreeAndTheBasicPageAndSaveWritesTheConfiguration()
+        public void SaveWritesTheConfigurationAndANewStartShowsIt()
         {
             string oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
             using (var folder = new TestFolder())
             {
                 try
                 {
-                    Ftp4EloConfigDashboard.ConfigPath = folder.Path;
-                    Ftp4EloConfigDashboard.Init();
-                    var config = ServerConfig.GetInstance();
-                    using (var main = new FormMain(config))
+                    using (var main = Start(folder.Path))
                     {
-                        main.Show();
-                        var root = AllControls(main).OfType<TreeList>().Single().Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().First();
-                        var pages = root.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(n => n.GetDisplayText(0)).ToList();
-                        Assert.Contains("Repositories", pages);
-                        Assert.Contains("Import jobs", pages);
+                        Assert.Contains(Node(main, "Configuration").Nodes.Cast<TreeListNode>(), n => n.GetDisplayText(0) == "Repositories");
                         Assert.Contains(AllControls(main), c => c is BasicConfigControl && c.Visible);
 
-                        config.HttpServer.Port = 8181;
+                        ServerConfig.GetInstance().HttpServer.Port = 8181;
+                        Ftp4EloConfigDashboard.ConfigStore.Query<SysEnvironment>().Parameters.Add(new SysEnvironmentParameter { Name = "STAGE", Value = "test" });
                         Items(main).First(i => i.Text.Replace("&&", "&") == "Save & Close").PerformClick();
                     }
                     Assert.Equal(8181, ServerConfig.Load(folder.File("server.xml")).HttpServer.Port);
+
+                    using (var main = Start(folder.Path))
+                    {
+                        var tree = AllControls(main).OfType<TreeList>().Single();
+                        tree.FocusedNode = Node(main, "Web server");
+                        Assert.Contains(AllControls(main), c => c is HttpServerControl && AllControls(c).Any(e => e.Visible && e.Text == "8181"));
+                        tree.FocusedNode = Node(main, "Environment");
+                        var environment = (ColumnView)AllControls(main).OfType<SysEnvironmentControl>().Single().Controls.OfType<GridControl>().Single().MainView;
+                        Assert.Equal("STAGE", environment.GetRowCellValue(0, "Name"));
+                    }
                 }
                 finally
                 {
@@ -60,46 +87,50 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             }
         }
 
-        private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes)
+        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
         {
             foreach (var node in nodes)
             {
                 yield return node;
-                foreach (var child in AllNodes(node.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()))
+                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
                     yield return child;
             }
         }
 
         [Fact]
-        public void EveryTreeNodeShowsItsPage()
+        public void EveryTreeNodeShowsItsPageWithTheLicensedFeatures()
         {
             string oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
+            var oldFeatures = Ftp4EloConfigDashboard.EnabledFeatures;
             using (var folder = new TestFolder())
             {
                 try
                 {
-                    Ftp4EloConfigDashboard.ConfigPath = folder.Path;
-                    Ftp4EloConfigDashboard.Init();
-                    using (var main = new FormMain(ServerConfig.GetInstance()))
+                    Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
+                    using (var main = Start(folder.Path))
                     {
-                        main.Show();
                         var tree = AllControls(main).OfType<TreeList>().Single();
                         var container = (Panel)AllControls(main).Single(c => c is Panel && c.Dock == DockStyle.Fill && c.Parent == main);
+                        var nodes = AllNodes(tree.Nodes.Cast<TreeListNode>()).Select(n => n.GetDisplayText(0)).ToList();
+                        Assert.Contains("Printer emulation", nodes);
+                        Assert.Contains("Scheduled tasks", nodes);
                         var shown = new List<string>();
                         var pages = new HashSet<Control>();
-                        foreach (var node in AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()).ToList())
+                        foreach (var node in AllNodes(tree.Nodes.Cast<TreeListNode>()).ToList())
                         {
                             tree.FocusedNode = node;
                             Application.DoEvents();
                             if (container.Controls.Count == 1 && pages.Add(container.Controls[0]))
                                 shown.Add(node.GetDisplayText(0));
                         }
-                        // "Security" only groups its lists.
-                        Assert.Equal(AllNodes(tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()).Select(n => n.GetDisplayText(0)).Where(n => n != "Security"), shown.Where(n => n != "Security"));
+                        // These only group their lists.
+                        var groups = new[] { "Security", "Monitoring", "Side-Bar" };
+                        Assert.Equal(nodes.Except(groups), shown.Except(groups));
                     }
                 }
                 finally
                 {
+                    Ftp4EloConfigDashboard.EnabledFeatures = oldFeatures;
                     Ftp4EloConfigDashboard.ConfigPath = oldConfigPath;
                 }
             }
