@@ -36,6 +36,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             { typeof(MigrationImportAction),  typeof(MigrationImportActionControl) },
             { typeof(PDFAnalyzerAction),      typeof(PDFAnalyzerActionControl) },
             { typeof(PS2PDFAction),           typeof(PS2PDFActionControl) },
+            { typeof(ServiceControlAction),   typeof(ServiceControlActionControl) },
             { typeof(SharePointSyncAction),   typeof(SharePointSyncActionControl) },
             { typeof(SleepAction),            typeof(SleepActionControl) },
             { typeof(UnzipAction),            typeof(UnzipActionControl) },

@@ -5,7 +5,7 @@ using Belveza.Ftp4Elo.Configuration.UI.Forms;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Controls.Actions
 {
-	public class ServiceControlActionControl : XtraUserControl
+	public class ServiceControlActionControl : XtraUserControl, IDataSourceControl
 	{
 		private SimpleButton cmdBrowse;
 		private PanelControl panelControl1;
@@ -36,6 +36,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls.Actions
 			// Runs after InitializeComponent, so the designed 315x122 size becomes the floor and
 			// the stacked panels cannot be squeezed.
 			this.MinimumSize = Size;
+		}
+
+		public object DataSource
+		{
+			get { return serviceControlActionBindingSource.DataSource; }
+			set { serviceControlActionBindingSource.DataSource = value; }
 		}
 
 		private void cmdBrowse_Click(object sender, EventArgs e)
