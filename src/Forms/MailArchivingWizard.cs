@@ -227,8 +227,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             panelControlSetup.Controls.Add(m_lblCredential);
             panelControlSetup.Controls.Add(m_leClientSecret);
             // The checkbox is moved below the repository, mask and credential rows added above,
-            // away from its designer position.
+            // away from its designer position; the generated job and rule names move below it.
             chkAzureCredential.Location = new System.Drawing.Point(48, 320);
+            foreach (Control label in new Control[] { lblGeneratedImportJob, lblGeneratedImportJobValue, lblGeneratedExportJob, lblGeneratedExportJobValue, lblGeneratedImportRule, lblGeneratedImportRuleValue, lblGeneratedExportRule, lblGeneratedExportRuleValue })
+                label.Top += 100;
         }
 
 		private void InitializeRuleEditors()
@@ -588,7 +590,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 			if (rule == null)
 				return;
 
-			rule.DocType = "EMail";
+			rule.DocType = "E-Mail";
 			rule.EloFormName = "E-Mail";
 			rule.AutoMapMetaFields = false;
 			rule.AutoMapMapFields = false;
