@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Belveza.Ftp4Elo.Configuration;
+using Belveza.Ftp4Elo.Configuration.UI;
+using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Xunit;
+
+namespace Belveza.Ftp4Elo.Configuration.UI.Tests
+{
+    /// <summary>
+    /// The two wizards of the Import jobs page's New menu, started from a fresh start and played
+    /// page by page; the jobs they make land in the configuration.
+    /// </summary>
+    public class WizardTests
+    {
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
+        {
+            foreach (var node in nodes)
+            {
+                yield return node;
+                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
+        /// A fresh start on the folder (as StartTests does), showing the Import jobs page.
+        /// </summary>
+        private static ImportDirListControl StartOnImportJobs(string folder, out FormMain main)
+        {
+            Ftp4EloConfigDashboard.ConfigPath = folder;
+            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ((System.Collections.IDictionary)typeof(Ftp4EloConfigDashboard).GetField("m_jsonListControls", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Ftp4EloConfigDashboard.Init();
+            main = new FormMain(ServerConfig.GetInstance());
+            main.Show();
+            var tree = AllControls(main).OfType<TreeList>().Single();
+            tree.FocusedNode = AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == "Import jobs");
+            return AllControls(main).OfType<ImportDirListControl>().Single(c => c.Visible);
+        }
+
+        /// <summary>
+        /// The page's context menu (right click on the job list), where New offers the wizards.
+        /// </summary>
+        private static ToolStrip Menu(Controls.ListControl page) =>
+            (ToolStrip)typeof(Controls.ListControl).GetField("popupMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+
+        /// <summary>
+        /// Presses the wizard's Next or Finish button.
+        /// </summary>
+        private static void Press(Form wizard, string text) =>
+            AllControls(wizard).OfType<Button>().Single(b => b.Text == text).PerformClick();
+
+        private static List<T> Editors<T>(Form wizard) where T : Control =>
+            AllControls(wizard).OfType<T>().Where(c => c.Visible).ToList();
+
+        /// <summary>
+        /// The text of a message box shown while the step runs, after the user has closed it.
+        /// </summary>
+        private static string MessageOf(System.Action step)
+        {
+            string text = null;
+            UserPlay.WhileModal(box =>
+            {
+                text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box) ?? box.Text;
+                UserPlay.Click(box, "OK");
+            }, step);
+            return text;
+        }
+
+        [Fact]
+        public void FileImportWizardAddsAJobWithItsXmlImportActionForTheFolder()
+        {
+            string oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
+            using (var folder = new TestFolder())
+            {
+                try
+                {
+                    string inbox = Directory.CreateDirectory(folder.File("scans")).FullName;
+                    var page = StartOnImportJobs(folder.Path, out FormMain main);
+                    string refused = null;
+                    UserPlay.WhileModal(wizard =>
+                    {
+                        var setup = Editors<TextEdit>(wizard);
+                        setup[1].EditValue = "";
+                        refused = MessageOf(() => Press(wizard, "Next >"));
+                        setup[0].EditValue = "scans";
+                        setup[1].EditValue = inbox;
+                        UserPlay.Check(wizard, "Files + XML (internal)");
+                        Press(wizard, "Next >");
+                        Press(wizard, "Next >");
+                        Press(wizard, "Finish");
+                    }, () => UserPlay.ClickMenu(Menu(page), "New job with the file import wizard..."));
+                    main.Close();
+
+                    Assert.Equal("Please specify an import path.", refused);
+                    var job = Assert.Single(ServerConfig.GetInstance().ImportDirs);
+                    Assert.Equal("scans", job.Alias);
+                    Assert.Equal(inbox, job.Path);
+                    var import = Assert.IsType<XMLImportAction>(Assert.Single(job.Actions.Cast<Configuration.Action>()));
+                    Assert.Equal(inbox, import.ImportDir);
+                    Assert.Equal("importrules-scans.xml", import.ImportRulesFile);
+                }
+                finally
+                {
+                    Ftp4EloConfigDashboard.ConfigPath = oldConfigPath;
+                }
+            }
+        }
+
+        [Fact]
+        public void MailArchivingWizardAddsTheExportAndImportJobsAndWritesTheRulesWithTheMaskFromElo()
+        {
+            string oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
+            using (var folder = new TestFolder())
+            {
+                try
+                {
+                    string repository = folder.File("repository.json");
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-repository.json"), repository);
+                    var server = ServerConfig.Load(folder.File("server.xml"));
+                    server.Repositories.Add(new Repository { Id = Guid.NewGuid(), AliasName = "Archive", EndPointURL = repository, UserName = "Administrator", Password = "elo", Enabled = true });
+                    server.Save();
+
+                    var page = StartOnImportJobs(folder.Path, out FormMain main);
+                    List<string> masks = null;
+                    UserPlay.WhileModal(wizard =>
+                    {
+                        Editors<TextEdit>(wizard).Single(e => e.DataBindings.Count > 0 && e.DataBindings[0].BindingMemberInfo.BindingField == "BaseName").EditValue = "mailbox";
+                        UserPlay.Check(wizard, "DownloadAndExportJob");
+                        // The mask list opens with the masks of the repository's index server.
+                        var mask = Editors<ComboBoxEdit>(wizard).Last();
+                        mask.ShowPopup();
+                        var list = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<ListBox>()).Single();
+                        masks = list.Items.Cast<object>().Select(i => i.ToString()).ToList();
+                        list.SelectedItem = "Invoice";
+                        typeof(PopupBaseEdit).GetMethod("ClosePopup", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(mask, new object[] { true });
+                        for (int i = 0; i < 4; i++)
+                            Press(wizard, "Next >");
+                        Press(wizard, "Finish");
+                    }, () => UserPlay.ClickMenu(Menu(page), "New job with the mail archiving wizard..."));
+                    main.Close();
+
+                    // The repository's masks and the wizard's default "E-Mail", once.
+                    Assert.Equal(new[] { "Basic entry", "E-Mail", "Folder", "Invoice" }, masks.OrderBy(m => m, StringComparer.Ordinal));
+                    var jobs = ServerConfig.GetInstance().ImportDirs;
+                    Assert.Equal(new[] { "mailbox_export", "mailbox_import" }, jobs.Select(j => j.Alias));
+                    Assert.IsType<ExchangeDownloadAction>(Assert.Single(jobs[0].Actions.Cast<Configuration.Action>()));
+                    var import = Assert.IsType<XMLImportAction>(Assert.Single(jobs[1].Actions.Cast<Configuration.Action>()));
+                    Assert.Equal("importrules-mailbox-mail-import.xml", import.ImportRulesFile);
+                    var rule = Assert.Single(ImportRulesDefFile.FromFile(folder.File(import.ImportRulesFile)).ImportRules);
+                    Assert.Equal("mailbox_import", rule.DisplayName);
+                    Assert.Equal("Invoice", rule.DocType);
+                }
+                finally
+                {
+                    Ftp4EloConfigDashboard.ConfigPath = oldConfigPath;
+                }
+            }
+        }
+    }
+}
