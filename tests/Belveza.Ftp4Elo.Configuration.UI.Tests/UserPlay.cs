@@ -1,10 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     /// <summary>
-    /// Plays the user in modal dialogs: a WinForms timer acts in the dialog that a step opens.
+    /// Plays the user in the modal dialogs that a step opens: a WinForms timer acts in each
+    /// dialog while the step waits for it.
     /// </summary>
     internal static class UserPlay
     {
@@ -23,6 +26,71 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             timer.Start();
             run();
             timer.Stop();
+        }
+
+        public static void Click(Control parent, string text)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is ToolStrip strip)
+                    strip.Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Text?.Replace("&&", "&") == text)?.PerformClick();
+                else if (child is IButtonControl button && child.Text.Replace("&", "") == text)
+                    button.PerformClick();
+                Click(child, text);
+            }
+        }
+
+        /// <summary>
+        /// Like WhileModal for a step that opens one dialog after another: each new dialog gets
+        /// the next user.
+        /// </summary>
+        public static void WhileModals(System.Action run, params System.Action<Form>[] users)
+        {
+            var handled = Application.OpenForms.Cast<Form>().ToList();
+            var next = new Queue<System.Action<Form>>(users);
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !handled.Contains(f) && f.Visible);
+                if (open == null)
+                    return;
+                handled.Add(open);
+                if (next.Count == 1)
+                    timer.Stop();
+                next.Dequeue()(open);
+            };
+            timer.Start();
+            run();
+            timer.Stop();
+        }
+
+        /// <summary>
+        /// Checks the radio button with the text.
+        /// </summary>
+        public static void Check(Control parent, string text)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is RadioButton radio && radio.Text == text)
+                    radio.Checked = true;
+                Check(child, text);
+            }
+        }
+
+        /// <summary>
+        /// Clicks the menu item found along the captions, as the user opens the sub menus.
+        /// </summary>
+        public static void ClickMenu(ToolStrip menu, params string[] path)
+        {
+            ToolStripItemCollection items = menu.Items;
+            ToolStripItem item = null;
+            foreach (string text in path)
+            {
+                item = items.Cast<ToolStripItem>().First(i => i.Text.Replace("&&", "&") == text);
+                if (item is ToolStripDropDownItem dropDown)
+                    items = dropDown.DropDownItems;
+            }
+            item.PerformClick();
         }
 
         /// <summary>
@@ -48,22 +116,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// <summary>
         /// Picks an entry of a list page's context menu (the grid's right-click menu).
         /// </summary>
-        public static void MenuItem(Controls.ListControl list, string text)
-        {
-            var menu = (ContextMenuStrip)typeof(Controls.ListControl).GetField("popupMenu1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
-            menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
-        }
-
-        public static void Click(Control parent, string text)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is ToolStrip strip)
-                    strip.Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Text.Replace("&&", "&") == text)?.PerformClick();
-                else if (child is IButtonControl button && child.Text.Replace("&", "") == text)
-                    button.PerformClick();
-                Click(child, text);
-            }
-        }
+        public static void MenuItem(Controls.ListControl list, string text) =>
+            ClickMenu((ContextMenuStrip)typeof(Controls.ListControl).GetField("popupMenu1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list), text);
     }
 }
