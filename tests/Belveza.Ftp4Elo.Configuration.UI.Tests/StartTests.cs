@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI;
@@ -32,22 +31,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private static IEnumerable<ToolStripItem> Items(Control parent) =>
             AllControls(parent).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>());
 
-        /// <summary>
-        /// What the start does, in a fresh process: the folder's server.xml and JSON store are read
-        /// anew (the statics of an earlier start in this test process are dropped).
-        /// </summary>
-        private static FormMain Start(string folder)
-        {
-            Ftp4EloConfigDashboard.ConfigPath = folder;
-            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            ((System.Collections.IDictionary)typeof(Ftp4EloConfigDashboard).GetField("m_jsonListControls", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-            Ftp4EloConfigDashboard.Init();
-            var main = new FormMain(ServerConfig.GetInstance());
-            main.Show();
-            return main;
-        }
-
         private static TreeListNode Node(FormMain main, string caption) =>
             AllNodes(AllControls(main).OfType<TreeList>().Single().Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == caption);
 
@@ -59,7 +42,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             {
                 try
                 {
-                    using (var main = Start(folder.Path))
+                    using (var main = ProgramStart.Start(folder.Path))
                     {
                         Assert.Contains(Node(main, "Configuration").Nodes.Cast<TreeListNode>(), n => n.GetDisplayText(0) == "Repositories");
                         Assert.Contains(AllControls(main), c => c is BasicConfigControl && c.Visible);
@@ -70,7 +53,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     }
                     Assert.Equal(8181, ServerConfig.Load(folder.File("server.xml")).HttpServer.Port);
 
-                    using (var main = Start(folder.Path))
+                    using (var main = ProgramStart.Start(folder.Path))
                     {
                         var tree = AllControls(main).OfType<TreeList>().Single();
                         tree.FocusedNode = Node(main, "Web server");
@@ -107,7 +90,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 try
                 {
                     Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
-                    using (var main = Start(folder.Path))
+                    using (var main = ProgramStart.Start(folder.Path))
                     {
                         var tree = AllControls(main).OfType<TreeList>().Single();
                         var container = (Panel)AllControls(main).Single(c => c is Panel && c.Dock == DockStyle.Fill && c.Parent == main);
