@@ -42,17 +42,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         /// <summary>
-        /// A fresh start on the folder (as StartTests does), showing the Import jobs page.
+        /// A fresh start on the folder, showing the Import jobs page.
         /// </summary>
         private static ImportDirListControl StartOnImportJobs(string folder, out FormMain main)
         {
-            Ftp4EloConfigDashboard.ConfigPath = folder;
-            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            ((System.Collections.IDictionary)typeof(Ftp4EloConfigDashboard).GetField("m_jsonListControls", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-            Ftp4EloConfigDashboard.Init();
-            main = new FormMain(ServerConfig.GetInstance());
-            main.Show();
+            main = ProgramStart.Start(folder);
             var tree = AllControls(main).OfType<TreeList>().Single();
             tree.FocusedNode = AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == "Import jobs");
             return AllControls(main).OfType<ImportDirListControl>().Single(c => c.Visible);
