@@ -4,7 +4,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 {
     /// <summary>
     /// The main window: the ribbon, the navigation tree and the page container, run by the
-    /// dashboard. Save writes the server configuration and the JSON config files; Cancel closes.
+    /// dashboard. Save & Close writes the server configuration and the JSON config files and
+    /// closes the window; Cancel closes it.
     /// </summary>
     public class FormMain : FormRibbon
     {
@@ -39,6 +40,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         {
             m_config.Save();
             Ftp4EloConfigDashboard.ConfigStore.Save();
+            Close();
             return true;
         }
     }
