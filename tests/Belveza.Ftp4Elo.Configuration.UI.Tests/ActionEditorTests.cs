@@ -26,7 +26,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             }
         }
 
-        private static void Edit(Control page, object record, string property, object value)
+        internal static void Edit(Control page, object record, string property, object value)
         {
             ((IDataSourceControl)page).DataSource = record;
             var form = new Form();

@@ -16,13 +16,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class SharePointTests
     {
-        private const string Site = "{\"applications\":[{\"tenantId\":\"t1\",\"clientId\":\"app1\",\"clientSecret\":\"s3cret\"}],"
+        internal const string Site = "{\"applications\":[{\"tenantId\":\"t1\",\"clientId\":\"app1\",\"clientSecret\":\"s3cret\"}],"
             + "\"sites\":[{\"id\":\"localhost,1,2\",\"name\":\"Docs\",\"displayName\":\"Documents\",\"webUrl\":\"http://localhost/sites/Docs\",\"lists\":["
             + "{\"id\":\"11111111-1111-1111-1111-111111111111\",\"name\":\"Shared\",\"displayName\":\"Shared Documents\",\"webUrl\":\"http://localhost/sites/Docs/Shared\",\"list\":{\"template\":\"documentLibrary\",\"hidden\":false},"
             + "\"columns\":[{\"id\":\"22222222-2222-2222-2222-222222222222\",\"name\":\"Title\",\"displayName\":\"Title\",\"hidden\":false,\"readOnly\":false,\"text\":{}}]},"
             + "{\"id\":\"44444444-4444-4444-4444-444444444444\",\"name\":\"Tasks\",\"displayName\":\"Tasks\",\"list\":{\"template\":\"genericList\",\"hidden\":false},\"columns\":[]}]}]}";
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
