@@ -340,7 +340,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI
         {
             ServerConfig config = (ServerConfig)Ftp4EloConfigDashboard.GetInstance().DataSource;
             string configdir = Path.GetDirectoryName(config.FileName);
-            string importrulefile = ruleAction.ImportRulesFile;
+            string importrulefile = ruleAction.ImportRulesFile ?? string.Empty;
             if (!Path.IsPathRooted(importrulefile))
                 importrulefile = Path.Combine(configdir, importrulefile);
             using (OpenFileDialog ofd = new OpenFileDialog())

@@ -16,7 +16,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ActionEditorTests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
+        internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {
@@ -26,9 +26,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             }
         }
 
-        private static void Edit(Control page, object record, string property, object value)
+        internal static void Edit(Control page, object record, string property, object value)
         {
-            ((IDataSourceControl)page).DataSource = record;
+            ((Belveza.Forms.Attributes.IDataSourceControl)page).DataSource = record;
             var form = new Form();
             form.Controls.Add(page);
             form.Show();

@@ -36,7 +36,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// What the start does, in a fresh process: the folder's server.xml and JSON store are read
         /// anew (the statics of an earlier start in this test process are dropped).
         /// </summary>
-        private static FormMain Start(string folder)
+        internal static FormMain Start(string folder)
         {
             Ftp4EloConfigDashboard.ConfigPath = folder;
             typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -107,7 +107,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls.Actions
                 // The button handlers act only when a DataPollerAction is bound; with any other
                 // data source or none, a click does nothing.
                 if (m_bindingSource.DataSource is DataPollerAction action)
+                {
                     action.SelectImportRules();
+                    // Mono's binding does not re-read a property the action announces as changed.
+                    m_bindingSource.ResetBindings(false);
+                }
             };
             AddEditor(importGroup, "Import rule file", rules, nameof(DataPollerAction.ImportRulesFile));
             var editRules = new SimpleButton { Text = "Edit import rules..." };
