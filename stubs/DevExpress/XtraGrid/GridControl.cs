@@ -315,6 +315,8 @@ namespace DevExpress.XtraGrid
             base.OnHandleCreated(e);
             if (Controls.Count == 0 && !IsInitializingCore)
                 UpdateViewLayout();
+            if (m_mainView is ColumnView view && view.Columns.Count == 0 && m_dataSource != null && !IsInitializingCore)
+                BindViews();
         }
 
         protected override void OnLeave(EventArgs e)
