@@ -144,8 +144,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI
                 if (string.IsNullOrEmpty(javaPath)) throw new System.Exception("Cannot find JAVA installation on system");
 
                 // Goes two directory levels up from the found executable and uses javaw.exe there,
-                // which assumes a layout such as bin\server\jvm.dll.
-                if (!string.IsNullOrEmpty(javaPath)) javaPath = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(javaPath)), "javaw.exe");
+                // which assumes a layout such as bin\server\jvm.dll; elsewhere (lib/server/libjvm.so)
+                // the java executable of the runtime's home.
+                if (!string.IsNullOrEmpty(javaPath)) javaPath = Path.DirectorySeparatorChar == '\\' ? Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(javaPath)), "javaw.exe") : Tools.GetBestJVMPath(javaPath, "java");
 
                 string jdbcTestFile = Path.Combine(Ftp4EloConfigDashboard.LibPath, "belveza-jdbc-tester.jar");
 
@@ -168,7 +169,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI
                         // .NET Framework has no ArgumentList: the arguments are collected and quoted.
                         var argumentList = new List<string>();
                         argumentList.Add("-cp");
-                        argumentList.Add(string.Join(";", jarModules));
+                        argumentList.Add(string.Join(Path.PathSeparator.ToString(), jarModules));
                         argumentList.Add("belvezajdbctester.Main");
                         argumentList.Add("--jdbcurl");
                         argumentList.Add(ds.JdbcUrl ?? string.Empty);

@@ -52,7 +52,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI
       // Searches every subfolder, so a runtime with java.exe in both bin and jre\bin gets
       // whichever the enumeration yields first; order is not guaranteed. A missing executable
       // becomes display text rather than null.
-      return Directory.EnumerateFiles(root, "java.exe", SearchOption.AllDirectories).FirstOrDefault() ?? "[java.exe not found]";
+      return Directory.EnumerateFiles(root, Path.DirectorySeparatorChar == '\\' ? "java.exe" : "java", SearchOption.AllDirectories).FirstOrDefault() ?? "[java.exe not found]";
     }
 
     public sealed class RuntimeRow

@@ -264,6 +264,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         {
             if (this is FormDataDialog)
             {
+                btnSimulateAll.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+                btnSimulateCurrent.Visibility = beSimulationXMLFile.EditValue != null ? DevExpress.XtraBars.BarItemVisibility.Always : DevExpress.XtraBars.BarItemVisibility.Never;
             }
             else
             {
