@@ -5,7 +5,7 @@
 # beside the program (src/bin/Debug/net48/lib), where it looks for them (Ftp4EloGlobals.LibPath).
 set -euo pipefail
 targets=()
-for target in ${targets[@]+"${targets[@]}"}; do targets+=("$(realpath -m "$target")"); done
+for target in "$@"; do targets+=("$(realpath -m "$target")"); done
 cd "$(dirname "$0")"
 rm -rf bin/classes bin/lib
 mkdir -p bin/classes/ftp4elo bin/classes/tester bin/lib
