@@ -50,9 +50,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI
     private static string FindJava(string root)
     {
       // Searches every subfolder, so a runtime with java.exe in both bin and jre\bin gets
-      // whichever the enumeration yields first; order is not guaranteed. A missing executable
-      // becomes display text rather than null.
-      return Directory.EnumerateFiles(root, Path.DirectorySeparatorChar == '\\' ? "java.exe" : "java", SearchOption.AllDirectories).FirstOrDefault() ?? "[java.exe not found]";
+      // whichever the enumeration yields first; order is not guaranteed. Runtimes without
+      // java.exe (Linux, macOS) are searched for java. A missing executable becomes display text
+      // rather than null.
+      return Directory.EnumerateFiles(root, "java.exe", SearchOption.AllDirectories).FirstOrDefault() ?? Directory.EnumerateFiles(root, "java", SearchOption.AllDirectories).FirstOrDefault() ?? "[java.exe not found]";
     }
 
     public sealed class RuntimeRow
