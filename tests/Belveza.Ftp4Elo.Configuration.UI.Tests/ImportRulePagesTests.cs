@@ -109,5 +109,24 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 }
             }
         }
+
+        [Fact]
+        public void DocumentationAndTestRecommendationsTabsWriteWhatTheUserTypesIntoTheRule()
+        {
+            var rule = new ImportRule();
+            var documentation = new HtmlDocumentationControl { DataSource = rule };
+            var recommendations = new TestRecommendationsControl { DataSource = rule };
+            using (var form = new Form())
+            {
+                form.Controls.Add(documentation);
+                form.Controls.Add(recommendations);
+                form.Show();
+                AllControls(documentation).OfType<RichTextBox>().Single().Text = "Invoices of the scanner";
+                AllControls(recommendations).OfType<RichTextBox>().Single().Text = "Try a credit note";
+            }
+            Assert.Contains("Invoices of the scanner", rule.HtmlDocumentation);
+            Assert.Contains("Try a credit note", rule.TestRecommendations);
+            Assert.DoesNotContain("credit", rule.HtmlDocumentation);
+        }
     }
 }
