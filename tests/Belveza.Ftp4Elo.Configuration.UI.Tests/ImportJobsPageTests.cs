@@ -17,35 +17,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ImportJobsPageTests
     {
-        private static void WhileModal(System.Action<Form> user, System.Action run)
-        {
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f.Visible).ToList())
-                {
-                    timer.Stop();
-                    user(open);
-                }
-            };
-            timer.Start();
-            run();
-            timer.Stop();
-        }
-
-        private static void Click(Control parent, string text)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is ToolStrip strip)
-                    strip.Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Text.Replace("&&", "&") == text)?.PerformClick();
-                else if (child is IButtonControl button && child.Text.Replace("&", "") == text)
-                    button.PerformClick();
-                Click(child, text);
-            }
-        }
-
         [Fact]
         public void ImportJobsPageAddsEditsAndDeletesAJob()
         {
@@ -59,23 +30,23 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             form.Show();
             page.DataSource = config;
 
-            WhileModal(dialog =>
+            UserPlay.WhileModal(dialog =>
             {
                 ((ImportDir)((FormDataDialog)dialog).DataSource).Alias = "inbox";
-                Click(dialog, "Save & Close");
+                UserPlay.Click(dialog, "Save & Close");
             }, () => page.Execute(ContextAction.New));
             Assert.Equal("inbox", Assert.Single(config.ImportDirs).Alias);
 
             var view = (ColumnView)page.Controls.OfType<GridControl>().Single().MainView;
             view.FocusedRowHandle = 0;
-            WhileModal(dialog =>
+            UserPlay.WhileModal(dialog =>
             {
                 ((ImportDir)((FormDataDialog)dialog).DataSource).Path = "/data/inbox";
-                Click(dialog, "Save & Close");
+                UserPlay.Click(dialog, "Save & Close");
             }, () => page.Execute(ContextAction.Edit));
             Assert.Equal("/data/inbox", Assert.Single(config.ImportDirs).Path);
 
-            WhileModal(question => Click(question, "Yes"), () => page.Execute(ContextAction.Delete));
+            UserPlay.WhileModal(question => UserPlay.Click(question, "Yes"), () => page.Execute(ContextAction.Delete));
             Assert.Empty(config.ImportDirs);
             form.Close();
         }
