@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,7 +8,10 @@ using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Base;
 using Xunit;
 using ListControl = Belveza.Ftp4Elo.Configuration.UI.Controls.ListControl;
@@ -55,6 +59,25 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private static object Path(object root, string path) =>
             path.Split('.').Aggregate(root, (o, name) => o.GetType().GetProperty(name).GetValue(o));
 
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes) =>
+            nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
+
+        /// <summary>
+        /// The menu that a right click on the page's grid opens.
+        /// </summary>
+        private static ToolStrip GridMenu(ListControl page) =>
+            (ToolStrip)typeof(ListControl).GetField("popupMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+
         private static System.Action<Form> SetAndSave(string property, object value) => dialog =>
         {
             object record = ((FormDataDialog)dialog).DataSource;
@@ -96,10 +119,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 using (Form form = Show(list))
                 {
                     if (!list.SupportsAction(ContextAction.New))
-                    {
-                        var menu = (ToolStrip)typeof(ListControl).GetField("popupMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list);
-                        UserPlay.WhileModal(SetAndSave(onNew, "first"), () => UserPlay.ClickMenu(menu, "New", newChoice));
-                    }
+                        UserPlay.WhileModal(SetAndSave(onNew, "first"), () => UserPlay.ClickMenu(GridMenu(list), "New", newChoice));
                     else if (newChoice != null)
                         UserPlay.WhileModals(() => list.Execute(ContextAction.New), choice => { UserPlay.Check(choice, newChoice); UserPlay.Click(choice, "OK"); }, SetAndSave(onNew, "first"));
                     else
@@ -119,6 +139,52 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     // The dashboard keeps its JSON list pages for the next time they are shown.
                     form.Controls.Clear();
                 }
+            });
+        }
+
+        /// <summary>
+        /// A new meta format of each kind: the user picks the kind and types the sample file, and
+        /// on the kind's editor tab ticks an element of the sample (a row of the INI editor),
+        /// which becomes a mapped field.
+        /// </summary>
+        [Theory]
+        [InlineData(MetaFileDescriptorType.PresetXml, "sample.xml", "<invoice><number>42</number></invoice>", "XPath-Editor", "number", "number")]
+        [InlineData(MetaFileDescriptorType.Inf, "sample.ini", "[Doc]\nAuthor=Ann\nTitle=Report\n", "INI-Editor", "Title", "Doc.Title")]
+        [InlineData(MetaFileDescriptorType.Json, "sample.json", "{\"invoice\": {\"number\": 42}}", "JSONPath-Editor", "number: 42", "number")]
+        public void MetaFormatEditorOfTheKindMapsAFieldFromTheSample(MetaFileDescriptorType kind, string sampleName, string sample, string tab, string pick, string field)
+        {
+            InConfigFolder((config, dashboard) =>
+            {
+                string sampleFile = System.IO.Path.Combine(Ftp4EloConfigDashboard.ConfigPath, sampleName);
+                System.IO.File.WriteAllText(sampleFile, sample);
+                var page = (ListControl)dashboard.GetControlFromClassName(typeof(MetaFormatsListControl).FullName);
+                using (Form form = Show(page))
+                {
+                    UserPlay.WhileModal(dialog =>
+                    {
+                        var editor = AllControls(dialog).OfType<MetaFormatControl>().Single();
+                        AllControls(editor).OfType<TextEdit>().Single(c => c.Name == "txtFormatName").EditValue = "invoices";
+                        AllControls(editor).OfType<ComboBoxEdit>().Single(c => c.Name == "cmbFormatType").EditValue = kind;
+                        AllControls(editor).OfType<ButtonEdit>().Single(c => c.Name == "beSampleFile").EditValue = sampleFile;
+                        var tabs = AllControls(editor).OfType<XtraTabControl>().Single();
+                        tabs.SelectedTabPage = tabs.TabPages.Cast<XtraTabPage>().Single(p => p.Text == tab);
+                        TreeView tree = AllControls(tabs.SelectedTabPage).OfType<TreeView>().SingleOrDefault();
+                        if (tree != null)
+                            AllNodes(tree.Nodes).First(n => n.Text == pick).Checked = true;
+                        else
+                        {
+                            var values = (GridControl)AllControls(editor).Single(c => c.Name == "gcIniValues");
+                            var view = (ColumnView)values.MainView;
+                            int row = Enumerable.Range(0, view.DataRowCount).Single(i => ((INIValue)view.GetRow(i)).Name == pick);
+                            // The tick in the row's check box.
+                            AllControls(values).OfType<DataGridView>().Single().Rows[row].Selected = true;
+                        }
+                        UserPlay.Click(dialog, "Save & Close");
+                    }, () => UserPlay.ClickMenu(GridMenu(page), "New", "Meta-Format"));
+                }
+                var format = Assert.Single(config.FormatRegistry.Formats);
+                Assert.Equal(kind, format.Type);
+                Assert.Equal(field, Assert.Single(format.Properties).Field);
             });
         }
     }

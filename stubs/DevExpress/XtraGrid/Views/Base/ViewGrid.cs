@@ -356,6 +356,17 @@ namespace DevExpress.XtraGrid.Views.Base
             }
         }
 
+        /// <summary>
+        /// With check boxes a row is selected only by ticking it, not when the grid moves its
+        /// current cell on its own (new rows, a new window, the view's focused row).
+        /// </summary>
+        protected override void SetSelectedRowCore(int rowIndex, bool selected)
+        {
+            if (selected && m_selectorColumn != null && IsSyncing)
+                return;
+            base.SetSelectedRowCore(rowIndex, selected);
+        }
+
         protected override void OnSelectionChanged(EventArgs e)
         {
             m_inEvent++;
