@@ -38,7 +38,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     Ftp4EloConfigDashboard.ConfigPath = folder.Path;
                     Ftp4EloConfigDashboard.Init();
                     var config = ServerConfig.GetInstance();
-                    test(config, new Ftp4EloConfigDashboard { DataSource = config });
+                    var tree = new DevExpress.XtraTreeList.TreeList();
+                    test(config, new Ftp4EloConfigDashboard { RootNode = tree.AppendNode(new object[] { "Configuration" }, null), DataSource = config });
                 }
                 finally
                 {
@@ -185,6 +186,51 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 var format = Assert.Single(config.FormatRegistry.Formats);
                 Assert.Equal(kind, format.Type);
                 Assert.Equal(field, Assert.Single(format.Properties).Field);
+            });
+        }
+
+        /// <summary>
+        /// New on the Repositories page asks the record type (SAP only with the SAP feature) and
+        /// edits a repository of the chosen type in its own editor.
+        /// </summary>
+        [Theory]
+        [InlineData("ELO-Repository", typeof(Repository), false)]
+        [InlineData("CMIS repository", typeof(CmisRepository), false)]
+        [InlineData("SharePoint repository", typeof(SharePointRepository), false)]
+        [InlineData("NGX-Repository", typeof(NGXRepository), false)]
+        [InlineData("SAP-Repository", typeof(SAPRepository), true)]
+        public void RepositoriesNewAsksTheRecordType(string choice, Type kind, bool sapFeature)
+        {
+            InConfigFolder((config, dashboard) =>
+            {
+                FeatureList features = Ftp4EloConfigDashboard.EnabledFeatures;
+                try
+                {
+                    if (sapFeature)
+                        Ftp4EloConfigDashboard.EnabledFeatures = features | FeatureList.SAPConnector;
+                    var page = new RepositoriesListControl { DataSource = config };
+                    List<string> offered = null;
+                    using (Form form = Show(page))
+                    {
+                        UserPlay.WhileModals(() => page.Execute(ContextAction.New), types =>
+                        {
+                            offered = AllControls(types).OfType<RadioButton>().Select(r => r.Text).ToList();
+                            UserPlay.Check(types, choice);
+                            UserPlay.Click(types, "OK");
+                        }, SetAndSave("AliasName", "archive"));
+                    }
+                    var expected = new List<string> { "ELO-Repository", "CMIS repository", "SharePoint repository", "NGX-Repository" };
+                    if (sapFeature)
+                        expected.Add("SAP-Repository");
+                    Assert.Equal(expected, offered);
+                    var repository = Assert.Single(config.Repositories);
+                    Assert.IsType(kind, repository);
+                    Assert.Equal("archive", repository.AliasName);
+                }
+                finally
+                {
+                    Ftp4EloConfigDashboard.EnabledFeatures = features;
+                }
             });
         }
     }
