@@ -233,5 +233,32 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 }
             });
         }
+
+        /// <summary>
+        /// The pages edited in their grid: a value typed into the new-item row becomes a record
+        /// of the bound list once the row is left.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(SysEnvironmentControl), typeof(SysEnvironment), "Parameters", "Name", "STAGE")]
+        [InlineData(typeof(RegexDefinitionListControl), typeof(RegexDefinitionFile), "Definitions", "Regex", "^INV-[0-9]+$")]
+        [InlineData(typeof(SyslogControl), typeof(ServerConfig), "Syslog.Bindings", "Port", 1514)]
+        [InlineData(typeof(PrinterEmulationControl), typeof(ServerConfig), "LPRPorts", "AliasName", "lpr1")]
+        public void GridPageAddsARecordInTheNewItemRow(Type page, Type root, string records, string column, object value)
+        {
+            InConfigFolder((config, dashboard) =>
+            {
+                var bound = (IList)Path(root == typeof(ServerConfig) ? config : Ftp4EloConfigDashboard.ConfigStore.Query(root), records);
+                int count = bound.Count;
+                using (Form form = Show(dashboard.GetControlFromClassName(page.FullName)))
+                {
+                    var view = (ColumnView)AllControls(form).OfType<GridControl>().First().MainView;
+                    view.AddNewRow();
+                    view.SetFocusedRowCellValue(view.Columns[column], value);
+                    view.UpdateCurrentRow();
+                }
+                Assert.Equal(count + 1, bound.Count);
+                Assert.Equal(value, Path(bound[count], column));
+            });
+        }
     }
 }
