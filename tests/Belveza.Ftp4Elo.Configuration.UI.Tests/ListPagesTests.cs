@@ -260,5 +260,49 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 Assert.Equal(value, Path(bound[count], column));
             });
         }
+
+        /// <summary>
+        /// "Test connection..." in the data dialog of a new data source, with the .NET provider
+        /// picked: the local PostgreSQL accepts the user, and refuses a wrong password with its own
+        /// message.
+        /// </summary>
+        [Theory]
+        [InlineData("ftp4elo", "Connection to data source successful.")]
+        [InlineData("wrong", "password authentication failed")]
+        public void DataSourceConnectionTestShowsTheServersAnswer(string password, string expected)
+        {
+            InConfigFolder((config, dashboard) =>
+            {
+                var page = (ListControl)dashboard.GetControlFromClassName(typeof(DataSourceListControl).FullName);
+                string message = null;
+                using (Form form = Show(page))
+                {
+                    UserPlay.WhileModals(() => page.Execute(ContextAction.New), dialog =>
+                    {
+                        var dataSource = (DataSource)((FormDataDialog)dialog).DataSource;
+                        dataSource.JdbcUrl = "jdbc:postgresql://127.0.0.1:5432/ftp4elo_test";
+                        dataSource.Database = "ftp4elo_test";
+                        dataSource.UserName = "ftp4elo";
+                        dataSource.Password = password;
+                        // Clicked after this step, so the dialogs it opens get their users.
+                        dialog.BeginInvoke((System.Action)(() =>
+                        {
+                            UserPlay.Click(dialog, "Test connection...");
+                            UserPlay.Click(dialog, "Save & Close");
+                        }));
+                    }, mode =>
+                    {
+                        UserPlay.Check(mode, ".NET provider (ISDA.Common)");
+                        UserPlay.Click(mode, "OK");
+                    }, box =>
+                    {
+                        message = UserPlay.MessageText(box);
+                        UserPlay.Click(box, "OK");
+                    });
+                }
+                Assert.Contains(expected, message);
+                Assert.Single(config.DataSources);
+            });
+        }
     }
 }

@@ -92,5 +92,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             }
             item.PerformClick();
         }
+
+        /// <summary>
+        /// The message that a message box shows (Mono's WinForms keeps it in a field).
+        /// </summary>
+        public static string MessageText(Form box) =>
+            (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
     }
 }
