@@ -79,10 +79,23 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private static ToolStrip GridMenu(ListControl page) =>
             (ToolStrip)typeof(ListControl).GetField("popupMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
 
+        /// <summary>
+        /// Types the value into the dialog's editor bound to the property (where the dialog has
+        /// none, sets the property), then saves.
+        /// </summary>
         private static System.Action<Form> SetAndSave(string property, object value) => dialog =>
         {
-            object record = ((FormDataDialog)dialog).DataSource;
-            record.GetType().GetProperty(property).SetValue(record, value);
+            BaseEdit editor = AllControls(dialog).OfType<BaseEdit>().FirstOrDefault(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingField == property));
+            if (editor != null)
+            {
+                editor.Focus();
+                editor.EditValue = value;
+            }
+            else
+            {
+                object record = ((FormDataDialog)dialog).DataSource;
+                record.GetType().GetProperty(property).SetValue(record, value);
+            }
             UserPlay.Click(dialog, "Save & Close");
         };
 
@@ -302,6 +315,39 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 }
                 Assert.Contains(expected, message);
                 Assert.Single(config.DataSources);
+            });
+        }
+
+        /// <summary>
+        /// Cancel closes the data dialog of a new meta format (whose focused editor is empty) and
+        /// adds nothing.
+        /// </summary>
+        [Fact]
+        public void CancelClosesTheDataDialogAndAddsNothing()
+        {
+            InConfigFolder((config, dashboard) =>
+            {
+                var page = (ListControl)dashboard.GetControlFromClassName(typeof(MetaFormatsListControl).FullName);
+                bool refused = false;
+                // A dialog that refuses to close is closed after a while, so the test ends.
+                var fallback = new Timer { Interval = 3000 };
+                using (Form form = Show(page))
+                {
+                    UserPlay.WhileModal(dialog =>
+                    {
+                        fallback.Tick += (s, e) =>
+                        {
+                            fallback.Stop();
+                            refused = !dialog.IsDisposed;
+                            dialog.Dispose();
+                        };
+                        fallback.Start();
+                        UserPlay.Click(dialog, "Cancel");
+                    }, () => UserPlay.ClickMenu(GridMenu(page), "New", "Meta-Format"));
+                    fallback.Stop();
+                }
+                Assert.False(refused);
+                Assert.Empty(config.FormatRegistry.Formats);
             });
         }
     }

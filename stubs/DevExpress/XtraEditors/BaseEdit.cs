@@ -128,10 +128,35 @@ namespace DevExpress.XtraEditors
             m_editValue = args.NewValue;
             IsModified = true;
             RefreshDisplay();
+            if (m_editValue == null)
+                WriteNullAsNull();
             m_properties.RaiseEditValueChanged(this, EventArgs.Empty);
             OnEditValueChanged();
             OnTextChanged(EventArgs.Empty);
             return true;
+        }
+
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            if (m_editValue == null)
+                WriteNullAsNull();
+            base.OnValidating(e);
+        }
+
+        /// <summary>
+        /// .NET's data binding writes null for a null EditValue into a bound property of a
+        /// reference type; Mono's writes its DataSourceNullValue (DBNull), which such a property
+        /// refuses, so an empty editor could not be left nor its form closed. Set before the
+        /// bindings write.
+        /// </summary>
+        private void WriteNullAsNull()
+        {
+            foreach (Binding binding in DataBindings)
+            {
+                PropertyDescriptor property = binding.BindingManagerBase?.GetItemProperties().Find(binding.BindingMemberInfo.BindingField, true);
+                if (property != null && !property.PropertyType.IsValueType)
+                    binding.DataSourceNullValue = null;
+            }
         }
 
         /// <summary>
