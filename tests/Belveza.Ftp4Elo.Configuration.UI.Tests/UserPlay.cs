@@ -118,5 +118,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// </summary>
         public static void MenuItem(Controls.ListControl list, string text) =>
             ClickMenu((ContextMenuStrip)typeof(Controls.ListControl).GetField("popupMenu1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list), text);
+
+        /// <summary>
+        /// The message that a message box shows (Mono's WinForms keeps it in a field).
+        /// </summary>
+        public static string MessageText(Form box) =>
+            (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
     }
 }
