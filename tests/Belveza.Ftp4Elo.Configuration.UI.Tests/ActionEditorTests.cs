@@ -7,6 +7,7 @@ using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
 using DevExpress.XtraEditors;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -16,15 +17,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ActionEditorTests
     {
-        internal static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         internal static void Edit(Control page, object record, string property, object value)
         {

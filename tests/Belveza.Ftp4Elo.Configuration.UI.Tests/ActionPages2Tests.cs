@@ -15,6 +15,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using SharePointGraphService;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -24,15 +25,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ActionPages2Tests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         private static Form Show(Control page)
         {

@@ -7,6 +7,7 @@ using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
 using DevExpress.XtraEditors;
 using ISDA.Data.Common;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 using DataSource = Belveza.Ftp4Elo.Configuration.DataSource;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
@@ -29,13 +30,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         private static T Bound<T>(Control page, string property) where T : BaseEdit =>
-            ActionEditorTests.AllControls(page).OfType<T>().Single(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingField == property));
-
-        /// <summary>
-        /// The text of a message box as Mono's message box form keeps it.
-        /// </summary>
-        private static string MessageText(Form box) =>
-            (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            AllControls(page).OfType<T>().Single(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingField == property));
 
         private static void Sql(string sql)
         {
@@ -75,7 +70,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                             UserPlay.WhileModal(dialog =>
                             {
                                 // The file name box is the empty one; the other shows the filter.
-                                ActionEditorTests.AllControls(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text.Length == 0).Text = folder.File("importrules_orders.xml");
+                                AllControls(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text.Length == 0).Text = folder.File("importrules_orders.xml");
                                 UserPlay.Click(dialog, "Open");
                             }, () => rulesFile.Controls.OfType<Button>().Single().PerformClick());
                             Assert.Equal("importrules_orders.xml", action.ImportRulesFile);
@@ -109,7 +104,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             var page = new GenericActionControl { DataSource = action };
             using (Show(page))
             {
-                var editors = ActionEditorTests.AllControls(page).OfType<BaseEdit>().Where(e => e.Tag is GenericActionPropertyDefinition).ToList();
+                var editors = AllControls(page).OfType<BaseEdit>().Where(e => e.Tag is GenericActionPropertyDefinition).ToList();
                 Assert.Equal(new[] { "Target", "Mode", "Verbose" }, editors.Select(e => ((GenericActionPropertyDefinition)e.Tag).Name));
                 var mode = (ComboBoxEdit)editors[1];
                 Assert.Equal("copy", mode.EditValue);
@@ -148,7 +143,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
                         Bound<TextEdit>(page, "MigrationJobId").EditValue = "job-42";
                         Application.DoEvents();
-                        var json = ActionEditorTests.AllControls(page).OfType<MemoEdit>().Single(m => m.Properties.ReadOnly);
+                        var json = AllControls(page).OfType<MemoEdit>().Single(m => m.Properties.ReadOnly);
                         Assert.Contains("\"MigrationJobId\": \"job-42\"", json.Text);
                     }
                     Assert.Equal("migration", action.DataSource);

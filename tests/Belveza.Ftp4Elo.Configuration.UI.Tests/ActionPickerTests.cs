@@ -7,20 +7,12 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class ActionPickerTests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         [Fact]
         public void ActionPickerReturnsThePickedActionType()

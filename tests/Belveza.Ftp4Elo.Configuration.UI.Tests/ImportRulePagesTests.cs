@@ -13,6 +13,7 @@ using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -22,15 +23,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ImportRulePagesTests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         // The rule's editors hold a property grid, whose tool strip has buttons without text.
         private static RibbonControl Ribbon(Form dialog) => dialog.Controls.OfType<RibbonControl>().Single();

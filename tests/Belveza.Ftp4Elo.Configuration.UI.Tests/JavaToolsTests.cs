@@ -15,6 +15,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using Npgsql;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -34,13 +35,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 dir = Path.GetDirectoryName(dir);
             return Path.Combine(dir, "stubs", "Ftp4EloServiceJava", "bin", "lib");
         }
-
-        private static IEnumerable<Control> AllControls(Control parent) =>
-            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
-
-        // The text of the message box Mono shows.
-        private static string MessageText(Form box) =>
-            (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
 
         private static string TestConnection(DataSource dataSource)
         {

@@ -14,6 +14,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using DevExpress.XtraGrid.Views.Base;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 using ListControl = Belveza.Ftp4Elo.Configuration.UI.Controls.ListControl;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
@@ -59,16 +60,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
         private static object Path(object root, string path) =>
             path.Split('.').Aggregate(root, (o, name) => o.GetType().GetProperty(name).GetValue(o));
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));

@@ -13,20 +13,12 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Ftp4EloHttpService;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class StartTests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
 
         private static IEnumerable<ToolStripItem> Items(Control parent) =>
             AllControls(parent).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>());
@@ -67,16 +59,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 {
                     Ftp4EloConfigDashboard.ConfigPath = oldConfigPath;
                 }
-            }
-        }
-
-        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
-        {
-            foreach (var node in nodes)
-            {
-                yield return node;
-                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
-                    yield return child;
             }
         }
 

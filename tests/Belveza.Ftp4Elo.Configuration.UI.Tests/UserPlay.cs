@@ -124,5 +124,25 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// </summary>
         public static string MessageText(Form box) =>
             (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
+
+        public static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        public static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> AllNodes(IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> nodes)
+        {
+            foreach (var node in nodes)
+            {
+                yield return node;
+                foreach (var child in AllNodes(node.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>()))
+                    yield return child;
+            }
+        }
     }
 }

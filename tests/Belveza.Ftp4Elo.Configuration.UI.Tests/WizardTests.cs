@@ -12,6 +12,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -21,25 +22,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class WizardTests
     {
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
-        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
-        {
-            foreach (var node in nodes)
-            {
-                yield return node;
-                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
-                    yield return child;
-            }
-        }
 
         /// <summary>
         /// A fresh start on the folder, showing the Import jobs page.
@@ -69,7 +51,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             string text = null;
             UserPlay.WhileModal(box =>
             {
-                text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box) ?? box.Text;
+                text = MessageText(box) ?? box.Text;
                 UserPlay.Click(box, "OK");
             }, step);
             return text;
