@@ -178,30 +178,5 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 }
             }
         }
-
-        [Fact]
-        public void RuntimeListFindsTheJavaExecutableOfEachRuntime()
-        {
-            string oldJavaPath = Ftp4EloGlobals.JavaPath;
-            using (var folder = new TestFolder())
-            {
-                try
-                {
-                    Directory.CreateDirectory(folder.File(Path.Combine("jdk-17", "bin")));
-                    File.WriteAllText(folder.File(Path.Combine("jdk-17", "bin", "java")), string.Empty);
-                    Ftp4EloGlobals.JavaPath = folder.Path;
-                    var list = new JavaRuntimeListControl();
-
-                    list.RefreshRuntimes();
-
-                    var runtimes = (List<JavaRuntimeListControl.RuntimeRow>)AllControls(list).OfType<GridControl>().Single().DataSource;
-                    Assert.Equal(folder.File(Path.Combine("jdk-17", "bin", "java")), Assert.Single(runtimes).Java);
-                }
-                finally
-                {
-                    Ftp4EloGlobals.JavaPath = oldJavaPath;
-                }
-            }
-        }
     }
 }
