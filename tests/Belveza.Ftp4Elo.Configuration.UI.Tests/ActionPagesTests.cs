@@ -162,6 +162,22 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         [Fact]
+        public void MigrationExportEditorInAShortJobEditorTabCanBeScrolledToItsBottom()
+        {
+            var job = new ImportDir();
+            job.Actions.Add(new MigrationExportAction());
+            var jobEditor = new Controls.ImportDirControl { DataSource = job };
+            using (var form = Show(jobEditor))
+            {
+                form.Height = 600;
+                var page = ActionEditorTests.AllControls(jobEditor).OfType<MigrationExportActionControl>().Single();
+                ActionEditorTests.AllControls(jobEditor).OfType<DevExpress.XtraTab.XtraTabControl>().Single().SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)page.Parent;
+                Application.DoEvents();
+                Assert.True(page.Parent.DisplayRectangle.Height >= page.Height, "the tab page cannot scroll to the editor's bottom");
+            }
+        }
+
+        [Fact]
         public void PdfAnalyzerEditorWritesThePatternFile()
         {
             var action = new PDFAnalyzerAction();

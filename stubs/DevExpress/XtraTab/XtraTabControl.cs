@@ -172,6 +172,17 @@ namespace DevExpress.XtraTab
 
         internal XtraTabControl TabControl => Parent as XtraTabControl;
 
+        /// <summary>
+        /// Scrolls to a docked control whose MinimumSize does not fit the page (Mono's auto
+        /// scrolling leaves docked controls out).
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            AutoScrollMinSize = Controls.Cast<Control>().Where(c => c.Dock != DockStyle.None)
+                .Aggregate(Size.Empty, (size, c) => new Size(Math.Max(size.Width, c.MinimumSize.Width), Math.Max(size.Height, c.MinimumSize.Height)));
+            base.OnLayout(levent);
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
