@@ -220,7 +220,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             var tableAction = new TableLayoutPanel
             {
                 ColumnCount = 4,
-                RowCount = 7,
+                RowCount = 8,
                 Dock = DockStyle.Fill
             };
             tableAction.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 150f));
@@ -249,7 +249,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                 Dock = DockStyle.Fill,
                 AutoSizeMode = LabelAutoSizeMode.Vertical
             };
-            tableAction.Controls.Add(lblSvgFile, 0, 6);
+            tableAction.Controls.Add(lblSvgFile, 0, 7);
 
             beSvgFile = new ButtonEdit
             {
@@ -259,7 +259,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             beSvgFile.Properties.Buttons.Clear();
             beSvgFile.Properties.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis));
             beSvgFile.ButtonClick += beSvgFile_ButtonClick;
-            tableAction.Controls.Add(beSvgFile, 1, 6);
+            tableAction.Controls.Add(beSvgFile, 1, 7);
             tableAction.SetColumnSpan(beSvgFile, 3);
 
             var groupLocalizers = new DevExpress.XtraEditors.GroupControl

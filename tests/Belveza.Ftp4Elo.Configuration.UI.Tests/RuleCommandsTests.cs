@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Belveza.Ftp4Elo.Configuration;
+using Belveza.Ftp4Elo.Configuration.UI;
+using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
+
+namespace Belveza.Ftp4Elo.Configuration.UI.Tests
+{
+    /// <summary>
+    /// The commands of the import-rule data dialog, reached as the user reaches them: the main
+    /// window's "Import rules" page opens the rules file, its list opens the rule in the data
+    /// dialog, and the user clicks the ribbon command there; Save &amp; Close writes the file.
+    /// </summary>
+    public class RuleCommandsTests : IDisposable
+    {
+        private readonly TestFolder m_folder = new TestFolder();
+        private readonly string m_oldConfigPath = Ftp4EloConfigDashboard.ConfigPath;
+
+        public void Dispose()
+        {
+            Ftp4EloConfigDashboard.ConfigPath = m_oldConfigPath;
+            m_folder.Dispose();
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
+        {
+            foreach (var node in nodes)
+            {
+                yield return node;
+                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
+        /// Like WhileModal, for the first dialog of type T that the step opens; a wait dialog shown
+        /// on the way is left alone.
+        /// </summary>
+        private static void WhenShown<T>(System.Action<T> user, System.Action run) where T : Form
+        {
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
+                if (open == null)
+                    return;
+                timer.Stop();
+                user(open);
+            };
+            timer.Start();
+            run();
+            timer.Stop();
+        }
+
+        /// <summary>
+        /// Clicks a ribbon command of the window along its menu captions.
+        /// </summary>
+        private static void Ribbon(Form form, params string[] path)
+        {
+            IEnumerable<ToolStripItem> items = AllControls(form).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>());
+            ToolStripItem item = null;
+            foreach (string text in path)
+            {
+                item = items.First(i => (i.Text ?? "").Replace("&&", "&") == text);
+                if (item is ToolStripDropDownItem dropDown)
+                    items = dropDown.DropDownItems.Cast<ToolStripItem>();
+            }
+            item.PerformClick();
+        }
+
+        /// <summary>
+        /// A configuration with the stand-in ELO repository and an import job whose XML import
+        /// reads importrules.xml, holding the rule.
+        /// </summary>
+        private void WriteConfiguration(ImportRule rule)
+        {
+            string repository = m_folder.File("repository.json");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-repository.json"), repository);
+            var config = new ServerConfig();
+            var elo = new Repository { AliasName = "Sample", Url = repository, UserName = "Administrator", Password = "elo", Enabled = true };
+            config.Repositories.Add(elo);
+            var job = new ImportDir { Alias = "inbox", Path = m_folder.File("inbox"), RepositoryID = elo.Id.ToString() };
+            job.Actions.Add(new XMLImportAction { ImportRulesFile = "importrules.xml" });
+            config.ImportDirs.Add(job);
+            config.SaveCopy(m_folder.File("server.xml"));
+
+            var rules = new ImportRulesDefFile();
+            rules.ImportRules.Add(rule);
+            rules.Save(m_folder.File("importrules.xml"));
+        }
+
+        /// <summary>
+        /// Starts the program on the folder, opens the rules file from the "Import rules" page and
+        /// its first rule in the data dialog, lets the user act there, then saves both dialogs and
+        /// answers the rule as the file holds it now.
+        /// </summary>
+        private ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user)
+        {
+            WriteConfiguration(rule);
+            Ftp4EloConfigDashboard.ConfigPath = m_folder.Path;
+            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Ftp4EloConfigDashboard.Init();
+            using (var main = new FormMain(ServerConfig.GetInstance()))
+            {
+                main.Show();
+                var tree = AllControls(main).OfType<TreeList>().Single();
+                tree.FocusedNode = AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == "Import rules");
+                var page = AllControls(main).OfType<ImportRuleDefFileListControl>().Single();
+                ((ColumnView)AllControls(page).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+
+                WhileModal(list =>
+                {
+                    var rules = AllControls(list).OfType<ImportRuleListControl>().Single();
+                    ((ColumnView)AllControls(rules).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+                    WhenShown<FormDataDialog>(dialog =>
+                    {
+                        user(dialog);
+                        Ribbon(dialog, "Save & Close");
+                    }, () => rules.Execute(ContextAction.Edit));
+                    Ribbon(list, "Save & Close");
+                }, () => page.Execute(ContextAction.Edit));
+            }
+            return Assert.Single(ImportRulesDefFile.FromFile(m_folder.File("importrules.xml")).ImportRules);
+        }
+
+        [Fact]
+        public void Gen1FormPartExportWritesTheFormFilesIntoTheExportFolder()
+        {
+            var rule = new ImportRule { DisplayName = "invoices" };
+            var invoice = new BusinessObject { Name = "Invoice" };
+            var number = new BusinessObjectProperty { Name = "Number", Caption = "Invoice number" };
+            invoice.Properties.Add(number);
+            rule.BusinessObjects.Add(invoice);
+            var mapping = new BusinessObjectMapping { ObjectID = invoice.ID, MaskName = "Invoice" };
+            mapping.PropertyMappings.Add(new BusinessObjectPropertyMapping { PropertyID = number.ID, ExportMapping = "INVOICE_NO" });
+            rule.BusinessObjectMappings.Add(mapping);
+
+            string preview = null;
+            var saved = InRuleDialog(rule, dialog => WhileModal(export =>
+            {
+                preview = ((FormGen1FormPartExport)export).GeneratedContent;
+                WhileModal(message => Click(message, "OK"), () => Click(export, "Export files"));
+                Click(export, "Close");
+            }, () => Ribbon(dialog, "Export", "Export to Gen1 Form Part")));
+
+            Assert.Contains("IX_GRP_INVOICE_NO", preview);
+            string form = Path.Combine(m_folder.Path, "Export", "Invoice", "ELOwf Base", "Forms", "Invoice", "basic.txt");
+            Assert.Contains("Invoice number", File.ReadAllText(form));
+        }
+    }
+}
