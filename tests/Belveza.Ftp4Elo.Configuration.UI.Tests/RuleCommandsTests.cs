@@ -91,6 +91,26 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         /// <summary>
+        /// Presses the button with the text (the file dialog's tool strip has items without text,
+        /// which Click does not pass).
+        /// </summary>
+        private static void Press(Form form, string text) =>
+            AllControls(form).OfType<IButtonControl>().First(b => ((Control)b).Text.Replace("&", "") == text).PerformClick();
+
+        /// <summary>
+        /// Names the file in Mono's file dialog and confirms it with the button. That dialog starts
+        /// in the desktop folder, which this machine lacks and where it refuses any name, so the
+        /// user first picks the home folder from its places.
+        /// </summary>
+        private static void ChooseFile(Form fileDialog, string fileName, string button)
+        {
+            Control home = AllControls(fileDialog).First(c => c.Text == "Personal");
+            home.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(home, new object[] { EventArgs.Empty });
+            AllControls(fileDialog).OfType<ComboBox>().ElementAt(1).Text = fileName;
+            Press(fileDialog, button);
+        }
+
+        /// <summary>
         /// A configuration with the stand-in ELO repository and an import job whose XML import
         /// reads importrules.xml, holding the rule.
         /// </summary>
@@ -146,8 +166,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             return Assert.Single(ImportRulesDefFile.FromFile(m_folder.File("importrules.xml")).ImportRules);
         }
 
-        [Fact]
-        public void Gen1FormPartExportWritesTheFormFilesIntoTheExportFolder()
+        /// <summary>
+        /// A rule whose business object Invoice maps its Number to the mask field INVOICE_NO.
+        /// </summary>
+        private static ImportRule InvoiceRule()
         {
             var rule = new ImportRule { DisplayName = "invoices" };
             var invoice = new BusinessObject { Name = "Invoice" };
@@ -157,18 +179,40 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             var mapping = new BusinessObjectMapping { ObjectID = invoice.ID, MaskName = "Invoice" };
             mapping.PropertyMappings.Add(new BusinessObjectPropertyMapping { PropertyID = number.ID, ExportMapping = "INVOICE_NO" });
             rule.BusinessObjectMappings.Add(mapping);
+            return rule;
+        }
 
+        [Fact]
+        public void Gen1FormPartExportPreviewsCopiesAndWritesTheFormFilesIntoTheExportFolder()
+        {
             string preview = null;
-            var saved = InRuleDialog(rule, dialog => WhileModal(export =>
+            InRuleDialog(InvoiceRule(), dialog => WhileModal(export =>
             {
                 preview = ((FormGen1FormPartExport)export).GeneratedContent;
+                WhileModal(message => Click(message, "OK"), () => Click(export, "Copy"));
                 WhileModal(message => Click(message, "OK"), () => Click(export, "Export files"));
                 Click(export, "Close");
             }, () => Ribbon(dialog, "Export", "Export to Gen1 Form Part")));
 
-            Assert.Contains("IX_GRP_INVOICE_NO", preview);
+            Assert.Contains("name=\"IX_GRP_INVOICE_NO\"", preview);
+            Assert.Equal(preview, Clipboard.GetText());
             string form = Path.Combine(m_folder.Path, "Export", "Invoice", "ELOwf Base", "Forms", "Invoice", "basic.txt");
-            Assert.Contains("Invoice number", File.ReadAllText(form));
+            Assert.Equal(preview, File.ReadAllText(form));
+        }
+
+        [Fact]
+        public void Ps4EloExportWritesTheMaskScriptToTheChosenFile()
+        {
+            string script = m_folder.File("invoices.ps1");
+            string suggested = null;
+            InRuleDialog(InvoiceRule(), dialog => WhileModals(() => Ribbon(dialog, "Export", "Generation 1 PS4ELO Export ..."), save =>
+            {
+                suggested = AllControls(save).OfType<ComboBox>().ElementAt(1).Text;
+                ChooseFile(save, script, "Save");
+            }, message => Click(message, "OK")));
+
+            Assert.Equal("invoices.gen1.ps4elo.export.ps1", suggested);
+            Assert.Contains("Insert-ELODocMaskLine -MaskId \"Invoice\" -Key \"INVOICE_NO\" -Name \"Invoice number\"", File.ReadAllText(script));
         }
     }
 }
