@@ -165,8 +165,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             using (var form = Show(jobEditor))
             {
                 form.Height = 600;
-                var page = ActionEditorTests.AllControls(jobEditor).OfType<MigrationExportActionControl>().Single();
-                ActionEditorTests.AllControls(jobEditor).OfType<DevExpress.XtraTab.XtraTabControl>().Single().SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)page.Parent;
+                var page = UserPlay.AllControls(jobEditor).OfType<MigrationExportActionControl>().Single();
+                UserPlay.AllControls(jobEditor).OfType<DevExpress.XtraTab.XtraTabControl>().Single().SelectedTabPage = (DevExpress.XtraTab.XtraTabPage)page.Parent;
                 Application.DoEvents();
                 Assert.True(page.Parent.DisplayRectangle.Height >= page.Height, "the tab page cannot scroll to the editor's bottom");
             }
