@@ -33,26 +33,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             m_folder.Dispose();
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
-        private static IEnumerable<TreeListNode> AllNodes(IEnumerable<TreeListNode> nodes)
-        {
-            foreach (var node in nodes)
-            {
-                yield return node;
-                foreach (var child in AllNodes(node.Nodes.Cast<TreeListNode>()))
-                    yield return child;
-            }
-        }
-
         /// <summary>
         /// Like WhileModal, for the first dialog of type T that the step opens; a wait dialog shown
         /// on the way is left alone.
@@ -213,6 +193,25 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
             Assert.Equal("invoices.gen1.ps4elo.export.ps1", suggested);
             Assert.Contains("Insert-ELODocMaskLine -MaskId \"Invoice\" -Key \"INVOICE_NO\" -Name \"Invoice number\"", File.ReadAllText(script));
+        }
+
+        [Fact]
+        public void SyncDocTypesLoadsTheRulesMaskFromTheRepository()
+        {
+            var rule = new ImportRule { DisplayName = "invoices", DocType = "Invoice" };
+            string summary = null;
+            var saved = InRuleDialog(rule, dialog => WhileModals(() => Ribbon(dialog, "Sync doc types"),
+                sync => Press(sync, "Synchronize"),
+                message =>
+                {
+                    summary = MessageText(message);
+                    Click(message, "OK");
+                }));
+
+            Assert.Contains("Invoice", summary);
+            var invoice = Assert.Single(saved.DocTypes);
+            Assert.Equal("Invoice", invoice.Name);
+            Assert.Contains(invoice.Properties, p => p.Name == "INVOICE_NO");
         }
     }
 }
