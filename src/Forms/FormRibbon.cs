@@ -814,8 +814,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                     ref tplt, false) == true)
             {
                 // The prompt text is split on line feeds and each line trimmed, which also strips
-                // the carriage returns. A line with a colon is taken as a path and kept only if
-                // the file exists; the first integer line sets Max-Records, and the first
+                // the carriage returns. A line with a colon or a rooted path is taken as a path and
+                // kept only if the file exists; the first integer line sets Max-Records, and the first
                 // remaining line names the merge column.
                 string[] content = tplt.Split('\n');
                 List<string> fileNames = new List<string>();
@@ -826,7 +826,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                 for (int i = 0; i < content.Length; i++)
                 {
                     content[i] = content[i].Trim();
-                    if (content[i].Contains(":"))
+                    if (content[i].Contains(":") || Path.IsPathRooted(content[i]))
                     {
                         //assume path
                         try

@@ -213,5 +213,39 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             Assert.Equal("Invoice", invoice.Name);
             Assert.Contains(invoice.Properties, p => p.Name == "INVOICE_NO");
         }
+
+        [Fact]
+        public void PropertyBagFromXmlFileAddsTheDocumentsKeysAndFiles()
+        {
+            string sample = m_folder.File("invoice.xml");
+            File.WriteAllText(sample, "<XMLMetaDocument><DocFile>/data/invoice.pdf</DocFile><Metadata><MetaKey Name=\"Number\" Type=\"String\">4711</MetaKey></Metadata></XMLMetaDocument>");
+            var saved = InRuleDialog(new ImportRule { DisplayName = "invoices" }, dialog => WhileModals(() => Ribbon(dialog, "Import property bag", "From XML file(s)..."),
+                open => ChooseFile(open, sample, "Open"),
+                message =>
+                {
+                    Assert.Equal("New property bag created.", MessageText(message));
+                    Click(message, "OK");
+                }));
+
+            var bag = Assert.Single(saved.SimulationPropertyBags);
+            Assert.Equal("invoice.xml", bag.Name);
+            Assert.Equal("4711", bag.Properties.Single(p => p.Name == "{Number}").Value);
+            Assert.Equal("invoice.pdf", bag.Properties.Single(p => p.Name == "{$DocFileName}").Value);
+        }
+
+        [Fact]
+        public void PropertyBagFromCsvFileAddsOneBagPerRecordUpToMaxRecords()
+        {
+            string orders = m_folder.File("orders.csv");
+            File.WriteAllText(orders, "Number;Customer\n4711;Miller\n4712;Smith\n4713;Jones\n");
+            var saved = InRuleDialog(new ImportRule { DisplayName = "orders" }, dialog => WhileModal(prompt =>
+            {
+                AllControls(prompt).OfType<DevExpress.XtraEditors.MemoEdit>().Single().Text = orders + "\r\nNumber\r\n2";
+                Press(prompt, "OK");
+            }, () => Ribbon(dialog, "Import property bag", "From CSV file(s)...")));
+
+            Assert.Equal(new[] { "4711", "4712" }, saved.SimulationPropertyBags.Select(b => b.Properties.Single(p => p.Name == "{Number}").Value));
+            Assert.Equal("Miller", saved.SimulationPropertyBags[0].Properties.Single(p => p.Name == "{Customer}").Value);
+        }
     }
 }
