@@ -247,5 +247,36 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             Assert.Equal(new[] { "4711", "4712" }, saved.SimulationPropertyBags.Select(b => b.Properties.Single(p => p.Name == "{Number}").Value));
             Assert.Equal("Miller", saved.SimulationPropertyBags[0].Properties.Single(p => p.Name == "{Customer}").Value);
         }
+
+        [Fact]
+        public void StartMiniClientHandsTheRuleJobAndBusinessObjectToTheClient()
+        {
+            string[] context = null;
+            InRuleDialog(InvoiceRule(), dialog => WhileModal(client =>
+            {
+                context = ((Belveza.Ftp4Elo.Client.ComServer.KeywordingDialog)client).ContextLines;
+                Press(client, "Close");
+            }, () => Ribbon(dialog, "Start MiniClient ...")));
+
+            Assert.Contains("Import rule: invoices", context);
+            Assert.Contains("Import job name: inbox", context);
+            Assert.Contains("Business object: Invoice", context);
+            Assert.Contains("Simulate: yes", context);
+        }
+
+        [Fact]
+        public void KeywordingPreviewShowsTheFirstBusinessObjectWithItsMapping()
+        {
+            string[] context = null;
+            InRuleDialog(InvoiceRule(), dialog => WhileModal(client =>
+            {
+                context = ((Belveza.Ftp4Elo.Client.ComServer.KeywordingDialog)client).ContextLines;
+                Press(client, "Close");
+            }, () => Ribbon(dialog, "Simulate", "Keywording")));
+
+            Assert.Contains("ImportRule: invoices", context);
+            Assert.Contains(context, l => l.StartsWith("Object: Invoice"));
+            Assert.Contains(context, l => l.StartsWith("IXWrapper: ") && l != "IXWrapper: (none)");
+        }
     }
 }
