@@ -71,17 +71,18 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 			m_btnOk.DialogResult = DialogResult.OK;
 			m_btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			m_btnOk.Size = new Size(110, 32);
-			m_btnOk.Location = new Point(ClientSize.Width - 240, ClientSize.Height - 44);
+			m_btnOk.Location = new Point(ClientSize.Width - 240, 10);
 
 			m_btnCancel.Text = "Cancel";
 			m_btnCancel.DialogResult = DialogResult.Cancel;
 			m_btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			m_btnCancel.Size = new Size(110, 32);
-			m_btnCancel.Location = new Point(ClientSize.Width - 120, ClientSize.Height - 44);
+			m_btnCancel.Location = new Point(ClientSize.Width - 120, 10);
 
 			PanelControl bottomPanel = new PanelControl()
 			{
 				Dock = DockStyle.Bottom,
+				Width = ClientSize.Width,
 				Height = 52,
 				BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder
 			};

@@ -71,11 +71,15 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         /// <summary>
-        /// Presses the button with the text (the file dialog's tool strip has items without text,
-        /// which Click does not pass).
+        /// Presses the button with the text, which the user must see within its parent (the file
+        /// dialog's tool strip has items without text, which Click does not pass).
         /// </summary>
-        private static void Press(Form form, string text) =>
-            AllControls(form).OfType<IButtonControl>().First(b => ((Control)b).Text.Replace("&", "") == text).PerformClick();
+        private static void Press(Form form, string text)
+        {
+            var button = (Control)AllControls(form).OfType<IButtonControl>().First(b => ((Control)b).Text.Replace("&", "") == text);
+            Assert.True(button.Visible && button.Parent.ClientRectangle.Contains(button.Bounds), text + " lies outside its panel");
+            ((IButtonControl)button).PerformClick();
+        }
 
         /// <summary>
         /// Names the file in Mono's file dialog and confirms it with the button. That dialog starts
