@@ -244,6 +244,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                     }
 
                     var ir = (ImportRule)value;
+                    FormExpressionEditor.ImportRule = ir;
                     var selectedSimText = ir.GetConfigCache().ImportRuleSimFileHistory[ir.Guid.ToString()];
                     if (!String.IsNullOrEmpty(selectedSimText))
                     {

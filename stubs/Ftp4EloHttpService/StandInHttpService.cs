@@ -5,6 +5,10 @@
 //   GET  /start                                 the service's start page
 //   POST <any path>/upload?sap_index=<alias>    the connector settings, stored as
 //                                               rep-<alias>.xml in the upload folder
+//   GET  <any path>/idx/call?sap_type=json&<name>=<value>...
+//                                               the first record of idx-records.json (a JSON
+//                                               array of objects) in that folder whose fields
+//                                               have the given values; 404 when none has
 // Anything else is 404.
 using System;
 using System.Collections.Generic;
@@ -12,8 +16,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Threading;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace Ftp4EloHttpService
 {
@@ -174,6 +181,10 @@ namespace Ftp4EloHttpService
             {
                 Upload(context);
             }
+            else if (path.EndsWith("/idx/call", StringComparison.OrdinalIgnoreCase))
+            {
+                Call(context);
+            }
             else
             {
                 Reply(context, HttpStatusCode.NotFound, "text/plain", "Not found: " + path);
@@ -216,6 +227,55 @@ namespace Ftp4EloHttpService
             Directory.CreateDirectory(m_uploadFolder);
             File.WriteAllBytes(Path.Combine(m_uploadFolder, "rep-" + alias + ".xml"), body);
             Reply(context, HttpStatusCode.OK, "text/plain", "Settings of " + alias + " stored");
+        }
+
+        /// <summary>
+        /// Answers the IndexConnector's lookup with the first record of idx-records.json whose
+        /// fields (by name, ignoring case) hold the values of all query parameters but sap_type.
+        /// </summary>
+        private void Call(HttpListenerContext context)
+        {
+            string file = Path.Combine(m_uploadFolder, "idx-records.json");
+            if (!File.Exists(file))
+            {
+                Reply(context, HttpStatusCode.NotFound, "text/plain", "No records: " + file);
+                return;
+            }
+
+            XElement records;
+            using (XmlDictionaryReader reader = JsonReaderWriterFactory.CreateJsonReader(File.ReadAllBytes(file), XmlDictionaryReaderQuotas.Max))
+            {
+                records = XElement.Load(reader);
+            }
+
+            var query = context.Request.QueryString;
+            string[] names = query.AllKeys.Where(i => i != null && !string.Equals(i, "sap_type", StringComparison.OrdinalIgnoreCase)).ToArray();
+            XElement found = records.Elements().FirstOrDefault(record => names.All(name =>
+                record.Elements().Any(field => string.Equals(FieldName(field), name, StringComparison.OrdinalIgnoreCase) && field.Value == query[name])));
+            if (found == null)
+            {
+                Reply(context, HttpStatusCode.NotFound, "text/plain", "No record matches " + context.Request.Url.Query);
+                return;
+            }
+
+            found.Name = "root";
+            using (MemoryStream buffer = new MemoryStream())
+            {
+                using (XmlDictionaryWriter writer = JsonReaderWriterFactory.CreateJsonWriter(buffer, new UTF8Encoding(false)))
+                {
+                    found.WriteTo(writer);
+                }
+                Reply(context, HttpStatusCode.OK, "application/json; charset=utf-8", Encoding.UTF8.GetString(buffer.ToArray()));
+            }
+        }
+
+        /// <summary>
+        /// The JSON name of a field of the reader's XML view: the element name, or its item
+        /// attribute where the name is no XML name.
+        /// </summary>
+        private static string FieldName(XElement field)
+        {
+            return (string)field.Attribute("item") ?? field.Name.LocalName;
         }
 
         private void Reply(HttpListenerContext context, HttpStatusCode status, string contentType, string text)

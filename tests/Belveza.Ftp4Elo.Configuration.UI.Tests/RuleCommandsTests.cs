@@ -8,10 +8,13 @@ using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using Ftp4EloHttpService;
 using Xunit;
 using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
@@ -95,16 +98,18 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         /// <summary>
-        /// A configuration with the stand-in ELO repository and an import job whose XML import
-        /// reads importrules.xml, holding the rule.
+        /// A configuration with the stand-in ELO repository (and another repository, if given) and
+        /// an import job whose XML import reads importrules.xml, holding the rule.
         /// </summary>
-        private void WriteConfiguration(ImportRule rule)
+        private void WriteConfiguration(ImportRule rule, RepositoryBase other)
         {
             string repository = m_folder.File("repository.json");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-repository.json"), repository);
             var config = new ServerConfig();
             var elo = new Repository { AliasName = "Sample", Url = repository, UserName = "Administrator", Password = "elo", Enabled = true };
             config.Repositories.Add(elo);
+            if (other != null)
+                config.Repositories.Add(other);
             var job = new ImportDir { Alias = "inbox", Path = m_folder.File("inbox"), RepositoryID = elo.Id.ToString() };
             job.Actions.Add(new XMLImportAction { ImportRulesFile = "importrules.xml" });
             config.ImportDirs.Add(job);
@@ -120,9 +125,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// its first rule in the data dialog, lets the user act there, then saves both dialogs and
         /// answers the rule as the file holds it now.
         /// </summary>
-        private ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user)
+        private ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user, RepositoryBase other = null)
         {
-            WriteConfiguration(rule);
+            WriteConfiguration(rule, other);
             Ftp4EloConfigDashboard.ConfigPath = m_folder.Path;
             typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -281,6 +286,49 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             Assert.Contains("ImportRule: invoices", context);
             Assert.Contains(context, l => l.StartsWith("Object: Invoice"));
             Assert.Contains(context, l => l.StartsWith("IXWrapper: ") && l != "IXWrapper: (none)");
+        }
+
+        [Fact]
+        public void DataServiceInfoShowsTheIndexConnectorLookupAndExportsTheRulesMaskScript()
+        {
+            File.WriteAllText(m_folder.File("idx-records.json"), "[{\"BELNR\":\"4710\",\"LIFNR\":\"V-1\"},{\"BELNR\":\"4711\",\"LIFNR\":\"V-2\"}]");
+            var rule = InvoiceRule();
+            rule.MetaMappings.Add(new MetaMapping { Destination = "VENDOR", Source = "{Invoice.Number}" });
+            rule.SimulationPropertyBags.Add(new SimulationPropertyBag { Name = "sample" });
+            rule.SimulationPropertyBags[0].Properties.Add(new SimulationProperty { Name = "{Invoice.Number}", Value = "4711" });
+            rule.DataServiceSettings = new DataServiceSettings { UseDataService = true, ServiceType = DataServiceType.SAPIdxConnector, DataSourceID = "4X" };
+            rule.DataServiceSettings.Parameters.Add(new Parameter { Name = "BELNR", Value = "{Invoice.Number}", Required = true });
+            string script = m_folder.File("invoices.ps1");
+            string vendor = null, queryUrl = null;
+
+            using (var service = new StandInHttpService(0, new string[0], m_folder.Path).Start())
+            {
+                InRuleDialog(rule, dialog =>
+                {
+                    var view = (GridView)AllControls(AllControls(dialog).OfType<MetaMappingListControl>().Single()).OfType<GridControl>().Single().MainView;
+                    view.FocusedRowHandle = 0;
+                    view.FocusedColumn = view.Columns["Source"];
+                    view.ShowEditor();
+                    WhileModal(editor =>
+                    {
+                        vendor = FormExpressionEditor.ExpressionGroups["DataService"].Items.Single(i => i.Caption == "LIFNR").SampleValue;
+                        WhileModal(info =>
+                        {
+                            queryUrl = AllControls(info).Single(c => c.Name == "lblQueryUrl").Text;
+                            var export = AllControls(info).OfType<DropDownButton>().Single();
+                            WhileModals(() => ClickMenu((ContextMenuStrip)export.DropDownControl, "Generation 1 PS4ELO Export ..."),
+                                save => ChooseFile(save, script, "Save"),
+                                message => Click(message, "OK"));
+                            info.Close();
+                        }, () => Click(editor, "Data service info"));
+                        editor.Close();
+                    }, () => AllControls(view.ActiveEditor).OfType<Button>().Single(b => b.Text == "...").PerformClick());
+                }, new SAPRepository { AliasName = "4X", IndexConnectorURL = service.BaseUrl + "IndexConnector/" });
+            }
+
+            Assert.Equal("V-2", vendor);
+            Assert.EndsWith("/IndexConnector/idx/call?sap_type=json&BELNR=4711", queryUrl);
+            Assert.Contains("Insert-ELODocMaskLine -MaskId \"Invoice\" -Key \"INVOICE_NO\" -Name \"INVOICE_NO\"", File.ReadAllText(script));
         }
     }
 }
