@@ -11,7 +11,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// <summary>
     /// The "Data-Import" tab of an import rule: its CSV data import (ImportRule.CSVDataImportSettings).
     /// </summary>
-    public class CSVDataImportControl : XtraUserControl, IDataSourceControl
+    public class CSVDataImportControl : TaggedUserControl, IDataSourceControl
     {
         private readonly BindingSource m_bindingSource = new BindingSource();
         private readonly LayoutControl m_layout = new LayoutControl();
@@ -19,6 +19,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
         public CSVDataImportControl()
         {
+            Caption = "Edit data import";
+            Description = "Data-Import";
             MinimumSize = new Size(500, 260);
             Size = MinimumSize;
             m_layout.Dock = DockStyle.Fill;

@@ -15,7 +15,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// parameters of its query. The service list offers the configuration's data sources
     /// (AccessImport) or SAP repositories (SAPIdxConnector) by name.
     /// </summary>
-    public class DataServiceSettingsControl : XtraUserControl, IDataSourceControl
+    public class DataServiceSettingsControl : TaggedUserControl, IDataSourceControl
     {
         private readonly BindingSource m_bindingSource = new BindingSource();
         private readonly LayoutControl m_layout = new LayoutControl();
@@ -27,6 +27,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
         public DataServiceSettingsControl()
         {
+            Caption = "Edit data service";
+            Description = "Data-Service";
             MinimumSize = new Size(560, 400);
             Size = MinimumSize;
             m_layout.Dock = DockStyle.Fill;

@@ -11,7 +11,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// The "Keywording" tab of an import rule: its names, target masks and meta mappings (with
     /// MetaMappingListControl, whose destination lookup follows the rule's DocType).
     /// </summary>
-    public class ImportRuleControl : XtraUserControl, IDataSourceControl
+    public class ImportRuleControl : TaggedUserControl, IDataSourceControl
     {
         private readonly BindingSource m_bindingSource = new BindingSource();
         private readonly LayoutControl m_layout = new LayoutControl();
@@ -21,6 +21,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
         public ImportRuleControl()
         {
+            Caption = "Edit keywording";
+            Description = "Keywording";
             MinimumSize = new Size(640, 520);
             Size = MinimumSize;
             m_layout.Dock = DockStyle.Top;

@@ -14,7 +14,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
     /// properties of the focused bag (lower grid). The first bag is the one the meta mapping
     /// editor offers as source fields.
     /// </summary>
-    public class SimulationPropertyBagListControl : XtraUserControl, IDataSourceControl
+    public class SimulationPropertyBagListControl : TaggedUserControl, IDataSourceControl
     {
         private readonly GridControl m_gcBags = new GridControl();
         private readonly GridView m_gvBags = new GridView();
@@ -24,6 +24,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
         public SimulationPropertyBagListControl()
         {
+            Caption = "Edit simulation property bags";
+            Description = "Simulation";
             MinimumSize = new Size(560, 420);
             Size = MinimumSize;
 
