@@ -17,7 +17,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ActionEditorTests
     {
-
         internal static void Edit(Control page, object record, string property, object value)
         {
             ((Belveza.Forms.Attributes.IDataSourceControl)page).DataSource = record;

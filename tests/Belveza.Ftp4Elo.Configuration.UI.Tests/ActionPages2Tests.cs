@@ -25,7 +25,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ActionPages2Tests
     {
-
         private static Form Show(Control page)
         {
             var form = new Form { Size = new System.Drawing.Size(900, 600) };

@@ -13,7 +13,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class ActionPickerTests
     {
-
         [Fact]
         public void ActionPickerReturnsThePickedActionType()
         {

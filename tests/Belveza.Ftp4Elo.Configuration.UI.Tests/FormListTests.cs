@@ -12,7 +12,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class FormListTests
     {
-
         [Fact]
         public void ListDialogReturnsThePickedRecord()
         {

@@ -25,15 +25,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ImportJobEditorTests
     {
-
-        private static ImportDirListControl ImportJobsPage(FormMain main)
-        {
-            var tree = AllControls(main).OfType<TreeList>().Single();
-            var root = tree.Nodes.Cast<TreeListNode>().First();
-            tree.FocusedNode = root.Nodes.Cast<TreeListNode>().First(n => n.GetDisplayText(0) == "Import jobs");
-            return AllControls(main).OfType<ImportDirListControl>().Single();
-        }
-
         private static void Pick(ImportDirControl editor, System.Action<FormActionPicker> user) =>
             UserPlay.WhileModal(picker => user((FormActionPicker)picker), () => UserPlay.Click(editor, "Add action..."));
 
@@ -96,7 +87,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                             UserPlay.WhileModal(question => UserPlay.Click(question, "Yes"), () => UserPlay.Click(editor, "Remove action"));
                             Assert.Empty(AllControls(editor).OfType<UnzipActionControl>());
                             UserPlay.Click(dialog, "Save & Close");
-                        }, () => ImportJobsPage(main).Execute(ContextAction.New));
+                        }, () => ProgramStart.ShowPage<ImportDirListControl>(main, "Import jobs").Execute(ContextAction.New));
                         Assert.Equal(new[] { typeof(SleepAction), typeof(XMLExportAction) },
                             Assert.Single(ServerConfig.GetInstance().ImportDirs).Actions.Select(a => a.GetType()));
                         UserPlay.Click(main, "Save & Close");
@@ -104,7 +95,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
                     using (var main = ProgramStart.Start(folder.Path))
                     {
-                        var page = ImportJobsPage(main);
+                        var page = ProgramStart.ShowPage<ImportDirListControl>(main, "Import jobs");
                         var jobs = (ColumnView)AllControls(page).OfType<GridControl>().Single().MainView;
                         Assert.Equal("inbox", jobs.GetRowCellValue(0, "Alias"));
                         jobs.FocusedRowHandle = 0;

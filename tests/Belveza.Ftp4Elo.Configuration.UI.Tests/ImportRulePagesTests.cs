@@ -23,7 +23,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class ImportRulePagesTests
     {
-
         // The rule's editors hold a property grid, whose tool strip has buttons without text.
         private static RibbonControl Ribbon(Form dialog) => dialog.Controls.OfType<RibbonControl>().Single();
 
@@ -43,10 +42,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         main.Show();
                         // Every tab of the rule dialog: business logic and scripting add theirs.
                         Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
-                        var tree = AllControls(main).OfType<TreeList>().Single();
-                        tree.FocusedNode = tree.Nodes.Cast<TreeListNode>().First().Nodes.Cast<TreeListNode>().First(n => n.GetDisplayText(0) == "Import rules");
-                        Application.DoEvents();
-                        var page = AllControls(main).OfType<ImportRuleDefFileListControl>().Single();
+                        var page = ProgramStart.ShowPage<ImportRuleDefFileListControl>(main, "Import rules");
 
                         var tabs = new List<string>();
                         string[] registered = null;

@@ -1,7 +1,11 @@
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
@@ -21,6 +25,16 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             var main = new FormMain(ServerConfig.GetInstance());
             main.Show();
             return main;
+        }
+
+        /// <summary>
+        /// The page that the tree node with the caption shows, as a click on the node shows it.
+        /// </summary>
+        public static T ShowPage<T>(FormMain main, string node) where T : Control
+        {
+            var tree = UserPlay.AllControls(main).OfType<TreeList>().Single();
+            tree.FocusedNode = UserPlay.AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == node);
+            return UserPlay.AllControls(main).OfType<T>().Single(c => c.Visible);
         }
     }
 }

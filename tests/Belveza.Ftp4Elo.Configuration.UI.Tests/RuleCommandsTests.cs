@@ -128,16 +128,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user, RepositoryBase other = null)
         {
             WriteConfiguration(rule, other);
-            Ftp4EloConfigDashboard.ConfigPath = m_folder.Path;
-            typeof(Ftp4EloConfigDashboard).GetField("m_configStore", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(ServerConfig).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Ftp4EloConfigDashboard.Init();
-            using (var main = new FormMain(ServerConfig.GetInstance()))
+            using (var main = ProgramStart.Start(m_folder.Path))
             {
-                main.Show();
-                var tree = AllControls(main).OfType<TreeList>().Single();
-                tree.FocusedNode = AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == "Import rules");
-                var page = AllControls(main).OfType<ImportRuleDefFileListControl>().Single();
+                var page = ProgramStart.ShowPage<ImportRuleDefFileListControl>(main, "Import rules");
                 ((ColumnView)AllControls(page).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
 
                 WhileModal(list =>

@@ -17,7 +17,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class ServerPagesTests
     {
-
         private static T Hosted<T>(T page) where T : Control
         {
             var form = new Form();

@@ -19,7 +19,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 {
     public class StartTests
     {
-
         private static IEnumerable<ToolStripItem> Items(Control parent) =>
             AllControls(parent).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>());
 

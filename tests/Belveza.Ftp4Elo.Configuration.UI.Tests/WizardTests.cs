@@ -22,16 +22,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class WizardTests
     {
-
         /// <summary>
         /// A fresh start on the folder, showing the Import jobs page.
         /// </summary>
         private static ImportDirListControl StartOnImportJobs(string folder, out FormMain main)
         {
             main = ProgramStart.Start(folder);
-            var tree = AllControls(main).OfType<TreeList>().Single();
-            tree.FocusedNode = AllNodes(tree.Nodes.Cast<TreeListNode>()).First(n => n.GetDisplayText(0) == "Import jobs");
-            return AllControls(main).OfType<ImportDirListControl>().Single(c => c.Visible);
+            return ProgramStart.ShowPage<ImportDirListControl>(main, "Import jobs");
         }
 
         /// <summary>
