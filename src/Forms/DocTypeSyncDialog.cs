@@ -528,7 +528,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 			return GeneralPropertyType.Text;
 		}
 
-		private static EloGen1PropertyType TranslateToGen1(GeneralPropertyType generalType)
+		internal static EloGen1PropertyType TranslateToGen1(GeneralPropertyType generalType)
 		{
 			switch (generalType)
 			{
@@ -553,7 +553,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 			}
 		}
 
-		private static EloGen2PropertyType TranslateToGen2(GeneralPropertyType generalType)
+		internal static EloGen2PropertyType TranslateToGen2(GeneralPropertyType generalType)
 		{
 			switch (generalType)
 			{

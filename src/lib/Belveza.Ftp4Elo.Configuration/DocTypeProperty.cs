@@ -39,10 +39,10 @@ namespace Belveza.Ftp4Elo.Configuration
         [Browsable(false)]
         public EloGen1PropertyType EloGen1PropertyType
         {
-            get { return ToGen1(GeneralPropertyType); }
+            get { return UI.Forms.DocTypeSyncService.TranslateToGen1(GeneralPropertyType); }
             set
             {
-                if (ToGen1(GeneralPropertyType) != value)
+                if (UI.Forms.DocTypeSyncService.TranslateToGen1(GeneralPropertyType) != value)
                     GeneralPropertyType = FromGen1(value);
             }
         }
@@ -51,10 +51,10 @@ namespace Belveza.Ftp4Elo.Configuration
         [Browsable(false)]
         public EloGen2PropertyType EloGen2PropertyType
         {
-            get { return ToGen2(GeneralPropertyType); }
+            get { return UI.Forms.DocTypeSyncService.TranslateToGen2(GeneralPropertyType); }
             set
             {
-                if (ToGen2(GeneralPropertyType) != value)
+                if (UI.Forms.DocTypeSyncService.TranslateToGen2(GeneralPropertyType) != value)
                     GeneralPropertyType = FromGen2(value);
             }
         }
@@ -122,47 +122,6 @@ namespace Belveza.Ftp4Elo.Configuration
         }
 
         #region Type translation
-
-        private static EloGen1PropertyType ToGen1(GeneralPropertyType type)
-        {
-            switch (type)
-            {
-                case GeneralPropertyType.Integer:
-                    return EloGen1PropertyType.Integer;
-                case GeneralPropertyType.Date:
-                case GeneralPropertyType.DateTime:
-                    return EloGen1PropertyType.Date;
-                case GeneralPropertyType.Decimal:
-                    return EloGen1PropertyType.Float;
-                case GeneralPropertyType.List:
-                    return EloGen1PropertyType.List;
-                case GeneralPropertyType.Link:
-                    return EloGen1PropertyType.Link;
-                default:
-                    return EloGen1PropertyType.Text;
-            }
-        }
-
-        private static EloGen2PropertyType ToGen2(GeneralPropertyType type)
-        {
-            switch (type)
-            {
-                case GeneralPropertyType.Integer:
-                    return EloGen2PropertyType.Integer;
-                case GeneralPropertyType.Date:
-                    return EloGen2PropertyType.Date;
-                case GeneralPropertyType.DateTime:
-                    return EloGen2PropertyType.DateTime;
-                case GeneralPropertyType.Decimal:
-                    return EloGen2PropertyType.Float;
-                case GeneralPropertyType.Email:
-                    return EloGen2PropertyType.Email;
-                case GeneralPropertyType.Link:
-                    return EloGen2PropertyType.Link;
-                default:
-                    return EloGen2PropertyType.Text;
-            }
-        }
 
         private static GeneralPropertyType FromGen1(EloGen1PropertyType type)
         {
