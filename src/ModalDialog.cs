@@ -28,17 +28,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
             m_group = new GroupControl { Name = "gcMain", Dock = DockStyle.Fill, Padding = new Padding(4) };
 
-            var buttons = new FlowLayoutPanel
-            {
-                Dock = DockStyle.Bottom,
-                FlowDirection = FlowDirection.RightToLeft,
-                Height = 38,
-                Padding = new Padding(0, 8, 0, 0)
-            };
-            var btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(80, 26) };
-            m_btnOK = new SimpleButton { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 26) };
-            buttons.Controls.Add(btnCancel);
-            buttons.Controls.Add(m_btnOK);
+            var buttons = Belveza.Forms.DialogTools.CreateOkCancelBar(out m_btnOK, out SimpleButton btnCancel);
 
             Controls.Add(m_group);
             Controls.Add(buttons);

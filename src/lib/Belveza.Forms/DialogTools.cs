@@ -134,6 +134,25 @@ namespace Belveza.Forms
         }
 
         /// <summary>
+        /// The OK and Cancel buttons at the bottom of a dialog, OK on the right.
+        /// </summary>
+        internal static FlowLayoutPanel CreateOkCancelBar(out SimpleButton btnOK, out SimpleButton btnCancel)
+        {
+            var buttons = new FlowLayoutPanel
+            {
+                Dock = DockStyle.Bottom,
+                FlowDirection = FlowDirection.RightToLeft,
+                Height = 38,
+                Padding = new Padding(0, 8, 0, 0)
+            };
+            btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(80, 26) };
+            btnOK = new SimpleButton { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 26) };
+            buttons.Controls.Add(btnCancel);
+            buttons.Controls.Add(btnOK);
+            return buttons;
+        }
+
+        /// <summary>
         /// The input dialog: the prompt above a text editor (a memo for several lines) and OK and
         /// Cancel below.
         /// </summary>
@@ -151,17 +170,7 @@ namespace Belveza.Forms
                 MaximizeBox = multiLine;
                 FormBorderStyle = multiLine ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
 
-                var buttons = new FlowLayoutPanel
-                {
-                    Dock = DockStyle.Bottom,
-                    FlowDirection = FlowDirection.RightToLeft,
-                    Height = 38,
-                    Padding = new Padding(0, 8, 0, 0)
-                };
-                var btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(80, 26) };
-                var btnOK = new SimpleButton { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 26) };
-                buttons.Controls.Add(btnCancel);
-                buttons.Controls.Add(btnOK);
+                var buttons = CreateOkCancelBar(out var btnOK, out SimpleButton btnCancel);
 
                 if (multiLine)
                 {

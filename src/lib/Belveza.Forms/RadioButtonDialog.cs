@@ -41,17 +41,8 @@ namespace Belveza.Forms
             m_group = new GroupControl { Name = "gcOptions", Dock = DockStyle.Fill, Text = "Options", Padding = new Padding(6) };
             m_group.Controls.Add(m_radioGroup);
 
-            var buttons = new FlowLayoutPanel
-            {
-                Dock = DockStyle.Bottom,
-                FlowDirection = FlowDirection.RightToLeft,
-                Height = 38,
-                Padding = new Padding(0, 8, 0, 0)
-            };
-            var btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(80, 26) };
-            m_btnOK = new SimpleButton { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Size = new Size(80, 26), Enabled = false };
-            buttons.Controls.Add(btnCancel);
-            buttons.Controls.Add(m_btnOK);
+            var buttons = DialogTools.CreateOkCancelBar(out m_btnOK, out SimpleButton btnCancel);
+            m_btnOK.Enabled = false;
 
             Controls.Add(m_group);
             Controls.Add(buttons);
