@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace Belveza.Ftp4Elo.Configuration
 {
@@ -10,7 +7,7 @@ namespace Belveza.Ftp4Elo.Configuration
     /// import folders; edited on the "FTP server" page.
     /// </summary>
     [Serializable]
-    public class FtpServerSettings : INotifyPropertyChanged
+    public class FtpServerSettings : NotifyingSettings
     {
         #region Private data members
 
@@ -22,9 +19,6 @@ namespace Belveza.Ftp4Elo.Configuration
         private int m_maxConnections = 10;
 
         #endregion
-
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged;
 
         #region Public properties
 
@@ -74,13 +68,5 @@ namespace Belveza.Ftp4Elo.Configuration
         }
 
         #endregion
-
-        private void SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return;
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace Belveza.Ftp4Elo.Configuration
 {
@@ -19,7 +16,7 @@ namespace Belveza.Ftp4Elo.Configuration
     /// edited on the "Web server" page.
     /// </summary>
     [Serializable]
-    public class HttpServerSettings : INotifyPropertyChanged
+    public class HttpServerSettings : NotifyingSettings
     {
         #region Private data members
 
@@ -46,9 +43,6 @@ namespace Belveza.Ftp4Elo.Configuration
         private bool m_enableSoapRestService = false;
 
         #endregion
-
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged;
 
         #region Public properties
 
@@ -188,13 +182,5 @@ namespace Belveza.Ftp4Elo.Configuration
         }
 
         #endregion
-
-        private void SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return;
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace Belveza.Ftp4Elo.Configuration
 {
@@ -10,7 +8,7 @@ namespace Belveza.Ftp4Elo.Configuration
     /// import folders over SSH; edited on the "SFTP server" page.
     /// </summary>
     [Serializable]
-    public class SftpServerSettings : INotifyPropertyChanged
+    public class SftpServerSettings : NotifyingSettings
     {
         #region Private data members
 
@@ -22,9 +20,6 @@ namespace Belveza.Ftp4Elo.Configuration
         private string m_password = null;
 
         #endregion
-
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged;
 
         #region Public properties
 
@@ -72,13 +67,5 @@ namespace Belveza.Ftp4Elo.Configuration
         }
 
         #endregion
-
-        private void SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return;
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
 
 namespace Belveza.Ftp4Elo.Configuration
 {
@@ -19,15 +17,12 @@ namespace Belveza.Ftp4Elo.Configuration
     /// (Bindings) and the servers it can forward messages to (ForwardingServers).
     /// </summary>
     [Serializable]
-    public class SyslogSettings : INotifyPropertyChanged
+    public class SyslogSettings : NotifyingSettings
     {
         private bool m_enabled = false;
         private string m_outputDir = null;
         private ServerConfigCollection<SyslogBinding> m_bindings = new ServerConfigCollection<SyslogBinding>();
         private ServerConfigCollection<SyslogForwardingServerSettings> m_forwardingServers = new ServerConfigCollection<SyslogForwardingServerSettings>();
-
-        [field: NonSerialized]
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public bool Enabled
         {
@@ -54,14 +49,6 @@ namespace Belveza.Ftp4Elo.Configuration
         {
             get { return m_forwardingServers; }
             set { SetValue(ref m_forwardingServers, value ?? new ServerConfigCollection<SyslogForwardingServerSettings>()); }
-        }
-
-        private void SetValue<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return;
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 
