@@ -32,6 +32,9 @@ namespace DevExpress.XtraTab
         private XtraTabPage m_selectedTabPage;
         private Rectangle[] m_headerBounds = new Rectangle[0];
         private List<XtraTabPage> m_headerPages = new List<XtraTabPage>();
+        private Rectangle m_arrowBounds;
+        private int m_headerScroll;
+        private XtraTabPage m_scrolledTo;
 
         public XtraTabControl()
         {
@@ -112,8 +115,23 @@ namespace DevExpress.XtraTab
                 }
             }
             m_headerPages = m_tabPages.Where(p => p.PageVisible).ToList();
+            int height = TabHeaderPainter.GetHeaderHeight(Font);
             m_headerBounds = TabHeaderPainter.LayoutHeaders(Font, m_headerPages.Select(p => p.Text).ToList(),
-                new Rectangle(0, 0, Width, TabHeaderPainter.GetHeaderHeight(Font)));
+                new Rectangle(0, 0, Width, height));
+            // Headers wider than the control scroll: two arrows at the right end move them, and a
+            // newly selected header is scrolled into view.
+            int right = m_headerBounds.Length == 0 ? 0 : m_headerBounds[m_headerBounds.Length - 1].Right;
+            m_arrowBounds = right > Width ? new Rectangle(Width - 2 * height, 0, 2 * height, height) : Rectangle.Empty;
+            int shown = Width - m_arrowBounds.Width;
+            int index = m_headerPages.IndexOf(selected);
+            if (selected != m_scrolledTo && index >= 0)
+            {
+                m_headerScroll = Math.Min(Math.Max(m_headerScroll, m_headerBounds[index].Right - shown), m_headerBounds[index].X);
+                m_scrolledTo = selected;
+            }
+            m_headerScroll = Math.Max(0, Math.Min(m_headerScroll, right - shown));
+            for (int i = 0; i < m_headerBounds.Length; i++)
+                m_headerBounds[i].Offset(-m_headerScroll, 0);
             Invalidate();
         }
 
@@ -132,9 +150,18 @@ namespace DevExpress.XtraTab
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            e.Graphics.ExcludeClip(m_arrowBounds);
             TabHeaderPainter.Paint(e.Graphics, Font, ForeColor, m_headerPages.Select(p => p.Text).ToList(),
                 m_headerPages.Select(p => p.PageEnabled).ToList(), m_headerBounds,
                 m_headerPages.IndexOf(SelectedTabPage), PageBounds);
+            e.Graphics.ResetClip();
+            if (m_arrowBounds.IsEmpty)
+                return;
+            var half = new Rectangle(m_arrowBounds.X, m_arrowBounds.Y, m_arrowBounds.Width / 2, m_arrowBounds.Height);
+            ControlPaint.DrawScrollButton(e.Graphics, half, ScrollButton.Left, m_headerScroll > 0 ? ButtonState.Normal : ButtonState.Inactive);
+            half.X += half.Width;
+            ControlPaint.DrawScrollButton(e.Graphics, half, ScrollButton.Right,
+                m_headerBounds[m_headerBounds.Length - 1].Right > m_arrowBounds.X ? ButtonState.Normal : ButtonState.Inactive);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -142,6 +169,15 @@ namespace DevExpress.XtraTab
             base.OnMouseDown(e);
             if (e.Button != MouseButtons.Left)
                 return;
+            if (m_arrowBounds.Contains(e.Location))
+            {
+                // One header further: the first cut off on the right, or the last cut off on the left.
+                m_headerScroll += e.X >= m_arrowBounds.X + m_arrowBounds.Width / 2
+                    ? m_headerBounds.Select(r => r.Right - m_arrowBounds.X).FirstOrDefault(d => d > 0)
+                    : m_headerBounds.Select(r => r.X).LastOrDefault(x => x < 0);
+                OnPagesChanged();
+                return;
+            }
             int index = TabHeaderPainter.HitTest(m_headerBounds, e.Location);
             if (index >= 0 && index < m_headerPages.Count && m_headerPages[index].PageEnabled)
                 SelectPage(m_headerPages[index]);
