@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using Belveza.Ftp4Elo.Configuration.UI.Controls.Actions;
 using DevExpress.XtraTab;
 using Xunit;
 using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
@@ -35,6 +36,22 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 MouseDown(tabs, tabs.Width - 60, 5);
                 Assert.Equal("Sleep (1011 ms)", tabs.SelectedTabPage.Text);
             }
+        }
+
+        [Fact]
+        public void SleepEditorKeepsLettersTypedForTheTimeoutUnwritten()
+        {
+            var action = new SleepAction();
+            var page = new SleepActionControl { DataSource = action };
+            using (var form = new Form())
+            {
+                form.Controls.Add(page);
+                form.Show();
+                var box = AllControls(page).OfType<TextBox>().Single();
+                box.Text = "abc";
+                Assert.Equal("abc", box.Text);
+            }
+            Assert.Equal(1000, action.Timeout);
         }
     }
 }

@@ -126,6 +126,12 @@ namespace DevExpress.XtraEditors
             {
                 accepted = ApplyTextInput(m_textBox.Text);
             }
+            catch (ArgumentException)
+            {
+                // A binding that cannot parse the text (letters for a number) throws under Mono;
+                // as with .NET's binding, the text stays in the box and is not written.
+                accepted = true;
+            }
             finally
             {
                 m_inTextInput = false;
