@@ -108,6 +108,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 Assert.Equal(new[] { "Target", "Mode", "Verbose" }, editors.Select(e => ((GenericActionPropertyDefinition)e.Tag).Name));
                 var mode = (ComboBoxEdit)editors[1];
                 Assert.Equal("copy", mode.EditValue);
+                // On the Options tab, the drop-down shows its value.
+                AllControls(page).OfType<DevExpress.XtraLayout.LayoutControl>().Single().Root.Items.OfType<DevExpress.XtraLayout.TabbedControlGroup>().Single().SelectedTabPageIndex = 1;
+                Assert.Equal("copy", AllControls(mode).OfType<TextBox>().Single(t => t.Visible).Text);
                 Assert.Equal(new object[] { "copy", "move" }, mode.Properties.Items.Cast<object>());
                 Assert.IsType<CheckEdit>(editors[2]);
 

@@ -81,7 +81,8 @@ namespace DevExpress.XtraEditors
         {
             base.UpdateDisplay();
             var p = Properties;
-            TextBox.Visible = p.TextEditStyle != TextEditStyles.HideTextEditor;
+            // A drop-down without its text editor still shows its value, read-only.
+            TextBox.Visible = p.TextEditStyle != TextEditStyles.HideTextEditor || this is PopupBaseEdit;
             if (m_buttonsVersion == p.ButtonsVersion)
                 return;
             m_buttonsVersion = p.ButtonsVersion;
