@@ -58,6 +58,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
             Assert.StartsWith("Connection to data source successful.", TestConnection(dataSource));
 
+            // A URL that names no database connects to the data source's Database.
+            dataSource.JdbcUrl = "jdbc:postgresql://127.0.0.1:5432/";
+            dataSource.Database = "ftp4elo_test";
+            Assert.StartsWith("Connection to data source successful.", TestConnection(dataSource));
+
             dataSource.Password = "wrong";
             string refusal = TestConnection(dataSource);
             Assert.StartsWith("Connection test failed.", refusal);

@@ -29,6 +29,9 @@ public final class Main
         String url = options.getOrDefault("--jdbcurl", "");
         String driver = options.getOrDefault("--drivername", "");
         String database = options.get("--database");
+        // A URL that names no database (nothing after the host) connects to the one given apart.
+        if (database != null && !database.isEmpty() && url.matches("jdbc:(postgresql|mysql|mariadb)://[^/]*/?"))
+            url = url.replaceFirst("/?$", "/") + database;
 
         try
         {
@@ -43,7 +46,7 @@ public final class Main
 
         try (Connection connection = DriverManager.getConnection(url, options.getOrDefault("--jdbcuser", ""), options.getOrDefault("--jdbcpass", "")))
         {
-            // A database name given apart from the URL is the catalog to read (MySQL/MariaDB).
+            // Where the URL names another database, the one given apart is the catalog to read (MySQL/MariaDB).
             if (database != null && !database.isEmpty() && !database.equals(connection.getCatalog()))
                 connection.setCatalog(database);
 
