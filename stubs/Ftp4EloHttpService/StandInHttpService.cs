@@ -9,6 +9,11 @@
 //                                               the first record of idx-records.json (a JSON
 //                                               array of objects) in that folder whose fields
 //                                               have the given values; 404 when none has
+//   POST <any path>/bapi?sap_index=<alias>&name=<function>
+//                                               the first record of bapi-<function>.json in that
+//                                               folder whose fields have the values of the posted
+//                                               XML's elements; 404 for an unknown function or
+//                                               when none has
 // Anything else is 404.
 using System;
 using System.Collections.Generic;
@@ -183,7 +188,13 @@ namespace Ftp4EloHttpService
             }
             else if (path.EndsWith("/idx/call", StringComparison.OrdinalIgnoreCase))
             {
-                Call(context);
+                var query = context.Request.QueryString;
+                Call(context, "idx-records.json", query.AllKeys.Where(i => i != null && !string.Equals(i, "sap_type", StringComparison.OrdinalIgnoreCase))
+                    .Select(i => new KeyValuePair<string, string>(i, query[i])));
+            }
+            else if (path.EndsWith("/bapi", StringComparison.OrdinalIgnoreCase))
+            {
+                Bapi(context);
             }
             else
             {
@@ -230,12 +241,34 @@ namespace Ftp4EloHttpService
         }
 
         /// <summary>
-        /// Answers the IndexConnector's lookup with the first record of idx-records.json whose
-        /// fields (by name, ignoring case) hold the values of all query parameters but sap_type.
+        /// Answers a BAPI call with the first record of bapi-&lt;name&gt;.json whose fields hold
+        /// the values of the posted XML's elements (the function's parameters).
         /// </summary>
-        private void Call(HttpListenerContext context)
+        private void Bapi(HttpListenerContext context)
         {
-            string file = Path.Combine(m_uploadFolder, "idx-records.json");
+            string name = context.Request.QueryString["name"] ?? string.Empty;
+            if (name.IndexOfAny(new[] { '/', '\\' }) >= 0 || !File.Exists(Path.Combine(m_uploadFolder, "bapi-" + name + ".json")))
+            {
+                Reply(context, HttpStatusCode.NotFound, "text/plain", "Function module " + name + " not found");
+                return;
+            }
+            string body;
+            using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            {
+                body = reader.ReadToEnd();
+            }
+            XElement request = body.Trim().Length == 0 ? new XElement("request") : XElement.Parse(body);
+            Call(context, "bapi-" + name + ".json", request.Elements().Select(i => new KeyValuePair<string, string>(i.Name.LocalName, i.Value)));
+        }
+
+        /// <summary>
+        /// Answers with the first record of the file whose fields (by name, ignoring case) hold
+        /// the values of all parameters: for the IndexConnector's lookup, the query parameters
+        /// of idx-records.json but sap_type.
+        /// </summary>
+        private void Call(HttpListenerContext context, string fileName, IEnumerable<KeyValuePair<string, string>> parameters)
+        {
+            string file = Path.Combine(m_uploadFolder, fileName);
             if (!File.Exists(file))
             {
                 Reply(context, HttpStatusCode.NotFound, "text/plain", "No records: " + file);
@@ -248,10 +281,8 @@ namespace Ftp4EloHttpService
                 records = XElement.Load(reader);
             }
 
-            var query = context.Request.QueryString;
-            string[] names = query.AllKeys.Where(i => i != null && !string.Equals(i, "sap_type", StringComparison.OrdinalIgnoreCase)).ToArray();
-            XElement found = records.Elements().FirstOrDefault(record => names.All(name =>
-                record.Elements().Any(field => string.Equals(FieldName(field), name, StringComparison.OrdinalIgnoreCase) && field.Value == query[name])));
+            XElement found = records.Elements().FirstOrDefault(record => parameters.All(parameter =>
+                record.Elements().Any(field => string.Equals(FieldName(field), parameter.Key, StringComparison.OrdinalIgnoreCase) && field.Value == parameter.Value)));
             if (found == null)
             {
                 Reply(context, HttpStatusCode.NotFound, "text/plain", "No record matches " + context.Request.Url.Query);

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using DevExpress.XtraEditors;
 using Ftp4EloHttpService;
 using Xunit;
 
@@ -43,6 +44,36 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 string upload = Path.Combine(folder.Path, "rep-4X.xml");
                 Assert.True(File.Exists(upload));
                 Assert.Contains("PRD", File.ReadAllText(upload));
+            }
+        }
+
+        [Fact]
+        public void CallBapiAnswersTheFunctionsRecordOfTheRequestsParameters()
+        {
+            using (var folder = new TestFolder())
+            using (var service = new StandInHttpService(0, new string[0], folder.Path).Start())
+            {
+                File.WriteAllText(folder.File("bapi-Z_DOC_GET.json"), "[{\"DOCID\":\"1\",\"TITLE\":\"First\"},{\"DOCID\":\"2\",\"TITLE\":\"Second\"}]");
+                var repository = new SAPRepository { AliasName = "4X", IndexConnectorURL = service.BaseUrl + "IndexConnector/", HTTPUserName = "sap", HTTPPassword = "secret" };
+                var page = new SAPRepositoryControl { DataSource = repository };
+                var form = new Form();
+                form.Controls.Add(page);
+                form.Show();
+                string response = null;
+                UserPlay.WhileModal(dialog =>
+                {
+                    var memos = UserPlay.AllControls(dialog).OfType<MemoEdit>().ToList();
+                    UserPlay.AllControls(dialog).OfType<ComboBoxEdit>().Single().Text = "Z_DOC_GET";
+                    memos[0].Text = "<request><DOCID>2</DOCID></request>";
+                    UserPlay.Click(dialog, "Call");
+                    while (memos[1].Text.Length == 0)
+                        Application.DoEvents();
+                    response = memos[1].Text;
+                    dialog.Close();
+                }, () => UserPlay.Click(page, "Call BAPI..."));
+                form.Close();
+
+                Assert.Contains("\"TITLE\":\"Second\"", response);
             }
         }
     }
