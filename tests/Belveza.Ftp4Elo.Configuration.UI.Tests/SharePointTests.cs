@@ -1,11 +1,16 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
 using Belveza.Azure.Graph;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.Security;
 using Belveza.Ftp4Elo.Configuration.UI;
+using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using SharePointGraphService;
 using Xunit;
 
@@ -58,6 +63,54 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
                     SharePointConnectionHelper.DeleteField(repository, library, created.Id);
                     Assert.Equal(new[] { "Title" }, SharePointConnectionHelper.GetFields(repository, library).Select(f => f.InternalName));
+                }
+            }
+        }
+
+        [Fact]
+        public void ConsoleStandInOnTheSampleDataConnectsARepositoryFromItsPage()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Belveza.Ftp4Elo.Configuration.UI.sln")))
+                dir = Path.GetDirectoryName(dir);
+            using (var folder = new TestFolder())
+            {
+                File.Copy(Path.Combine(dir, "stubs", "SharePointGraphService", "sample-graph.json"), folder.File("graph.json"));
+                int port = FreePort();
+                var start = new ProcessStartInfo("mono", "SharePointGraphService.exe " + port + " \"" + folder.File("graph.json") + "\"")
+                    { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardOutput = true };
+                var oldContext = SynchronizationContext.Current;
+                using (var service = Process.Start(start))
+                {
+                    try
+                    {
+                        Assert.StartsWith("Listening on", service.StandardOutput.ReadLine());
+                        GraphHelper.DefaultGraphBaseUrl = "http://127.0.0.1:" + port + "/v1.0";
+                        GraphHelper.DefaultTokenEndpoint = "http://127.0.0.1:" + port + "/{0}/oauth2/v2.0/token";
+                        var secret = new AzureClientSecret { ApplicationName = "Sample", TenantId = "contoso.onmicrosoft.com", ApplicationId = "ftp4elo-config", ClientSecret = "sample-secret" };
+                        new JsonConfigStore(folder.Path).Query<CredentialStoreFile>().ClientSecrets.Add(secret);
+                        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                        var page = new SharePointRepositoryControl { DataSource = new SharePointRepository { SiteUrl = "https://contoso.sharepoint.com/sites/Finance", CredentialId = secret.Id } };
+                        string message = null;
+                        using (var form = new Form())
+                        {
+                            form.Controls.Add(page);
+                            form.Show();
+                            UserPlay.Next(box => { message = UserPlay.MessageText(box); UserPlay.Click(box, "OK"); });
+                            UserPlay.Click(page, "Test connection");
+                            for (int i = 0; i < 200 && message == null; i++)
+                            {
+                                Application.DoEvents();
+                                Thread.Sleep(50);
+                            }
+                        }
+                        Assert.Equal("Connected; the site has 2 document libraries.", message);
+                    }
+                    finally
+                    {
+                        SynchronizationContext.SetSynchronizationContext(oldContext);
+                        service.Kill();
+                    }
                 }
             }
         }
