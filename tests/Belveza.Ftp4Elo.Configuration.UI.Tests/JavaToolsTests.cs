@@ -28,13 +28,15 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     {
         private const string PostgresUrl = "jdbc:postgresql://127.0.0.1:5432/ftp4elo_test";
 
-        private static string JavaLib()
+        internal static string Root()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "Belveza.Ftp4Elo.Configuration.UI.sln")))
                 dir = Path.GetDirectoryName(dir);
-            return Path.Combine(dir, "stubs", "Ftp4EloServiceJava", "bin", "lib");
+            return dir;
         }
+
+        private static string JavaLib() => Path.Combine(Root(), "stubs", "Ftp4EloServiceJava", "bin", "lib");
 
         private static string TestConnection(DataSource dataSource)
         {
@@ -122,37 +124,28 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             {
                 try
                 {
-                    Ftp4EloConfigDashboard.ConfigPath = folder.Path;
-                    if (Ftp4EloConfigDashboard.ConfigStore == null)
-                        Ftp4EloConfigDashboard.Init();
-                    var config = ServerConfig.GetInstance();
-                    var job = new ImportDir { Alias = "invoices" };
-                    job.Actions.Add(new XMLImportAction { ImportRulesFile = "importrules.xml" });
-                    config.ImportDirs.Add(job);
-                    var rules = new ImportRulesDefFile();
-                    var rule = new ImportRule { DisplayName = "Invoice", ShortName = "'Invoice ' + {Number}" };
-                    rule.MetaMappings.Add(new MetaMapping { Destination = "INVOICE_NO", Source = "{Number}" });
-                    rule.MetaMappings.Add(new MetaMapping { Destination = "CUSTOMER", Source = "{Customer}", Condition = "{Number} <> ''" });
-                    rules.ImportRules.Add(rule);
-                    rules.Save(folder.File("importrules.xml"));
-                    File.WriteAllText(folder.File("sample.xml"),
-                        "<XMLMetaDocument><Metadata><MetaKey Name=\"Number\">4711</MetaKey><MetaKey Name=\"Customer\">ACME</MetaKey></Metadata></XMLMetaDocument>");
-                    ServerConfigCache.GetInstance().XMLSimulationFiles.Add(new XMLSimulationFile { FileName = "sample.xml" });
+                    // The sample configuration: its job's XML import uses importrules-invoices.xml,
+                    // and serverconfig.cache.xml lists sample-invoice.xml.
+                    foreach (string file in Directory.GetFiles(Path.Combine(Root(), "samples", "config")))
+                        File.Copy(file, folder.File(Path.GetFileName(file)));
                     var before = new HashSet<string>(Directory.GetDirectories(Ftp4EloConfigDashboard.TempDir, "Sim_*"));
                     bool shown = false;
 
-                    using (var main = new FormMain(config))
-                    using (var list = new FormList { ListControlType = typeof(ImportRuleListControl), SaveMode = true })
+                    using (var main = ProgramStart.Start(folder.Path))
                     {
-                        main.Show();
-                        list.DataSource = rules.ImportRules;
-                        list.Show();
-                        var rulesPage = AllControls(list).OfType<ImportRuleListControl>().Single();
-                        ((ColumnView)AllControls(rulesPage).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+                        var files = ProgramStart.ShowPage<ImportRuleDefFileListControl>(main, "Import rules");
+                        ((ColumnView)AllControls(files).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
 
                         // The simulation opens its folder in the shell, which a machine without a
                         // desktop has not: Mono says so in a message box.
-                        UserPlay.WhileModals(() => rulesPage.Execute(ContextAction.Edit),
+                        UserPlay.WhileModals(() => files.Execute(ContextAction.Edit),
+                            list => list.BeginInvoke((System.Action)(() =>
+                            {
+                                var rulesPage = AllControls(list).OfType<ImportRuleListControl>().Single();
+                                ((ColumnView)AllControls(rulesPage).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+                                rulesPage.Execute(ContextAction.Edit);
+                                list.Close();
+                            })),
                             dialog => dialog.BeginInvoke((System.Action)(() =>
                             {
                                 var simulate = (ToolStripDropDownItem)AllControls(dialog).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>()).Single(i => i.Text == "Simulate");
@@ -166,7 +159,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
                     Assert.True(shown);
                     string simulation = Directory.GetDirectories(Ftp4EloConfigDashboard.TempDir, "Sim_*").Except(before).Single();
-                    string result = File.ReadAllText(Path.Combine(simulation, "sample.simulation.xml"));
+                    string result = File.ReadAllText(Path.Combine(simulation, "sample-invoice.simulation.xml"));
                     Directory.Delete(simulation, true);
                     Assert.Contains("<ShortName>Invoice 4711</ShortName>", result);
                     Assert.Contains("<Field Name=\"INVOICE_NO\">4711</Field>", result);
