@@ -72,12 +72,9 @@ public class FileImportWizard : XtraForm
             m_pageSummary
         });
         m_wizard.FinishClick += Wizard_FinishClick;
-        m_wizard.SelectedPageChanged += Wizard_SelectedPageChanged;
         Controls.Add(m_wizard);
 
         m_pageSetup.Text = "File Import Setup";
-        // The XML page reuses the same commit handler, since that handler only resynchronizes and
-        // does nothing specific to the setup page.
         m_pageSetup.PageCommit += PageSetup_PageCommit;
         m_pageSetup.PageValidating += PageSetup_PageValidating;
         m_pageSetup.Controls.Add(m_panelSetup);
@@ -129,7 +126,6 @@ public class FileImportWizard : XtraForm
         m_panelSetup.Controls.Add(m_leMetaFormat);
 
         m_pageXmlImport.Text = "XML Import Action";
-        m_pageXmlImport.PageCommit += PageSetup_PageCommit;
         m_pageXmlImport.Controls.Add(m_panelXmlImport);
         m_panelXmlImport.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
         m_panelXmlImport.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -151,11 +147,6 @@ public class FileImportWizard : XtraForm
     }
 
     private void PageSetup_PageCommit(object sender, System.EventArgs e)
-    {
-        SynchronizeGeneratedObjects();
-    }
-
-    private void Wizard_SelectedPageChanged(object sender, WizardPageChangedEventArgs e)
     {
         SynchronizeGeneratedObjects();
     }
@@ -194,14 +185,13 @@ public class FileImportWizard : XtraForm
     }
 
     /// <summary>
-    /// Resynchronizes before closing so the last edits reach the generated objects; any exception
-    /// keeps the wizard open and shows its message instead.
+    /// The setup page's commit has built the generated objects and the XML page has edited them;
+    /// any exception keeps the wizard open and shows its message instead.
     /// </summary>
     private void Wizard_FinishClick(object sender, System.ComponentModel.CancelEventArgs e)
     {
         try
         {
-            SynchronizeGeneratedObjects();
             DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();
         }

@@ -74,6 +74,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         setup[1].EditValue = inbox;
                         UserPlay.Check(wizard, "Files + XML (internal)");
                         Press(wizard, "Next >");
+                        Editors<TextEdit>(wizard).Single(e => e.DataBindings.Count > 0 && e.DataBindings[0].BindingMemberInfo.BindingField == "Extensions").EditValue = "*.xml;*.pdf";
                         Press(wizard, "Next >");
                         Press(wizard, "Finish");
                     }, () => UserPlay.MenuItem(page, "New job with the file import wizard..."));
@@ -86,6 +87,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     var import = Assert.IsType<XMLImportAction>(Assert.Single(job.Actions.Cast<Configuration.Action>()));
                     Assert.Equal(inbox, import.ImportDir);
                     Assert.Equal("importrules-scans.xml", import.ImportRulesFile);
+                    Assert.Equal("*.xml;*.pdf", import.Extensions);
                 }
                 finally
                 {
