@@ -28,7 +28,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     {
         private const string PostgresUrl = "jdbc:postgresql://127.0.0.1:5432/ftp4elo_test";
 
-        private static string JavaLib()
+        internal static string JavaLib()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "Belveza.Ftp4Elo.Configuration.UI.sln")))

@@ -221,18 +221,32 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         {
             string sample = m_folder.File("invoice.xml");
             File.WriteAllText(sample, "<XMLMetaDocument><DocFile>/data/invoice.pdf</DocFile><Metadata><MetaKey Name=\"Number\" Type=\"String\">4711</MetaKey></Metadata></XMLMetaDocument>");
-            var saved = InRuleDialog(new ImportRule { DisplayName = "invoices" }, dialog => WhileModals(() => Ribbon(dialog, "Import property bag", "From XML file(s)..."),
-                open => ChooseFile(open, sample, "Open"),
-                message =>
-                {
-                    Assert.Equal("New property bag created.", MessageText(message));
-                    Click(message, "OK");
-                }));
+            // A file that is no meta document is read with the meta format the user picks.
+            string ini = m_folder.File("invoice.ini");
+            File.WriteAllText(ini, "Author=Ann\n[Document]\nTitle=Report\n");
+            var format = new XMLMetaDocumentFormat { Name = "ini", Caption = "INI", Type = MetaFileDescriptorType.Inf };
+            format.Properties.Add(new XMLMetaDocumentFormatProperty { Section = "Global", Name = "Author", Field = "Global.Author" });
+            var saved = InRuleDialog(new ImportRule { DisplayName = "invoices" }, dialog =>
+            {
+                WhileModals(() => Ribbon(dialog, "Import property bag", "From XML file(s)..."),
+                    open => ChooseFile(open, sample, "Open"),
+                    message =>
+                    {
+                        Assert.Equal("New property bag created.", MessageText(message));
+                        Click(message, "OK");
+                    });
+                ServerConfig.GetInstance().FormatRegistry.Formats.Add(format);
+                WhileModals(() => Ribbon(dialog, "Import property bag", "From XML file(s)..."),
+                    open => ChooseFile(open, ini, "Open"),
+                    formats => { Check(formats, "INI"); Click(formats, "OK"); },
+                    message => Click(message, "OK"));
+            });
 
-            var bag = Assert.Single(saved.SimulationPropertyBags);
+            var bag = saved.SimulationPropertyBags[0];
             Assert.Equal("invoice.xml", bag.Name);
             Assert.Equal("4711", bag.Properties.Single(p => p.Name == "{Number}").Value);
             Assert.Equal("invoice.pdf", bag.Properties.Single(p => p.Name == "{$DocFileName}").Value);
+            Assert.Equal("Ann", saved.SimulationPropertyBags[1].Properties.Single(p => p.Name == "{Global.Author}").Value);
         }
 
         [Fact]

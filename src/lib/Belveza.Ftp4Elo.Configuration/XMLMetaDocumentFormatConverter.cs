@@ -112,28 +112,8 @@ namespace Belveza.Ftp4Elo.Configuration
         private static IList<KeyValuePair<string, string>> ReadIni(XMLMetaDocumentFormat format, string fileName)
         {
             // Section and key names ignore case; the first of two equal keys counts. Keys before
-            // the first section belong to the section "".
-            Dictionary<string, string> entries = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            string section = string.Empty;
-            foreach (string rawLine in File.ReadAllLines(fileName))
-            {
-                string line = rawLine.Trim();
-                if (line.Length == 0 || line.StartsWith(";", StringComparison.Ordinal) || line.StartsWith("#", StringComparison.Ordinal))
-                    continue;
-
-                if (line.StartsWith("[", StringComparison.Ordinal) && line.EndsWith("]", StringComparison.Ordinal))
-                {
-                    section = line.Substring(1, line.Length - 2).Trim();
-                    continue;
-                }
-
-                int separator = line.IndexOf('=');
-                if (separator <= 0)
-                    continue;
-                string key = section + "\n" + line.Substring(0, separator).Trim();
-                if (!entries.ContainsKey(key))
-                    entries.Add(key, line.Substring(separator + 1).Trim());
-            }
+            // the first section belong to the section "Global", as the INI editor lists them.
+            INIFile ini = INIFile.Load(fileName, null, new INIConfig { GlobalSectionName = "Global" });
 
             List<KeyValuePair<string, string>> values = new List<KeyValuePair<string, string>>();
             foreach (XMLMetaDocumentFormatProperty property in format.Properties)
@@ -141,8 +121,7 @@ namespace Belveza.Ftp4Elo.Configuration
                 if (string.IsNullOrEmpty(property.Name))
                     continue;
 
-                string value;
-                entries.TryGetValue((property.Section ?? string.Empty) + "\n" + property.Name, out value);
+                string value = ini.GetSection(property.Section ?? string.Empty)?[property.Name]?.Value;
                 Add(values, property, property.Section + "." + property.Name, value, fileName);
             }
             return values;

@@ -112,9 +112,10 @@ public final class MetaFileConverter
 
     private static void readIni(Element format, String input, List<String[]> values) throws Exception
     {
-        // Section and key names ignore case; the first of two equal keys counts.
+        // Section and key names ignore case; the first of two equal keys counts. Keys before the
+        // first section belong to the section "Global", as the INI editor lists them.
         Map<String, String> entries = new LinkedHashMap<>();
-        String section = "";
+        String section = "Global";
         for (String raw : Files.readAllLines(new File(input).toPath(), StandardCharsets.UTF_8))
         {
             String line = raw.trim();
