@@ -61,5 +61,15 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 Assert.Equal(new[] { "Global.Author=Ann" }, document.Metadata.Select(k => k.Name + "=" + k.Value));
             }
         }
+
+        [Fact]
+        public void IniEditorOfAFormatWithoutSampleShowsAnEmptyList()
+        {
+            var page = new MetaFormatControl { DataSource = new XMLMetaDocumentFormat { Name = "invoice", Type = MetaFileDescriptorType.Inf } };
+            Form form = Hosted(page);
+            var values = ShowIniEditor(page);
+            form.Close();
+            Assert.Equal(0, values.DataRowCount);
+        }
     }
 }

@@ -138,12 +138,10 @@ namespace Belveza.Ftp4Elo.Configuration
 
         /// <summary>
         /// Reads the stream, or the file when no stream is given (the stream is read from its
-        /// current position and left open).
+        /// current position and left open); with neither it reads an empty file.
         /// </summary>
         public static INIFile Load(string fileName, Stream stream, INIConfig config)
         {
-            if (stream == null && String.IsNullOrEmpty(fileName))
-                throw new ArgumentNullException(nameof(stream), "Neither a stream nor a file name was given");
             if (config == null)
                 config = new INIConfig();
 
@@ -158,7 +156,7 @@ namespace Belveza.Ftp4Elo.Configuration
             }
             else
             {
-                data = File.ReadAllBytes(fileName);
+                data = String.IsNullOrEmpty(fileName) ? new byte[0] : File.ReadAllBytes(fileName);
             }
 
             INIFile file = new INIFile(fileName);
