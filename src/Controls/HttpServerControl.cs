@@ -280,7 +280,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             // 
             // txtOutputDir
             // 
-            this.txtOutputDir.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", this.lPRPortSettingsBindingSource, "ServerPort", true));
+            this.txtOutputDir.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", this.lPRPortSettingsBindingSource, "ServerPort", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.txtOutputDir.Location = new System.Drawing.Point(81, 82);
             this.txtOutputDir.Name = "txtOutputDir";
             this.txtOutputDir.Size = new System.Drawing.Size(312, 20);

@@ -71,5 +71,36 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             form.Close();
             Assert.Equal(0, values.DataRowCount);
         }
+
+        [Fact]
+        public void ServerRootPickedWithTheBrowseButtonIsWritten()
+        {
+            using (var folder = new TestFolder())
+            {
+                var config = new ServerConfig();
+                var page = new HttpServerControl { DataSource = config };
+                Form form = Hosted(page);
+
+                // In Mono's folder dialog the user opens My Computer, the disk and the folders
+                // along the path.
+                WhileModal(dialog =>
+                {
+                    var tree = AllControls(dialog).OfType<TreeView>().Single();
+                    TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "My Computer");
+                    node.Expand();
+                    node = node.Nodes[0];
+                    foreach (string name in folder.Path.Split('/').Where(n => n.Length > 0))
+                    {
+                        node.Expand();
+                        node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                    }
+                    tree.SelectedNode = node;
+                    Click(dialog, "OK");
+                }, () => AllControls(page).OfType<SimpleButton>().Single(b => b.Name == "cmdBrowse").PerformClick());
+                string written = config.HttpServer.ServerPort;
+                form.Close();
+                Assert.Equal(folder.Path, written);
+            }
+        }
     }
 }
