@@ -36,7 +36,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             return dir;
         }
 
-        private static string JavaLib() => Path.Combine(Root(), "stubs", "Ftp4EloServiceJava", "bin", "lib");
+        internal static string JavaLib() => Path.Combine(Root(), "stubs", "Ftp4EloServiceJava", "bin", "lib");
 
         private static string TestConnection(DataSource dataSource)
         {
