@@ -592,6 +592,9 @@ namespace DevExpress.XtraGrid.Views.Base
                         // leaving (a lookup, say) has done so.
                         Focus();
                         m_view.CloseEditor();
+                        // In the new-item row Enter also posts the new row.
+                        if (!m_view.IsEditing)
+                            m_view.CommitPendingNewRow();
                         return true;
                     case Keys.Escape when modifiers == Keys.None:
                         m_view.HideEditor();

@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Belveza.Ftp4Elo.Configuration;
+using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Base;
+using Xunit;
+using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
+
+namespace Belveza.Ftp4Elo.Configuration.UI.Tests
+{
+    /// <summary>
+    /// The grids of the pages as the user works in them.
+    /// </summary>
+    public class GridTests
+    {
+        /// <summary>
+        /// On the Environment page the user types a name into the new-item row and presses Enter:
+        /// the row is added, Delete offered for it and the new-item row is there for the next one.
+        /// </summary>
+        [Fact]
+        public void EnterPostsTheNewItemRowAndOffersTheNextOne()
+        {
+            using (var folder = new TestFolder())
+            using (var main = ProgramStart.Start(folder.Path))
+            {
+                var page = ProgramStart.ShowPage<SysEnvironmentControl>(main, "Environment");
+                var view = (ColumnView)AllControls(page).OfType<GridControl>().Single().MainView;
+                var grid = AllControls(page).OfType<DataGridView>().Single();
+                foreach (string name in new[] { "STAGE", "TENANT" })
+                {
+                    grid.CurrentCell = grid.Rows[grid.RowCount - 1].Cells[0];
+                    view.ShowEditor();
+                    TextBox box = AllControls(view.ActiveEditor).OfType<TextBox>().First();
+                    box.Text = name;
+                    typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { Keys.Enter });
+                    Assert.True(page.SupportsAction(ContextAction.Delete));
+                }
+                Assert.Equal(new[] { "STAGE", "TENANT" }, ((SysEnvironment)page.DataSource).Parameters.Select(p => p.Name));
+                Assert.Equal(3, grid.RowCount);
+            }
+        }
+    }
+}
