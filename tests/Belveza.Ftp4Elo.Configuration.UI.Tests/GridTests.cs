@@ -41,5 +41,32 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 Assert.Equal(3, grid.RowCount);
             }
         }
+
+        /// <summary>
+        /// About (its ribbon group is hidden, the button still works) lists the program's folders
+        /// in a grid whose columns come from the list it is given. The program is started by its
+        /// Main, so that it is the entry assembly whose version About shows.
+        /// </summary>
+        [Fact]
+        public void AboutListsTheProgramFolders()
+        {
+            using (var folder = new TestFolder())
+            {
+                string[] rows = null;
+                Next(main =>
+                {
+                    object about = typeof(Forms.FormRibbon).GetField("btnAbout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                    WhileModal(form =>
+                    {
+                        var grid = AllControls(form).OfType<DataGridView>().Single();
+                        rows = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].FormattedValue + "=" + r.Cells[1].FormattedValue).ToArray();
+                        Click(form, "OK");
+                    }, () => about.GetType().GetMethod("RaiseItemClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(about, new object[] { null }));
+                    main.Close();
+                });
+                System.AppDomain.CurrentDomain.ExecuteAssembly(typeof(Forms.FormMain).Assembly.Location, new[] { folder.Path });
+                Assert.Contains("Config=" + folder.Path, rows);
+            }
+        }
     }
 }

@@ -23,6 +23,7 @@ namespace DevExpress.XtraGrid
         private BaseView m_mainView;
         private BaseView m_focusedView;
         private int m_initCount;
+        private bool m_initialized;
         private bool m_useEmbeddedNavigator;
         private readonly ControlNavigator m_navigator;
         private SplitContainer m_split;
@@ -143,6 +144,7 @@ namespace DevExpress.XtraGrid
                 m_initCount--;
             if (m_initCount == 0)
             {
+                m_initialized = true;
                 UpdateViewLayout();
                 BindViews();
             }
@@ -154,6 +156,11 @@ namespace DevExpress.XtraGrid
         }
 
         internal bool IsInitializingCore => m_initCount > 0;
+
+        /// <summary>
+        /// True once the grid has ended its initialization (EndInit) or created its window.
+        /// </summary>
+        internal bool IsInitializedCore => m_initialized || IsHandleCreated;
 
         /// <summary>
         /// Called when a view's grid gets the focus: the edits in the other view end.

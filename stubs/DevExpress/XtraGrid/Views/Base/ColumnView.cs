@@ -594,10 +594,11 @@ namespace DevExpress.XtraGrid.Views.Base
                 m_bindingList.ListChanged += OnListChanged;
             m_itemProperties = m_list == null ? null : ListBindingHelper.GetListItemProperties(m_list);
             m_unboundValues.Clear();
-            // As in DevExpress, a grid takes its columns from the data source once it is created
-            // (GridControl.OnHandleCreated), so columns added after DataSource are not doubled.
+            // As in DevExpress, a grid takes its columns from the data source once it has ended its
+            // initialization or is created (GridControl.OnHandleCreated), so columns added after
+            // DataSource are not doubled.
             if (Columns.Count == 0 && m_itemProperties != null && m_itemProperties.Count > 0 && !IsInitializing
-                && (GridControl == null || (!GridControl.IsInitializingCore && GridControl.IsHandleCreated)))
+                && (GridControl == null || (!GridControl.IsInitializingCore && GridControl.IsInitializedCore)))
             {
                 PopulateColumns();
             }
