@@ -3,8 +3,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using Belveza.Ftp4Elo.Configuration;
 using Belveza.Ftp4Elo.Configuration.UI.Controls;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraNavBar;
 using Xunit;
 using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
@@ -66,6 +68,61 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 });
                 System.AppDomain.CurrentDomain.ExecuteAssembly(typeof(Forms.FormMain).Assembly.Location, new[] { folder.Path });
                 Assert.Contains("Config=" + folder.Path, rows);
+            }
+        }
+
+        /// <summary>
+        /// In the rule dialog's Doc-Types tab the user picks a property type from the lookup that
+        /// the tab fills when it opens: the cell shows the type's name, not its number.
+        /// </summary>
+        [Fact]
+        public void LookupCellShowsTheNameOfThePickedValue()
+        {
+            FeatureList features = Ftp4EloConfigDashboard.EnabledFeatures;
+            using (var folder = new TestFolder())
+            {
+                var rule = new ImportRule { DisplayName = "contracts" };
+                rule.DocTypes.Add(new DocTypeDefinition { Name = "Contract" });
+                rule.DocTypes[0].Properties.Add(new DocTypeProperty { Name = "Amount" });
+                var file = new ImportRulesDefFile();
+                file.ImportRules.Add(rule);
+                file.Save(folder.File("importrules.xml"));
+                string shown = null;
+                try
+                {
+                    using (var main = ProgramStart.Start(folder.Path))
+                    {
+                        Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
+                        var page = ProgramStart.ShowPage<ImportRuleDefFileListControl>(main, "Import rules");
+                        ((ColumnView)AllControls(page).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+                        WhileModal(list =>
+                        {
+                            var rules = AllControls(list).OfType<ImportRuleListControl>().Single();
+                            ((ColumnView)AllControls(rules).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
+                            WhileModal(dialog =>
+                            {
+                                var nav = AllControls(dialog).OfType<NavBarControl>().Single();
+                                nav.SelectedLink = nav.Groups.Cast<NavBarGroup>().SelectMany(g => g.ItemLinks.Cast<NavBarItemLink>()).First(l => l.Item.Caption == "Doc-Types");
+                                var tab = AllControls(dialog).OfType<DocTypeDefinitionListControl>().Single();
+                                var properties = AllControls(tab).OfType<GridControl>().Single().ViewCollection.OfType<ColumnView>().First(v => v.Columns["PropertyTypeValue"] != null);
+                                var grid = AllControls(tab).OfType<DataGridView>().First(g => g.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == "Property type"));
+                                DataGridViewCell cell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Property type").Index];
+                                grid.CurrentCell = cell;
+                                properties.ShowEditor();
+                                ((LookUpEdit)properties.ActiveEditor).EditValue = (int)GeneralPropertyType.Decimal;
+                                properties.CloseEditor();
+                                shown = (string)cell.FormattedValue;
+                                Click(dialog, "Save & Close");
+                            }, () => rules.Execute(ContextAction.Edit));
+                            Click(list, "Save & Close");
+                        }, () => page.Execute(ContextAction.Edit));
+                    }
+                }
+                finally
+                {
+                    Ftp4EloConfigDashboard.EnabledFeatures = features;
+                }
+                Assert.Equal("Decimal", shown);
             }
         }
     }

@@ -41,6 +41,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private readonly Dictionary<object, Dictionary<GridColumn, object>> m_unboundValues =
             new Dictionary<object, Dictionary<GridColumn, object>>(ReferenceComparer.Instance);
         private readonly Dictionary<GridColumn, RepositoryItem> m_defaultEditors = new Dictionary<GridColumn, RepositoryItem>();
+        private readonly Dictionary<GridColumn, RepositoryItem> m_shownEditorItems = new Dictionary<GridColumn, RepositoryItem>();
 
         private int m_focusedRowHandle = GridControl.InvalidRowHandle;
         private GridColumn m_focusedColumn;
@@ -348,6 +349,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 return;
 
             RepositoryItem item = (column.ColumnEdit ?? GetDefaultEditor(column)).CloneForEditor();
+            m_shownEditorItems[column] = item;
             if (readOnly)
                 item.ReadOnly = true;
             if (item is RepositoryItemCheckEdit check && check.Caption == "Check")
@@ -806,8 +808,13 @@ namespace DevExpress.XtraGrid.Views.Base
         private string GetDisplayText(GridColumn column, object value)
         {
             string text;
-            if (column.ColumnEdit != null)
-                text = value == null || value is DBNull ? string.Empty : column.ColumnEdit.GetDisplayText(value);
+            RepositoryItem edit = column.ColumnEdit;
+            // A lookup whose list lacks the value takes its text from the list that its in-place
+            // editor was given last (one filled in ShownEditor, say).
+            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.GetDataSourceRowByKeyValue(value) == null && m_shownEditorItems.TryGetValue(column, out RepositoryItem shown))
+                edit = shown;
+            if (edit != null)
+                text = value == null || value is DBNull ? string.Empty : edit.GetDisplayText(value);
             else if (value is bool b)
                 text = b ? "Checked" : "Unchecked";
             else
