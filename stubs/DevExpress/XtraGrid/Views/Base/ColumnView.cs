@@ -41,6 +41,7 @@ namespace DevExpress.XtraGrid.Views.Base
         private readonly Dictionary<object, Dictionary<GridColumn, object>> m_unboundValues =
             new Dictionary<object, Dictionary<GridColumn, object>>(ReferenceComparer.Instance);
         private readonly Dictionary<GridColumn, RepositoryItem> m_defaultEditors = new Dictionary<GridColumn, RepositoryItem>();
+        private readonly Dictionary<GridColumn, RepositoryItem> m_shownEditorItems = new Dictionary<GridColumn, RepositoryItem>();
 
         private int m_focusedRowHandle = GridControl.InvalidRowHandle;
         private GridColumn m_focusedColumn;
@@ -348,6 +349,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 return;
 
             RepositoryItem item = (column.ColumnEdit ?? GetDefaultEditor(column)).CloneForEditor();
+            m_shownEditorItems[column] = item;
             if (readOnly)
                 item.ReadOnly = true;
             if (item is RepositoryItemCheckEdit check && check.Caption == "Check")
@@ -594,10 +596,11 @@ namespace DevExpress.XtraGrid.Views.Base
                 m_bindingList.ListChanged += OnListChanged;
             m_itemProperties = m_list == null ? null : ListBindingHelper.GetListItemProperties(m_list);
             m_unboundValues.Clear();
-            // As in DevExpress, a grid takes its columns from the data source once it is created
-            // (GridControl.OnHandleCreated), so columns added after DataSource are not doubled.
+            // As in DevExpress, a grid takes its columns from the data source once it has ended its
+            // initialization or is created (GridControl.OnHandleCreated), so columns added after
+            // DataSource are not doubled.
             if (Columns.Count == 0 && m_itemProperties != null && m_itemProperties.Count > 0 && !IsInitializing
-                && (GridControl == null || (!GridControl.IsInitializingCore && GridControl.IsHandleCreated)))
+                && (GridControl == null || (!GridControl.IsInitializingCore && GridControl.IsInitializedCore)))
             {
                 PopulateColumns();
             }
@@ -805,8 +808,13 @@ namespace DevExpress.XtraGrid.Views.Base
         private string GetDisplayText(GridColumn column, object value)
         {
             string text;
-            if (column.ColumnEdit != null)
-                text = value == null || value is DBNull ? string.Empty : column.ColumnEdit.GetDisplayText(value);
+            RepositoryItem edit = column.ColumnEdit;
+            // A lookup whose list lacks the value takes its text from the list that its in-place
+            // editor was given last (one filled in ShownEditor, say).
+            if (edit is RepositoryItemLookUpEdit lookUp && lookUp.GetDataSourceRowByKeyValue(value) == null && m_shownEditorItems.TryGetValue(column, out RepositoryItem shown))
+                edit = shown;
+            if (edit != null)
+                text = value == null || value is DBNull ? string.Empty : edit.GetDisplayText(value);
             else if (value is bool b)
                 text = b ? "Checked" : "Unchecked";
             else
