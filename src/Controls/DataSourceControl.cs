@@ -54,6 +54,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                     dataSource.JdbcUrl = "jdbc:db2://localhost:50000/";
                     break;
             }
+            this.dataSourceBindingSource.ResetBindings(false);
         }
         #endregion
         #region Eigenschaften

@@ -268,7 +268,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// <summary>
         /// "Test connection..." in the data dialog of a new data source, with the .NET provider
         /// picked: the local PostgreSQL accepts the user, and refuses a wrong password with its own
-        /// message.
+        /// message. Picking the driver first shows its default URL.
         /// </summary>
         [Theory]
         [InlineData("ftp4elo", "Connection to data source successful.")]
@@ -278,11 +278,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             InConfigFolder((config, dashboard) =>
             {
                 var page = (ListControl)dashboard.GetControlFromClassName(typeof(DataSourceListControl).FullName);
-                string message = null;
+                string message = null, defaultUrl = null;
                 using (Form form = Show(page))
                 {
                     UserPlay.WhileModals(() => page.Execute(ContextAction.New), dialog =>
                     {
+                        AllControls(dialog).OfType<ComboBoxEdit>().Single(c => c.Name == "cmbDriverClass").EditValue = "org.postgresql.Driver";
+                        defaultUrl = (string)AllControls(dialog).OfType<TextEdit>().Single(c => c.Name == "txtJDBCUrl").EditValue;
                         var dataSource = (DataSource)((FormDataDialog)dialog).DataSource;
                         dataSource.JdbcUrl = "jdbc:postgresql://127.0.0.1:5432/ftp4elo_test";
                         dataSource.Database = "ftp4elo_test";
@@ -304,6 +306,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         UserPlay.Click(box, "OK");
                     });
                 }
+                Assert.Equal("jdbc:postgresql://localhost:5432/", defaultUrl);
                 Assert.Contains(expected, message);
                 Assert.Single(config.DataSources);
             });
