@@ -304,7 +304,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     view.ShowEditor();
                     WhileModal(editor =>
                     {
-                        vendor = FormExpressionEditor.ExpressionGroups["DataService"].Items.Single(i => i.Caption == "LIFNR").SampleValue;
+                        // A double-click on the answer's LIFNR inserts it in the emptied text, and Test evaluates it.
+                        ((FormExpressionEditor)editor).ExpressionText = string.Empty;
+                        var lifnr = FormExpressionEditor.ExpressionGroups["DataService"].Items.Single(i => i.SampleValue == "V-2");
+                        var tree = AllControls(editor).OfType<TreeView>().Single();
+                        TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).Single(n => n.Tag == lifnr);
+                        typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0) });
+                        WhileModal(box => { vendor = MessageText(box); Click(box, "OK"); }, () => Click(editor, "Test"));
                         WhileModal(info =>
                         {
                             queryUrl = AllControls(info).Single(c => c.Name == "lblQueryUrl").Text;
@@ -319,7 +325,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                 }, new SAPRepository { AliasName = "4X", IndexConnectorURL = service.BaseUrl + "IndexConnector/" });
             }
 
-            Assert.Equal("V-2", vendor);
+            Assert.Equal("Expression is ok: V-2 (String)", vendor);
             Assert.EndsWith("/IndexConnector/idx/call?sap_type=json&BELNR=4711", queryUrl);
             Assert.Contains("Insert-ELODocMaskLine -MaskId \"Invoice\" -Key \"INVOICE_NO\" -Name \"INVOICE_NO\"", File.ReadAllText(script));
         }

@@ -16,7 +16,7 @@ namespace Belveza.Ftp4Elo.Configuration
     /// GET &lt;IndexConnector URL&gt;/idx/call?sap_type=json&amp;&lt;parameters&gt; with the
     /// repository's HTTP user and password in the X-SAP-Idx-User / X-SAP-Idx-Pass headers (the
     /// request the generated ELO forms send too) and reads the JSON answer into keys: a nested
-    /// value is named by its path, e.g. "header.BELNR" or "items[0].MATNR".
+    /// value is named by its path in the {Key} form, e.g. "{header.BELNR}" or "{items[0].MATNR}".
     /// </summary>
     public class DataServiceClient
     {
@@ -268,7 +268,7 @@ namespace Belveza.Ftp4Elo.Configuration
                         : Convert.ToString(value.Value, System.Globalization.CultureInfo.InvariantCulture);
                     if (value != null && value.Type == JTokenType.Boolean)
                         text = text.ToLowerInvariant();
-                    keys[path.Length == 0 ? "Value" : path] = text;
+                    keys["{" + (path.Length == 0 ? "Value" : path) + "}"] = text;
                     break;
             }
         }
