@@ -125,7 +125,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         /// its first rule in the data dialog, lets the user act there, then saves both dialogs and
         /// answers the rule as the file holds it now.
         /// </summary>
-        private ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user, RepositoryBase other = null)
+        internal ImportRule InRuleDialog(ImportRule rule, System.Action<FormDataDialog> user, RepositoryBase other = null)
         {
             WriteConfiguration(rule, other);
             using (var main = ProgramStart.Start(m_folder.Path))

@@ -6,14 +6,14 @@ namespace Belveza.Ftp4Elo.Configuration
 {
     /// <summary>
     /// What a user script is for. Event scripts define onEvent(eventName), which the XML import
-    /// calls for each of its events; Expression scripts define functions the rule's expressions
-    /// can call; JavaScript scripts are loaded into the expression editor's JavaScript parser.
+    /// calls for each of its events; Expression scripts define JavaScript functions the rule's
+    /// expressions can call (JavaScript is the same value, as the expression editor names it).
     /// </summary>
     public enum UserScriptType
     {
         Event = 0,
         Expression = 1,
-        JavaScript = 2
+        JavaScript = Expression
     }
 
     /// <summary>
