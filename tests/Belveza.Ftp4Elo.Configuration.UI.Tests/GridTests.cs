@@ -6,7 +6,6 @@ using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraNavBar;
 using Xunit;
 using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
@@ -79,51 +78,33 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         public void LookupCellShowsTheNameOfThePickedValue()
         {
             FeatureList features = Ftp4EloConfigDashboard.EnabledFeatures;
-            using (var folder = new TestFolder())
+            var rule = new ImportRule { DisplayName = "contracts" };
+            rule.DocTypes.Add(new DocTypeDefinition { Name = "Contract" });
+            rule.DocTypes[0].Properties.Add(new DocTypeProperty { Name = "Amount" });
+            string shown = null;
+            try
             {
-                var rule = new ImportRule { DisplayName = "contracts" };
-                rule.DocTypes.Add(new DocTypeDefinition { Name = "Contract" });
-                rule.DocTypes[0].Properties.Add(new DocTypeProperty { Name = "Amount" });
-                var file = new ImportRulesDefFile();
-                file.ImportRules.Add(rule);
-                file.Save(folder.File("importrules.xml"));
-                string shown = null;
-                try
-                {
-                    using (var main = ProgramStart.Start(folder.Path))
+                Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
+                using (var rules = new RuleCommandsTests())
+                    rules.InRuleDialog(rule, dialog =>
                     {
-                        Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
-                        var page = ProgramStart.ShowPage<ImportRuleDefFileListControl>(main, "Import rules");
-                        ((ColumnView)AllControls(page).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
-                        WhileModal(list =>
-                        {
-                            var rules = AllControls(list).OfType<ImportRuleListControl>().Single();
-                            ((ColumnView)AllControls(rules).OfType<GridControl>().Single().MainView).FocusedRowHandle = 0;
-                            WhileModal(dialog =>
-                            {
-                                var nav = AllControls(dialog).OfType<NavBarControl>().Single();
-                                nav.SelectedLink = nav.Groups.Cast<NavBarGroup>().SelectMany(g => g.ItemLinks.Cast<NavBarItemLink>()).First(l => l.Item.Caption == "Doc-Types");
-                                var tab = AllControls(dialog).OfType<DocTypeDefinitionListControl>().Single();
-                                var properties = AllControls(tab).OfType<GridControl>().Single().ViewCollection.OfType<ColumnView>().First(v => v.Columns["PropertyTypeValue"] != null);
-                                var grid = AllControls(tab).OfType<DataGridView>().First(g => g.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == "Property type"));
-                                DataGridViewCell cell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Property type").Index];
-                                grid.CurrentCell = cell;
-                                properties.ShowEditor();
-                                ((LookUpEdit)properties.ActiveEditor).EditValue = (int)GeneralPropertyType.Decimal;
-                                properties.CloseEditor();
-                                shown = (string)cell.FormattedValue;
-                                Click(dialog, "Save & Close");
-                            }, () => rules.Execute(ContextAction.Edit));
-                            Click(list, "Save & Close");
-                        }, () => page.Execute(ContextAction.Edit));
-                    }
-                }
-                finally
-                {
-                    Ftp4EloConfigDashboard.EnabledFeatures = features;
-                }
-                Assert.Equal("Decimal", shown);
+                        ShowTab(dialog, "Doc-Types");
+                        var tab = AllControls(dialog).OfType<DocTypeDefinitionListControl>().Single();
+                        var properties = AllControls(tab).OfType<GridControl>().Single().ViewCollection.OfType<ColumnView>().First(v => v.Columns["PropertyTypeValue"] != null);
+                        var grid = AllControls(tab).OfType<DataGridView>().First(g => g.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == "Property type"));
+                        DataGridViewCell cell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Property type").Index];
+                        grid.CurrentCell = cell;
+                        properties.ShowEditor();
+                        ((LookUpEdit)properties.ActiveEditor).EditValue = (int)GeneralPropertyType.Decimal;
+                        properties.CloseEditor();
+                        shown = (string)cell.FormattedValue;
+                    });
             }
+            finally
+            {
+                Ftp4EloConfigDashboard.EnabledFeatures = features;
+            }
+            Assert.Equal("Decimal", shown);
         }
     }
 }

@@ -70,12 +70,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         [Fact]
         public void ConsoleStandInOnTheSampleDataConnectsARepositoryFromItsPage()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Belveza.Ftp4Elo.Configuration.UI.sln")))
-                dir = Path.GetDirectoryName(dir);
             using (var folder = new TestFolder())
             {
-                File.Copy(Path.Combine(dir, "stubs", "SharePointGraphService", "sample-graph.json"), folder.File("graph.json"));
+                File.Copy(Path.Combine(JavaToolsTests.Root(), "stubs", "SharePointGraphService", "sample-graph.json"), folder.File("graph.json"));
                 int port = FreePort();
                 var start = new ProcessStartInfo("mono", "SharePointGraphService.exe " + port + " \"" + folder.File("graph.json") + "\"")
                     { WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory, UseShellExecute = false, RedirectStandardOutput = true };

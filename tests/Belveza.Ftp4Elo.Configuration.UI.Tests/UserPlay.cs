@@ -125,6 +125,15 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         public static string MessageText(Form box) =>
             (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
 
+        /// <summary>
+        /// Shows the tab of a data dialog, as a click on its link in the navigation bar does.
+        /// </summary>
+        public static void ShowTab(Form dialog, string caption)
+        {
+            var nav = AllControls(dialog).OfType<DevExpress.XtraNavBar.NavBarControl>().Single();
+            nav.SelectedLink = nav.Groups.Cast<DevExpress.XtraNavBar.NavBarGroup>().SelectMany(g => g.ItemLinks.Cast<DevExpress.XtraNavBar.NavBarItemLink>()).Single(l => l.Item.Caption == caption);
+        }
+
         public static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)

@@ -6,7 +6,6 @@ using Belveza.Ftp4Elo.Configuration.UI.Controls;
 using Belveza.Ftp4Elo.Configuration.UI.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraNavBar;
 using Xunit;
 using static Belveza.Ftp4Elo.Configuration.UI.Tests.UserPlay;
 
@@ -19,12 +18,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     public class UserScriptTests
     {
         private static GridView Grid(Control page) => (GridView)AllControls(page).OfType<GridControl>().Single().MainView;
-
-        private static void ShowTab(FormDataDialog dialog, string caption)
-        {
-            var nav = AllControls(dialog).OfType<NavBarControl>().Single();
-            nav.SelectedLink = nav.Groups.Cast<NavBarGroup>().SelectMany(g => g.ItemLinks.Cast<NavBarItemLink>()).Single(l => l.Item.Caption == caption);
-        }
 
         /// <summary>
         /// An Expression script added in the tab's new-item row (its code set as the code editor
