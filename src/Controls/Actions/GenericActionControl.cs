@@ -320,7 +320,7 @@ public class GenericActionControl : XtraUserControl, IDataSourceControl
 			else if (prop.Type == GenericActionPropertyType.Text)
 			{
 				be = new DevExpress.XtraEditors.TextEdit();
-				((TextEdit)be).Properties.PasswordChar = '*';
+				((TextEdit)be).Properties.PasswordChar = '\0';
 			}
 			else if (prop.Type == GenericActionPropertyType.Boolean)
 			{
