@@ -186,7 +186,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 					string sshMessage = $"FTP4ELO Backup for {this.txtUserName.Text}@{System.Environment.MachineName}";
 					// Writes the private key to keyFile and the public key to keyFile plus ".pub";
 					// both are read back into the target below.
-					SSHTools.CreateSSHKey(keyFile, 1024, "dsa", keyPass, sshMessage);
+					SSHTools.CreateSSHKey(keyFile, 4096, "rsa", keyPass, sshMessage);
 
 					bt.PrivateKeyPassphrase = null;
 					bt.PrivateKey = System.IO.File.ReadAllBytes(keyFile);
