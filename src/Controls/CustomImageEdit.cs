@@ -45,7 +45,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             // Stored images arrive as byte arrays; both byte arrays and images are scaled to
             // ImageSize so the glyph paints as a thumbnail.
             if (imageEditViewInfo.EditValue is byte[])
-                image = new Bitmap(RepositoryItemCustomImageEdit.GetImage(imageEditViewInfo.EditValue as byte[]), imageEditViewInfo.ImageSize);
+            {
+                using (var decoded = RepositoryItemCustomImageEdit.GetImage(imageEditViewInfo.EditValue as byte[]))
+                    image = new Bitmap(decoded, imageEditViewInfo.ImageSize);
+            }
             else if (imageEditViewInfo.EditValue is Image)
                 image = new Bitmap((Image) imageEditViewInfo.EditValue, imageEditViewInfo.ImageSize);
 
@@ -57,6 +60,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             else
             {
                 info.Cache.Paint.DrawImage(info.Graphics, image, be.GlyphBounds);
+                image.Dispose();
             }
         }
     }
