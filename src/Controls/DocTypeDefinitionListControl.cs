@@ -63,6 +63,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             m_propertyView.Columns.Add(CreateColumn("AspectName", "Aspect name", 2));
             m_propertyView.Columns.Add(CreateColumn("PropertyTypeValue", "Property type", 3, m_propertyTypeLookup));
             m_propertyView.ShownEditor += m_propertyView_ShownEditor;
+            m_propertyView.CustomColumnDisplayText += m_propertyView_CustomColumnDisplayText;
 
             // The relation name must match the property list that the grid exposes for each
             // document type.
@@ -129,13 +130,14 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         {
             // The lookup items depend on the parent row's schema, so they are rebuilt each time
             // the property type editor opens rather than fixed once.
-            if (!string.Equals(m_propertyView.FocusedColumn?.FieldName, "PropertyTypeValue", StringComparison.OrdinalIgnoreCase)) return;
+            GridView view = (GridView)sender;
+            if (!string.Equals(view.FocusedColumn?.FieldName, "PropertyTypeValue", StringComparison.OrdinalIgnoreCase)) return;
 
-            if (!(m_propertyView.ActiveEditor is LookUpEdit lookUp)) return;
+            if (!(view.ActiveEditor is LookUpEdit lookUp)) return;
 
             // The detail view's ParentView is the master grid view, whose focused row owns the
             // property being edited.
-            var masterView = m_propertyView.ParentView as GridView;
+            var masterView = view.ParentView as GridView;
             DocTypeDefinition definition = masterView?.GetFocusedRow() as DocTypeDefinition;
             // With no focused master row, or no master view at all, the general property types are
             // offered.
@@ -147,6 +149,16 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             lookUp.Properties.ShowHeader = false;
             lookUp.Properties.ShowFooter = false;
             lookUp.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+        }
+
+        private void m_propertyView_CustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e)
+        {
+            if (e.Column == null || e.Value == null || !string.Equals(e.Column.FieldName, "PropertyTypeValue", StringComparison.OrdinalIgnoreCase)) return;
+
+            DocTypeDefinition definition = (sender as GridView)?.SourceRow as DocTypeDefinition;
+            Type enumType = GetPropertyTypeEnum(definition?.DocTypeSchema ?? DocTypeSchema.General);
+            string name = Enum.GetName(enumType, Convert.ToInt32(e.Value));
+            if (name != null) e.DisplayText = name;
         }
 
         /// <summary>

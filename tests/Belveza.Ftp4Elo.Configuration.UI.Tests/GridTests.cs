@@ -71,8 +71,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         /// <summary>
-        /// In the rule dialog's Doc-Types tab the user picks a property type from the lookup that
-        /// the tab fills when it opens: the cell shows the type's name, not its number.
+        /// In the rule dialog's Doc-Types tab a stored property type shows its name before any
+        /// editor has opened; the user picks a property type from the lookup that the tab fills
+        /// when it opens: the cell shows the type's name, not its number.
         /// </summary>
         [Fact]
         public void LookupCellShowsTheNameOfThePickedValue()
@@ -80,8 +81,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             FeatureList features = Ftp4EloConfigDashboard.EnabledFeatures;
             var rule = new ImportRule { DisplayName = "contracts" };
             rule.DocTypes.Add(new DocTypeDefinition { Name = "Contract" });
-            rule.DocTypes[0].Properties.Add(new DocTypeProperty { Name = "Amount" });
-            string shown = null;
+            rule.DocTypes[0].Properties.Add(new DocTypeProperty { Name = "Amount", GeneralPropertyType = GeneralPropertyType.Date });
+            string stored = null, shown = null;
             try
             {
                 Ftp4EloConfigDashboard.EnabledFeatures = FeatureList.All;
@@ -93,6 +94,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         var properties = AllControls(tab).OfType<GridControl>().Single().ViewCollection.OfType<ColumnView>().First(v => v.Columns["PropertyTypeValue"] != null);
                         var grid = AllControls(tab).OfType<DataGridView>().First(g => g.Columns.Cast<DataGridViewColumn>().Any(c => c.HeaderText == "Property type"));
                         DataGridViewCell cell = grid.Rows[0].Cells[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Property type").Index];
+                        stored = (string)cell.FormattedValue;
                         grid.CurrentCell = cell;
                         properties.ShowEditor();
                         ((LookUpEdit)properties.ActiveEditor).EditValue = (int)GeneralPropertyType.Decimal;
@@ -104,6 +106,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             {
                 Ftp4EloConfigDashboard.EnabledFeatures = features;
             }
+            Assert.Equal("Date", stored);
             Assert.Equal("Decimal", shown);
         }
     }

@@ -226,6 +226,7 @@ namespace DevExpress.XtraGrid
             object list = null;
             if (row != null && !string.IsNullOrEmpty(m_detailLevel.RelationName))
                 list = master.GetProperty(row, m_detailLevel.RelationName)?.GetValue(row);
+            m_detailView.SourceRow = row;
             if (!force && ReferenceEquals(list, m_detailList) && list != null)
                 return;
             m_detailList = list;
@@ -254,7 +255,10 @@ namespace DevExpress.XtraGrid
                     m_split = null;
                 }
                 if (m_detailView != null)
+                {
                     m_detailView.ParentView = null;
+                    m_detailView.SourceRow = null;
+                }
                 m_detailView = null;
                 m_detailLevel = null;
                 m_detailList = null;

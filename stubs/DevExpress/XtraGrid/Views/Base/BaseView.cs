@@ -42,6 +42,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public BaseView ParentView { get; internal set; }
 
         /// <summary>
+        /// The master row whose detail rows the view shows; null for a view that is no detail.
+        /// </summary>
+        public object SourceRow { get; internal set; }
+
+        /// <summary>
         /// The data source the view shows: the GridControl's, or the detail list of the master row.
         /// </summary>
         public object DataSource => GetDataSource();
