@@ -99,6 +99,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                 else
                 {
                     m_dataSource = value;
+                    if (m_gc != null)
+                        m_gc.DataSource = null;
                 }
             }
         }
