@@ -185,19 +185,24 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
             if(t != null && t.IsAbstract)
             {
-                // Captions are collected in m_editControls order, so the selected option index
-                // maps straight back to the matching descriptor.
+                // Captions of non-abstract types are collected in m_editControls order together
+                // with their descriptors, so the selected option index maps straight back to the
+                // matching descriptor.
                 List<string> settingNames = new List<string>();
+                List<EditControlDescriptor> choices = new List<EditControlDescriptor>();
                 foreach(EditControlDescriptor pair in m_editControls)
                 {
+                    if (pair.DataType != null && pair.DataType.IsAbstract)
+                        continue;
                     settingNames.Add(pair.Caption);
+                    choices.Add(pair);
                 }
 
                 using (RadioButtonDialog dlg = OptionDialog.CreateRadioButtonDialog(settingNames.ToArray(), "Choose record type", "Record type"))
                 {
                     if(dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        t = this.m_editControls[dlg.SelectedOptionIndex].DataType;
+                        t = choices[dlg.SelectedOptionIndex].DataType;
                     }
                     else
                     {
