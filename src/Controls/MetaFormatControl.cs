@@ -603,6 +603,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                 if (success)
                 {
                     // The wait blocks the UI thread until the converter exits.
+                    string errorOutput = process.StandardError.ReadToEnd();
                     process.WaitForExit();
 
                     if (process.ExitCode == 0)
@@ -612,7 +613,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                     else
                     {
                         // Only the first line of standard error goes into the message.
-                        string errorLine = process.StandardError.ReadLine();
+                        string errorLine = new StringReader(errorOutput).ReadLine();
                         XtraMessageBox.Show("Error while starting: " + process.ExitCode.ToString() + ", " + errorLine, "PROBLEM", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                         // The full command line is put on the clipboard so the failing conversion
