@@ -104,9 +104,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                         // The row object builds the pattern; the Regex cell text is only checked
                         // for emptiness above.
                         Regex expression = rd.GetRegex();
-                        // This splits on '\n' only: "a\r\n\r\nb" gives "a\r", "\r" and "b", each
-                        // tested with its '\r'. Only zero-length entries are dropped.
-                        string[] samples = testSamples.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                        // This splits on "\r\n", '\n' or '\r': "a\r\n\r\nb" gives "a" and "b".
+                        // Only zero-length entries are dropped.
+                        string[] samples = testSamples.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
                         StringBuilder messageText = new StringBuilder();
                         messageText.AppendLine("The following samples have been tested");
                         messageText.AppendLine(string.Empty);
