@@ -84,7 +84,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
             if (string.IsNullOrEmpty(myEditTxt)) 
             {
                 UserScript myCurScript = this.gvUserScripts.GetFocusedRow() as UserScript;
-                if (myCurScript.ScriptType == UserScriptType.Event)
+                if (myCurScript != null && myCurScript.ScriptType == UserScriptType.Event)
                 {
                     System.Text.StringBuilder mySampleTxt = new StringBuilder();
                     mySampleTxt.AppendLine("// Use JavaScript");
