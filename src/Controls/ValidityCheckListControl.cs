@@ -115,7 +115,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         /// <returns></returns>
         private string[] splitString(string s)
         {
-            string[] sSplits = s.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] sSplits = s.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < sSplits.Length; i++)
             {
                 sSplits[i] = sSplits[i].Trim();
@@ -145,8 +145,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                 }
                 else
                 {
-                    // splitString splits on '\n' and then trims each entry, which also drops the
-                    // trailing '\r'. For example, "a\r\n\r\n b" becomes ["a", "b"]. Empty lines
+                    // splitString splits on '\r' and '\n' and then trims each entry. For
+                    // example, "a\r\n\r\n b" becomes ["a", "b"]. Empty lines
                     // are removed before trimming, so a line of only spaces stays in the array as
                     // "".
                     row.SampleValues = e.Value == null ? null : splitString((string)e.Value);
