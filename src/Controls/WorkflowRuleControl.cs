@@ -238,10 +238,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                 // The dialog starts from the active editor's current text, including unsaved
                 // typing. This handler serves every column that uses txtSourceFieldEdit (user,
                 // instance name and condition). A cancelled dialog leaves the text unchanged.
-                form.ExpressionText = gvWorkflowActions.ActiveEditor.Text;
+                DevExpress.XtraEditors.BaseEdit editor = (DevExpress.XtraEditors.BaseEdit)sender;
+                form.ExpressionText = editor.Text;
                 if( form.ShowDialog() == DialogResult.OK)
                 {
-                    gvWorkflowActions.ActiveEditor.Text = form.ExpressionText;
+                    editor.Text = form.ExpressionText;
                 }
             }
         }

@@ -182,6 +182,41 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             Assert.Equal(preview, File.ReadAllText(form));
         }
 
+        /// <summary>
+        /// In the Workflow tab the button of a step's User cell (the view of the action's changes)
+        /// opens the expression editor on the cell's text and writes the edited text back.
+        /// </summary>
+        [Fact]
+        public void WorkflowStepUserIsEditedInTheExpressionEditor()
+        {
+            var rule = new ImportRule { DisplayName = "invoices" };
+            rule.WorkflowActions.Add(new WorkflowAction { TemplateName = "Approval" });
+            rule.WorkflowActions[0].Changes.Add(new WorkflowActionChange { User = "{Owner}" });
+            string opened = null;
+
+            var saved = InRuleDialog(rule, dialog =>
+            {
+                ShowTab(dialog, "Workflow");
+                var grid = AllControls(AllControls(dialog).OfType<WorkflowRuleControl>().Single()).OfType<GridControl>().Single();
+                ((ColumnView)grid.MainView).FocusedRowHandle = 0;
+                var steps = grid.ViewCollection.OfType<GridView>().Single(v => v.Columns["User"] != null);
+                steps.FocusedRowHandle = 0;
+                steps.FocusedColumn = steps.Columns["User"];
+                steps.ShowEditor();
+                WhileModal(editor =>
+                {
+                    opened = ((FormExpressionEditor)editor).ExpressionText;
+                    ((FormExpressionEditor)editor).ExpressionText = "Upper({Owner})";
+                    editor.DialogResult = DialogResult.OK;
+                }, () => typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(
+                    AllControls(steps.ActiveEditor).OfType<Button>().Single(b => b.Text == "..."), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
+                steps.CloseEditor();
+            });
+
+            Assert.Equal("{Owner}", opened);
+            Assert.Equal("Upper({Owner})", saved.WorkflowActions[0].Changes[0].User);
+        }
+
         [Fact]
         public void Ps4EloExportWritesTheMaskScriptToTheChosenFile()
         {
