@@ -64,7 +64,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                         // Files under the config folder are stored relative to it, e.g. base
                         // "C:\cfg" and pick "C:\cfg\sub\a.xml" give "sub\a.xml"; the +1 drops the
                         // separator. Other files keep their full path.
-                        if (Path.GetDirectoryName(xmlFileName).StartsWith(xmlFileDirectory))
+                        if ((Path.GetDirectoryName(xmlFileName) + Path.DirectorySeparatorChar).StartsWith(xmlFileDirectory + Path.DirectorySeparatorChar))
                             xmlFileName = xmlFileName.Substring(xmlFileDirectory.Length + 1);
 
                         // Duplicate check runs on the stored form, so a file is only found again
@@ -150,7 +150,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                     xslFileName = openFileDialog.FileName;
 
                     // Same relative rule as for XML files, but compared without case.
-                    if (xslFileName.StartsWith(xmlFileDirectory, true, null)) xslFileName = xslFileName.Substring(xmlFileDirectory.Length + 1);
+                    if (xslFileName.StartsWith(xmlFileDirectory + Path.DirectorySeparatorChar, true, null)) xslFileName = xslFileName.Substring(xmlFileDirectory.Length + 1);
 
                     this.advBandedGridView1.ActiveEditor.Text = xslFileName;
                 }
