@@ -124,7 +124,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                         node = ((XmlAttribute)node).OwnerElement;
                         break;
                     case XmlNodeType.Element:
-                        builder.Insert(0, "/" + node.Name);
+                        // A position is added only where a same-named sibling comes first, so
+                        // the path of any other element stays as stored in the meta formats.
+                        int index = FindElementIndex((XmlElement)node);
+                        builder.Insert(0, "/" + node.Name + (index > 1 ? "[" + index + "]" : string.Empty));
                         node = node.ParentNode;
                         break;
                     case XmlNodeType.Document:

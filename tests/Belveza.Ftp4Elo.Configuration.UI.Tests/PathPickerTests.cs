@@ -24,7 +24,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         public void XPathPickerReportsTheXPathOfACheckedNode()
         {
             var doc = new XmlDocument();
-            doc.LoadXml("<root><item id=\"it's\" note='say \"hi\" it&apos;s'>x</item></root>");
+            doc.LoadXml("<root><item id=\"it's\" note='say \"hi\" it&apos;s'>x</item><code>a</code><code>b</code></root>");
             var control = new XPathControl { DataSource = doc };
             var tree = (TreeView)control.Controls[0];
             var paths = new List<string>();
@@ -34,12 +34,14 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
             nodes.Single(n => n.Text == "item").Checked = true;
             nodes.Single(n => n.Text.StartsWith("id=")).Checked = true;
             nodes.Single(n => n.Text.StartsWith("note=")).Checked = true;
+            nodes.Last(n => n.Text == "code").Checked = true;
 
             Assert.Equal(new[]
             {
                 "/root/item",
                 "/root/item[@id=\"it's\"]",
                 "/root/item[@note=concat('say \"hi\" it', \"'\", 's')]",
+                "/root/code[2]",
             }, paths);
         }
 
