@@ -29,6 +29,8 @@ public class FileImportWizard : XtraForm
     private readonly PanelControl m_panelXmlImport = new();
     private readonly XMLImportActionControl m_xmlImportControl = new();
 
+    private bool m_setupInputsChanged = true;
+
     public FileImportWizard()
     {
         // The action objects are created once and reused, so SynchronizeGeneratedObjects only
@@ -143,6 +145,7 @@ public class FileImportWizard : XtraForm
 
     private void InputChanged(object sender, System.EventArgs e)
     {
+        m_setupInputsChanged = true;
         SynchronizeGeneratedObjects();
     }
 
@@ -229,11 +232,15 @@ public class FileImportWizard : XtraForm
         GeneratedImportJob.Path = ImportPath;
         GeneratedImportJob.Actions.Clear();
 
-        XmlImportAction.ImportDir = ImportPath;
-        XmlImportAction.Extensions = "*.xml";
-        // Overwrites the "importrules.xml" set in the constructor, so the constructor value never
-        // survives.
-        XmlImportAction.ImportRulesFile = "importrules-" + baseName + ".xml";
+        if (m_setupInputsChanged)
+        {
+            m_setupInputsChanged = false;
+            XmlImportAction.ImportDir = ImportPath;
+            XmlImportAction.Extensions = "*.xml";
+            // Overwrites the "importrules.xml" set in the constructor, so the constructor value never
+            // survives.
+            XmlImportAction.ImportRulesFile = "importrules-" + baseName + ".xml";
+        }
 
         switch (Mode)
         {

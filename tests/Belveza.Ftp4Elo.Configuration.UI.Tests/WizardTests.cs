@@ -75,6 +75,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         UserPlay.Check(wizard, "Files + XML (internal)");
                         Press(wizard, "Next >");
                         Editors<TextEdit>(wizard).Single(e => e.DataBindings.Count > 0 && e.DataBindings[0].BindingMemberInfo.BindingField == "Extensions").EditValue = "*.xml;*.pdf";
+                        // Back to the setup page and on again keeps what the XML page was given.
+                        Press(wizard, "< Back");
+                        Press(wizard, "Next >");
                         Press(wizard, "Next >");
                         Press(wizard, "Finish");
                     }, () => UserPlay.MenuItem(page, "New job with the file import wizard..."));
