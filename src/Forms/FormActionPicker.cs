@@ -124,17 +124,17 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         private void View_SelectionChanged(object sender, SelectionChangedEventArgs e) { UpdateOkEnabled(sender as ColumnView); }
         private void View_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e) { UpdateOkEnabled(sender as ColumnView); }
         /// <summary>
-        /// OK is enabled only while at least one row is selected; group rows in the list view also
-        /// count.
+        /// OK is enabled only while at least one data row is selected; group rows in the list view
+        /// do not count.
         /// </summary>
-        private void UpdateOkEnabled(ColumnView view) { setOKEnabled(view != null && view.GetSelectedRows().Length > 0); }
+        private void UpdateOkEnabled(ColumnView view) { setOKEnabled(view != null && view.GetSelectedRows().Any(h => h >= 0)); }
 
         private void View_DoubleClick(object sender, EventArgs e)
         {
             // FocusedView is used instead of sender, so selection is read from whichever view is
             // current after switching.
             ColumnView view = gcMain.FocusedView as ColumnView;
-            if (view != null && view.GetSelectedRows().Length > 0)
+            if (view != null && view.GetSelectedRows().Any(h => h >= 0))
             {
                 // Runs the OK logic to set the result, then closes as if OK was pressed; Hide ends
                 // a modal ShowDialog.
@@ -146,12 +146,14 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         private void cmdOK_Click(object sender, EventArgs e)
         {
             ColumnView view = gcMain.FocusedView as ColumnView;
-            if (view != null && view.GetSelectedRows().Length > 0)
+            int[] dataRows = view == null ? new int[0] : view.GetSelectedRows().Where(h => h >= 0).ToArray();
+            if (dataRows.Length > 0)
             {
-                // Only the first selected row is returned.
-                object row = view.GetRow(view.GetSelectedRows()[0]);
+                // Only the first selected data row is returned.
+                object row = view.GetRow(dataRows[0]);
                 m_result = (row as ActionChoice)?.Definition ?? row;
             }
+            else this.DialogResult = DialogResult.None;
         }
 
         private static ActionChoice CreateChoice(object definition)
