@@ -474,6 +474,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                 Hide();
                 return true;
             }
+            m_questionAsked = false;
             return false;
         }
 
@@ -490,7 +491,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             m_questionAsked = true;
             // A change is detected by comparing against the MD5 snapshot taken when the data
             // source was assigned.
-            var md5 = ((ICloningBase)this.DataSource).GetMD5();
+            var md5 = (this.DataSource as ICloningBase)?.GetMD5() ?? String.Empty;
 
             if (md5 != m_dataMD5)
             {
@@ -946,7 +947,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 
             if (!String.IsNullOrEmpty(importRule.DocType))
             {
-                var maskExport = result.SingleOrDefault(i => String.Compare(i.MaskName, importRule.DocType, true) == 0);
+                var maskExport = result.FirstOrDefault(i => String.Compare(i.MaskName, importRule.DocType, true) == 0);
                 if (maskExport == null)
                     maskExport = new Ps4EloMaskAssignmentExport { MaskName = importRule.DocType };
 
