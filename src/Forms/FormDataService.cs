@@ -33,7 +33,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
             this.m_result = res;
             this.m_importRule = importRule;
             this.InitializeComponent();
-            // A null result leaves the label empty, so the copy button then puts an empty string
+            // A null result leaves the label empty, so the copy button then has nothing to put
             // on the clipboard.
             this.lblQueryUrl.Text = res?.QueryUrl ?? string.Empty;
 
@@ -55,6 +55,10 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
         }
 
         private void simpleButton1_Click(object sender, EventArgs e) {
+            if (string.IsNullOrEmpty(lblQueryUrl.Text)) {
+                return;
+            }
+
             Clipboard.SetText(lblQueryUrl.Text);
         }
 
@@ -212,7 +216,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
         /// be doubled. Example: a"b`c becomes a`"b``c.
         /// </summary>
         private static string EscapePowerShell(string value) {
-            return (value ?? string.Empty).Replace("`", "``").Replace("\"", "`\"");
+            return (value ?? string.Empty).Replace("`", "``").Replace("\"", "`\"").Replace("$", "`$");
         }
 
         private sealed class MaskAssignmentExport {
