@@ -980,9 +980,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
           // Existing keys in the properties file are kept. Only the band, button and split keys
           // and the workflow translation entries are overwritten, so hand-made additions survive a
           // re-export.
-          entries[actionButton.BandKey] = localization.BandName ?? string.Empty;
-          entries[actionButton.ButtonKey] = localization.ButtonName ?? string.Empty;
-          entries[actionButton.ButtonKey + ".split"] = SplitForHtml(localization.ButtonName);
+          if (actionButton != null) {
+            entries[actionButton.BandKey] = localization.BandName ?? string.Empty;
+            entries[actionButton.ButtonKey] = localization.ButtonName ?? string.Empty;
+            entries[actionButton.ButtonKey + ".split"] = SplitForHtml(localization.ButtonName);
+          }
           ApplyLocalizationEntries(entries, ResolveAdditionalLocalizationEntries(additionalEntries, culture));
           WritePropertiesFile(fileName, entries);
           outputFiles.Add(fileName);
@@ -1403,9 +1405,11 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
         if (string.IsNullOrWhiteSpace(cfgTemplate)) return;
 
         JObject cfg = JObject.Parse(cfgTemplate);
-        // SetJsonValue splits on dots, so "$wf.template.name" is written as nested objects $wf,
-        // template and name inside the cfg object, not as one flat key.
-        SetJsonValue(cfg, propertyPath, value);
+        // An existing flat key such as "$wf.template.name" is updated in place. Otherwise
+        // SetJsonValue splits on dots, so the name is written as nested objects $wf, template and
+        // name inside the cfg object.
+        if (cfg.Property(propertyPath) != null) cfg[propertyPath] = value;
+        else SetJsonValue(cfg, propertyPath, value);
         ((JObject)json["action"])["cfgTemplate"] = cfg.ToString(Newtonsoft.Json.Formatting.None);
       }
 
