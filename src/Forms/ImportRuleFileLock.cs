@@ -31,7 +31,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             {
                 // Reading succeeds even while another instance holds the lock, because the holder
                 // allows shared reads.
-                try { lockOwner = File.ReadAllText(lockFile).Trim(); }
+                try
+                {
+                    using (FileStream rs = new FileStream(lockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                    using (StreamReader reader = new StreamReader(rs, Encoding.UTF8))
+                        lockOwner = reader.ReadToEnd().Trim();
+                }
                 catch { lockOwner = null; }
             }
 
