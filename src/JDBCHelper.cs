@@ -194,11 +194,14 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
                         if (proc.Start())
                         {
-                            // Waits before reading stderr; large output on a redirected stream can
-                            // fill its buffer and stall the child.
+                            // Drains both redirected streams before waiting so large output cannot
+                            // fill a buffer and stall the child.
+                            var stderrTask = proc.StandardError.ReadToEndAsync();
+                            string stdout = enableOutputRedirect ? proc.StandardOutput.ReadToEnd() : null;
+
                             proc.WaitForExit();
 
-                            string stderr = proc.StandardError.ReadToEnd();
+                            string stderr = stderrTask.Result;
 
                             // Exit code 1000 is reported as a missing driver package.
                             if (proc.ExitCode == 1000)
@@ -211,8 +214,6 @@ namespace Belveza.Ftp4Elo.Configuration.UI
 
                             if (enableOutputRedirect)
                             {
-                                string stdout = proc.StandardOutput.ReadToEnd();
-
                                 using (StringReader rdr = new StringReader(stdout))
                                 {
                                     schema = Schema.FromReader(rdr);
