@@ -300,9 +300,10 @@ internal static class SharePointConnectionHelper
 
             switch (customField.FieldType)
             {
-                // Text and Note columns are both created as multi-line text, so a Text column read
-                // back later through GetColumnType shows as "Multiline text" and not as "Text".
+                // Text columns are created as single-line text and Note columns as multi-line text.
                 case Belveza.Sharepoint.CustomFieldType.Text:
+                    column.Text = new Microsoft.Graph.Models.TextColumn();
+                    break;
                 case Belveza.Sharepoint.CustomFieldType.Note:
                     column.Text = new Microsoft.Graph.Models.TextColumn { AllowMultipleLines = true };
                     break;

@@ -57,6 +57,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
 
                     SharePointConnectionHelper.CreateField(repository, library, new Belveza.Sharepoint.CustomField { Name = "Customer", DisplayName = "Customer", FieldType = Belveza.Sharepoint.CustomFieldType.Text });
                     var created = SharePointConnectionHelper.GetFields(repository, library).Single(f => f.InternalName == "Customer");
+                    Assert.Equal("Text", created.Type);
 
                     SharePointConnectionHelper.UpdateField(repository, library, created.Id, "Client");
                     Assert.Equal("Client", SharePointConnectionHelper.GetFields(repository, library).Single(f => f.Id == created.Id).Title);
