@@ -629,7 +629,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                     {
                         // WaitForExit blocks the UI thread until the JVM ends. Only a zero exit
                         // code opens the temp folder in the shell; any other code becomes an
-                        // exception carrying the process's standard error text.
+                        // exception carrying the process's standard error text, which is read
+                        // before the wait so that a full pipe cannot stall the JVM.
+                        string errorOutput = prc.StandardError.ReadToEnd();
                         prc.WaitForExit();
                         if (prc.ExitCode == 0)
                         {
@@ -637,7 +639,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                         }
                         else
                         {
-                            throw new Exception("Unexpected result code " + prc.ExitCode + "\r\n" + prc.StandardError.ReadToEnd());
+                            throw new Exception("Unexpected result code " + prc.ExitCode + "\r\n" + errorOutput);
                         }
                     }
                     else
