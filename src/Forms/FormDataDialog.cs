@@ -1010,7 +1010,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         {
             return (value ?? string.Empty)
                 .Replace("`", "``")
-                .Replace("\"", "`\"");
+                .Replace("\"", "`\"")
+                .Replace("$", "`$");
         }
 
         protected override void Dispose(bool disposing)
