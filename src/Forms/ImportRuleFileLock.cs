@@ -70,7 +70,12 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                 // Read again only if the first read gave nothing.
                 if (string.IsNullOrWhiteSpace(lockOwner) && File.Exists(lockFile))
                 {
-                    try { lockOwner = File.ReadAllText(lockFile).Trim(); }
+                    try
+                    {
+                        using (FileStream rs = new FileStream(lockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        using (StreamReader reader = new StreamReader(rs, Encoding.UTF8))
+                            lockOwner = reader.ReadToEnd().Trim();
+                    }
                     catch { lockOwner = null; }
                 }
 
