@@ -45,7 +45,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
                 try
                 {
                     using (var stream = new MemoryStream(data))
-                        return new Bitmap(Image.FromStream(stream));
+                    using (var image = Image.FromStream(stream))
+                        return new Bitmap(image);
                 }
                 catch (System.ArgumentException)
                 {
