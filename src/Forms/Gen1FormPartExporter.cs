@@ -1217,10 +1217,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms {
         try {
           var cfg = JObject.Parse(cfgTemplate);
           // cfgTemplate is itself a JSON string embedded in the action definition, so it is parsed
-          // a second time. "$wf.template.name" is a literal property name containing dots.
-          // SelectToken resolves it as a path, so the lookup only succeeds if the name is nested
-          // as $wf, template and name.
-          return (string)cfg.SelectToken("$wf.template.name");
+          // a second time. "$wf.template.name" is either a literal property name containing dots
+          // or, as SelectToken resolves it, a name nested as $wf, template and name.
+          return (string)(cfg.Property("$wf.template.name")?.Value ?? cfg.SelectToken("$wf.template.name"));
         } catch {
           return null;
         }
