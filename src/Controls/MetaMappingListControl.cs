@@ -49,7 +49,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         /// Connects at most once. m_ixQueried stays set even when GetByIXConfig returns null, so
         /// later calls return null without trying again.
         /// </summary>
-        ELOIXWrapper getIxWrapper1()
+        ELOIXWrapper getIxWrapperFromConfig()
         {
             ELOIXWrapper result = m_ixWrapper;
             if (!m_ixQueried

@@ -121,7 +121,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
         private ELOIXWrapper m_ixWrapper = null;
         private bool m_ixQueried = false;
 
-        private ELOIXWrapper getIxWrapper1()
+        private ELOIXWrapper getIxWrapperFromConfig()
         {
             ELOIXWrapper wrapper = m_ixWrapper;
 
