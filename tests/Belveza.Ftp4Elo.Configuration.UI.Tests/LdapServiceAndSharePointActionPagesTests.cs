@@ -23,7 +23,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// The editors of the LDAP import, service control and SharePoint sync actions, each given its
     /// action as the job editor hands it over; the user's edits must reach the action.
     /// </summary>
-    public class ActionPages2Tests
+    public class LdapServiceAndSharePointActionPagesTests
     {
         private static Form Show(Control page)
         {
