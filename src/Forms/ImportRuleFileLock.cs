@@ -31,13 +31,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             {
                 // Reading succeeds even while another instance holds the lock, because the holder
                 // allows shared reads.
-                try
-                {
-                    using (FileStream rs = new FileStream(lockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                    using (StreamReader reader = new StreamReader(rs, Encoding.UTF8))
-                        lockOwner = reader.ReadToEnd().Trim();
-                }
-                catch { lockOwner = null; }
+                lockOwner = ReadOwner(lockFile);
             }
 
             try
@@ -70,17 +64,26 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
                 // Read again only if the first read gave nothing.
                 if (string.IsNullOrWhiteSpace(lockOwner) && File.Exists(lockFile))
                 {
-                    try
-                    {
-                        using (FileStream rs = new FileStream(lockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                        using (StreamReader reader = new StreamReader(rs, Encoding.UTF8))
-                            lockOwner = reader.ReadToEnd().Trim();
-                    }
-                    catch { lockOwner = null; }
+                    lockOwner = ReadOwner(lockFile);
                 }
 
                 return null;
             }
+        }
+
+        /// <summary>
+        /// The name in the lock file, or null when it cannot be read. Write access is shared, so
+        /// the read succeeds while another instance holds the lock.
+        /// </summary>
+        private static string ReadOwner(string lockFile)
+        {
+            try
+            {
+                using (FileStream rs = new FileStream(lockFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (StreamReader reader = new StreamReader(rs, Encoding.UTF8))
+                    return reader.ReadToEnd().Trim();
+            }
+            catch { return null; }
         }
 
         public void Dispose()
