@@ -127,14 +127,20 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         /// OK is enabled only while at least one data row is selected; group rows in the list view
         /// do not count.
         /// </summary>
-        private void UpdateOkEnabled(ColumnView view) { setOKEnabled(view != null && view.GetSelectedRows().Any(h => h >= 0)); }
+        private void UpdateOkEnabled(ColumnView view) { setOKEnabled(SelectedDataRows(view).Length > 0); }
+
+        /// <summary>
+        /// The handles of the view's selected data rows; group rows, whose handles are negative,
+        /// are left out.
+        /// </summary>
+        private static int[] SelectedDataRows(ColumnView view) => view == null ? new int[0] : view.GetSelectedRows().Where(h => h >= 0).ToArray();
 
         private void View_DoubleClick(object sender, EventArgs e)
         {
             // FocusedView is used instead of sender, so selection is read from whichever view is
             // current after switching.
             ColumnView view = gcMain.FocusedView as ColumnView;
-            if (view != null && view.GetSelectedRows().Any(h => h >= 0))
+            if (SelectedDataRows(view).Length > 0)
             {
                 // Runs the OK logic to set the result, then closes as if OK was pressed; Hide ends
                 // a modal ShowDialog.
@@ -146,7 +152,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
         private void cmdOK_Click(object sender, EventArgs e)
         {
             ColumnView view = gcMain.FocusedView as ColumnView;
-            int[] dataRows = view == null ? new int[0] : view.GetSelectedRows().Where(h => h >= 0).ToArray();
+            int[] dataRows = SelectedDataRows(view);
             if (dataRows.Length > 0)
             {
                 // Only the first selected data row is returned.
