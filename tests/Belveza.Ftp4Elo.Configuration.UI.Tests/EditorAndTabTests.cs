@@ -14,7 +14,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
     /// </summary>
     public class EditorAndTabTests
     {
-        private static void MouseDown(Control control, int x, int y) =>
+        internal static void MouseDown(Control control, int x, int y) =>
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 

@@ -208,8 +208,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     opened = ((FormExpressionEditor)editor).ExpressionText;
                     ((FormExpressionEditor)editor).ExpressionText = "Upper({Owner})";
                     editor.DialogResult = DialogResult.OK;
-                }, () => typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(
-                    AllControls(steps.ActiveEditor).OfType<Button>().Single(b => b.Text == "..."), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
+                }, () => EditorAndTabTests.MouseDown(AllControls(steps.ActiveEditor).OfType<Button>().Single(b => b.Text == "..."), 0, 0));
                 steps.CloseEditor();
             });
 
