@@ -590,28 +590,28 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             args.Add(string.Format("/d \"{0}\"", imd.Parent.IndexOf(imd)));
             args.Add(string.Format("/a \"{0}\"", xia.Parent.IndexOf(xia)));
 
-            // When all is false, only the file equal to the ribbon's current selection is copied;
-            // if nothing is selected, no /i argument is added and the process runs with the config
-            // arguments alone.
-            foreach (XMLSimulationFile xsf in cache.XMLSimulationFiles)
-            {
-                if (all || xsf.Equals(beSimulationXMLFile.EditValue))
-                {
-                    string source = ir.GetConfigCache().GetFullPath(xsf);
-                    string target = Path.Combine(tmpDir, Path.GetFileName(source));
-
-                    // File.Copy does not overwrite, so two sample files with the same file name in
-                    // different folders throw here, before the try block, and the error is not
-                    // shown in the simulation message box.
-                    File.Copy(source, target);
-
-                    //XML file (samples)
-                    args.Add(string.Format("/i \"{0}\"", target));
-                }
-            }
-
             try
             {
+                // When all is false, only the file equal to the ribbon's current selection is copied;
+                // if nothing is selected, no /i argument is added and the process runs with the config
+                // arguments alone.
+                foreach (XMLSimulationFile xsf in cache.XMLSimulationFiles)
+                {
+                    if (all || xsf.Equals(beSimulationXMLFile.EditValue))
+                    {
+                        string source = ir.GetConfigCache().GetFullPath(xsf);
+                        string target = Path.Combine(tmpDir, Path.GetFileName(source));
+
+                        // File.Copy does not overwrite, so two sample files with the same file name in
+                        // different folders throw here, as does a missing sample file; the error is
+                        // shown in the simulation message box.
+                        File.Copy(source, target);
+
+                        //XML file (samples)
+                        args.Add(string.Format("/i \"{0}\"", target));
+                    }
+                }
+
                 using (System.Diagnostics.Process prc = Tools.PrepareJVMProcess(
                     Ftp4EloConfigDashboard.ServiceName, Ftp4EloConfigDashboard.LibPath,
                     JavaLibConstants.MAIN_JAR_FILE,

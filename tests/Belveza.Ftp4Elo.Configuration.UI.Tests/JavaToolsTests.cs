@@ -135,6 +135,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         File.Copy(file, folder.File(Path.GetFileName(file)));
                     var before = new HashSet<string>(Directory.GetDirectories(Ftp4EloConfigDashboard.TempDir, "Sim_*"));
                     bool shown = false;
+                    string missing = null;
 
                     using (var main = ProgramStart.Start(folder.Path))
                     {
@@ -157,15 +158,20 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                                 var allSamples = simulate.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "All samples");
                                 shown = allSamples.Available;
                                 allSamples.PerformClick();
+                                // A sample file that is gone is named in the simulation's message box.
+                                File.Delete(folder.File("sample-invoice.xml"));
+                                allSamples.PerformClick();
                                 dialog.Close();
                             })),
-                            box => UserPlay.Click(box, "OK"));
+                            box => UserPlay.Click(box, "OK"),
+                            box => { missing = UserPlay.MessageText(box); UserPlay.Click(box, "OK"); });
                     }
 
                     Assert.True(shown);
-                    string simulation = Directory.GetDirectories(Ftp4EloConfigDashboard.TempDir, "Sim_*").Except(before).Single();
-                    string result = File.ReadAllText(Path.Combine(simulation, "sample-invoice.simulation.xml"));
-                    Directory.Delete(simulation, true);
+                    Assert.Contains("sample-invoice.xml", missing);
+                    var simulations = Directory.GetDirectories(Ftp4EloConfigDashboard.TempDir, "Sim_*").Except(before).ToList();
+                    string result = File.ReadAllText(Path.Combine(simulations.Single(d => File.Exists(Path.Combine(d, "sample-invoice.simulation.xml"))), "sample-invoice.simulation.xml"));
+                    simulations.ForEach(d => Directory.Delete(d, true));
                     Assert.Contains("<ShortName>Invoice 4711</ShortName>", result);
                     Assert.Contains("<Field Name=\"INVOICE_NO\">4711</Field>", result);
                     Assert.Contains("<Field Name=\"CUSTOMER\">ACME</Field>", result);
