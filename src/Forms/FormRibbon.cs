@@ -671,8 +671,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 
             if (getIxWrapper() != null)
             {
-                // Only the first business-object mapping is previewed, and the context object is
-                // taken from index 0 of BusinessObjects.
+                // Only the first business-object mapping is previewed, with the business object
+                // that the mapping names.
                 if (ir.BusinessObjectMappings.Count > 0)
                 {
                     BusinessObjectContext bctx = new BusinessObjectContext();
@@ -681,7 +681,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 
                     Belveza.Ftp4Elo.Client.ComServer.Application comApp = new Belveza.Ftp4Elo.Client.ComServer.Application();
 
-                    bctx.Object = ir.BusinessObjects[0];
+                    bctx.Object = bo;
                     bctx.IXWrapper = getIxWrapper();
                     bctx.Mapping = map;
                     bctx.ImportAction = xia;

@@ -315,10 +315,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         }
 
         [Fact]
-        public void KeywordingPreviewShowsTheFirstBusinessObjectWithItsMapping()
+        public void KeywordingPreviewShowsTheFirstMappingWithItsBusinessObject()
         {
             string[] context = null;
-            InRuleDialog(InvoiceRule(), dialog => WhileModal(client =>
+            var rule = InvoiceRule();
+            // The mapped object is not the first in the list.
+            rule.BusinessObjects.Insert(0, new BusinessObject { Name = "Order" });
+            InRuleDialog(rule, dialog => WhileModal(client =>
             {
                 context = ((Belveza.Ftp4Elo.Client.ComServer.KeywordingDialog)client).ContextLines;
                 Press(client, "Close");
