@@ -540,8 +540,8 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls
 
             using (OpenFileDialog ofd = new OpenFileDialog())
             {
-                MetaFileDescriptorType type = (MetaFileDescriptorType)cmbFormatType.EditValue!;
-                // Any type other than Json is offered the XML filter.
+                MetaFileDescriptorType? type = cmbFormatType.EditValue as MetaFileDescriptorType?;
+                // No type, or any type other than Json, is offered the XML filter.
                 ofd.Filter = type == MetaFileDescriptorType.Json? "JSON files (*.json)|*.json": "XML files (*.xml)|*.xml";
                 if (ofd.ShowDialog()==DialogResult.OK)
                 {
