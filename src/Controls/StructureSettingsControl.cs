@@ -122,9 +122,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Controls {
                                 item = collection.Parent.FindByType(ElementType.DocumentMap);
                             if (item == null) {
                                 item = new Element();
-                                // A DocumentMap is added only when the tree already has a document
-                                // somewhere; otherwise the new leaf is a StructureMap.
-                                if (m_dataSource.StructureTree.HasDocument())
+                                // A DocumentMap is added only when the tree has no document yet;
+                                // otherwise the new leaf is a StructureMap.
+                                if (!m_dataSource.StructureTree.HasDocument())
                                     item.Type = ElementType.DocumentMap;
                                 else
                                     item.Type = ElementType.StructureMap;
