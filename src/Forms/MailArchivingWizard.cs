@@ -219,6 +219,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             m_leClientSecret.Properties.Columns.Add(new LookUpColumnInfo("ApplicationId", "Client-Id", 130));
             m_leClientSecret.Properties.Columns.Add(new LookUpColumnInfo("ApplicationName", "Name", 120));
             m_leClientSecret.EditValueChanged += ClientSecretSelectionChanged;
+            cmbDownloaderType.EditValueChanged += (sender, e) => RefreshAuthenticationUi();
 
             panelControlSetup.Controls.Add(m_lblRepository);
             panelControlSetup.Controls.Add(m_leRepository);
@@ -337,6 +338,7 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
 				return;
 
 			SynchronizeGeneratedObjects();
+			RefreshAuthenticationUi();
 		}
 
         private static ImportDir CreateImportJob()
@@ -793,7 +795,9 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Forms
             if (rule.StructureTree == null || rule.MetaMappings.Count > 0)
                 return;
 
-            var templateDirectory = @"C:\TestDaten\ElraDex\Ftp4elo";
+            // The template is the first import rules file of the configuration folder whose name
+            // holds "hkls".
+            var templateDirectory = Ftp4EloGlobals.ConfigPath;
             var templateFile = Directory.Exists(templateDirectory) ? Directory.EnumerateFiles(templateDirectory, "*hkls*.xml", SearchOption.TopDirectoryOnly).FirstOrDefault() : null;
             if (string.IsNullOrWhiteSpace(templateFile) || !File.Exists(templateFile))
             {

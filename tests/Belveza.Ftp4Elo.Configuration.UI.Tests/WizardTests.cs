@@ -37,6 +37,22 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
         private static void Press(Form wizard, string text) =>
             AllControls(wizard).OfType<Button>().Single(b => b.Text == text).PerformClick();
 
+        /// <summary>
+        /// Picks the folder along the names in the archive browser of "Add from archive...".
+        /// </summary>
+        private static void AddFromArchive(Form wizard, params string[] folders) =>
+            UserPlay.WhileModal(browser =>
+            {
+                var tree = AllControls(browser).OfType<TreeView>().Single();
+                TreeNodeCollection nodes = tree.Nodes;
+                foreach (string name in folders)
+                {
+                    tree.SelectedNode = nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                    nodes = tree.SelectedNode.Nodes;
+                }
+                UserPlay.Click(browser, "OK");
+            }, () => Editors<SimpleButton>(wizard).Single(b => b.Text == "Add from archive...").PerformClick());
+
         private static List<T> Editors<T>(Form wizard) where T : Control =>
             AllControls(wizard).OfType<T>().Where(c => c.Visible).ToList();
 
@@ -112,13 +128,32 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     var server = ServerConfig.Load(folder.File("server.xml"));
                     server.Repositories.Add(new Repository { Id = Guid.NewGuid(), AliasName = "Archive", EndPointURL = repository, UserName = "Administrator", Password = "elo", Enabled = true });
                     server.Save();
+                    // The template rule in the configuration folder gives the new rule its tree and mappings.
+                    var template = new ImportRule { DisplayName = "template" };
+                    template.StructureTree.Add(new Element { Value = "'Mail'" });
+                    template.StructureTree[0].Children.Add(new Element { Type = ElementType.StructureMap });
+                    template.MetaMappings.Add(new MetaMapping { Destination = "MAILBOX_OWNER", Source = "{Owner}" });
+                    var templates = new ImportRulesDefFile();
+                    templates.ImportRules.Add(template);
+                    templates.Save(folder.File("importrules-hkls.xml"));
 
                     var page = StartOnImportJobs(folder.Path, out FormMain main);
                     List<string> masks = null;
+                    bool secretWithAzure = false, azureLockedWhenModern = false;
                     UserPlay.WhileModal(wizard =>
                     {
                         Editors<TextEdit>(wizard).Single(e => e.DataBindings.Count > 0 && e.DataBindings[0].BindingMemberInfo.BindingField == "BaseName").EditValue = "mailbox";
                         UserPlay.Check(wizard, "DownloadAndExportJob");
+                        // Ticking Azure credential enables the client secret; the modern downloader locks it on.
+                        var azure = Editors<CheckEdit>(wizard).Single(c => c.Properties.Caption == "Use AzureCredential based authentication");
+                        var downloader = Editors<ComboBoxEdit>(wizard).Single(c => c.DataBindings.Count > 0 && c.DataBindings[0].BindingMemberInfo.BindingField == "DownloaderType");
+                        azure.Checked = true;
+                        secretWithAzure = Editors<LookUpEdit>(wizard).Single(l => l.Properties.DisplayMember == "ApplicationId").Enabled;
+                        azure.Checked = false;
+                        downloader.EditValue = O365DownloaderType.ModernCredential;
+                        azureLockedWhenModern = azure.Checked && !azure.Enabled;
+                        downloader.EditValue = O365DownloaderType.CustomCredential;
+                        azure.Checked = false;
                         // The mask list opens with the masks of the repository's index server.
                         var mask = Editors<ComboBoxEdit>(wizard).Last();
                         mask.ShowPopup();
@@ -127,7 +162,16 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                         list.SelectedItem = "Invoice";
                         typeof(PopupBaseEdit).GetMethod("ClosePopup", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(mask, new object[] { true });
                         for (int i = 0; i < 4; i++)
+                        {
+                            // On the structure page, two archive folders are added to the tree.
+                            if (i == 1)
+                            {
+                                Editors<CheckEdit>(wizard).Single(c => c.Properties.Caption == "Use structure tree functionality").Checked = true;
+                                AddFromArchive(wizard, "Invoices");
+                                AddFromArchive(wizard, "Contracts", "Customers");
+                            }
                             Press(wizard, "Next >");
+                        }
                         Press(wizard, "Finish");
                     }, () => UserPlay.MenuItem(page, "New job with the mail archiving wizard..."));
                     main.Close();
@@ -142,6 +186,13 @@ namespace Belveza.Ftp4Elo.Configuration.UI.Tests
                     var rule = Assert.Single(ImportRulesDefFile.FromFile(folder.File(import.ImportRulesFile)).ImportRules);
                     Assert.Equal("mailbox_import", rule.DisplayName);
                     Assert.Equal("Invoice", rule.DocType);
+                    Assert.True(secretWithAzure);
+                    Assert.True(azureLockedWhenModern);
+                    Assert.Equal("{Owner}", rule.MetaMappings.Single(m => m.Destination == "MAILBOX_OWNER").Source);
+                    Assert.Equal(ElementType.StructureMap, rule.StructureTree.FindByValue("'Mail'").Children.Single().Type);
+                    // The first folder added where the tree has no document gets the document; the next one a structure map.
+                    Assert.Equal(ElementType.DocumentMap, rule.StructureTree.FindByValue("'Invoices'").Children.Single().Type);
+                    Assert.Equal(ElementType.StructureMap, rule.StructureTree.FindByValue("'Contracts'").Children.FindByValue("'Customers'").Children.Single().Type);
                 }
                 finally
                 {
